@@ -1,0 +1,7 @@
+using strange.extensions.signal.impl;
+
+/// <summary>
+/// Parameterless; Dispatch passes no data to listeners.
+/// </summary>
+public class SceneProcessSaveSignal : Signal
+{}

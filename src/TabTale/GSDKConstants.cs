@@ -1,0 +1,7 @@
+namespace TabTale
+{
+	public class GsdkConstants
+	{
+		public static readonly string IsRestoreInProgress = "IsRestoreInProgress";
+	}
+}

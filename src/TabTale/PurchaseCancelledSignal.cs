@@ -1,0 +1,6 @@
+namespace TabTale
+{
+	using strange.extensions.signal.impl;
+
+	public class PurchaseCancelledSignal : Signal<ItemConfigData> { }
+}

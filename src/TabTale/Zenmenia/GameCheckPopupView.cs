@@ -1,0 +1,38 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace TabTale.Zenmenia{
+	[RequireComponent(typeof(AppModalView))]
+	public class GameCheckPopupView : CCPopupView {
+		private float procress;
+		private float procressNum;
+
+		public Text ProcressText;
+		public Image ProcressImage;
+
+		/// <summary>
+		/// Each checklist item is an equal share. With 4 items and 3 finished, the fill is 0.75 and
+		/// the text shows 75%. With no items, the bar and text are left untouched.
+		/// </summary>
+		protected override void Init (){
+			base.Init ();
+			GameCheckListItem[] temp = transform.GetComponentsInChildren<GameCheckListItem>();
+			if(temp.Length == 0)return;
+			procressNum = 1f/temp.Length;
+			for(int i = 0;i<temp.Length;i++){
+				SetItem(temp[i]);
+			}
+			this.ProcressImage.fillAmount = this.procress;
+			ProcressText.text = Mathf.CeilToInt(this.procress * 100).ToString() + "%";
+		}
+
+		private void SetItem(GameCheckListItem pItem){
+			if(m_MainCtrl.gameData.GetCurSceneItemFinish(pItem.ItemID) == false){
+				// Unfinished items stay in the list with their image hidden.
+				pItem.transform.GetComponent<Image>().enabled = false;
+			}else{
+				procress += procressNum;
+			}
+		}
+	}
+}

@@ -1,0 +1,7 @@
+public class TurnedBasedMatchManager {
+
+	public TurnedBasedMatchManager () {
+	
+	}
+	
+}
