@@ -1,0 +1,93 @@
+// The scenes and prefabs the jobs load, in the plainest form the code reads.
+using System;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using TabTale.Zenmenia;
+using static Host.Build;
+
+namespace Host
+{
+    public static class Scenes
+    {
+        public static void Register()
+        {
+            EngineHost.RegisterScene("CoverPage", CoverPage);
+            foreach (string name in new[] { "OpenAnim", "HomeSelect", "Home", "HomePlay", "Dress", "Clinic", "Feed", "Spa", "Sing", "Party" })
+            {
+                string scene = name;
+                EngineHost.RegisterScene(scene, () => Bare(scene));
+            }
+            EngineHost.RegisterPrefab("player", Player);
+            for (int i = 1; i <= 4; i++)
+            {
+                string pet = string.Format("pet_{0:D3}", i);
+                EngineHost.RegisterPrefab(pet, () => Pet(pet));
+            }
+            EngineHost.RegisterPrefab("UI Scene Transition", () => Obj("UI Scene Transition", null, typeof(Canvas)));
+        }
+
+        /// <summary>
+        /// GameMainController and the app-wide views that belong to no one scene.
+        /// </summary>
+        public static void BuildStart()
+        {
+            GameObject root = new GameObject("GameMain");
+            root.SetActive(false);
+            Obj("CharacterManager", root.transform, typeof(CCCharacterManager));
+            Obj("EventSystem", root.transform, typeof(EventSystem));
+            GameObject canvas = Obj("Canvas_Mask", root.transform, typeof(Canvas));
+            GameObject mask = Obj("ScreenMask", canvas.transform, typeof(Image));
+            mask.SetActive(false);
+            GameObject maskControl = Obj("ScreenMaskControl", canvas.transform, typeof(ScreenMaskControl), F("m_ScreenMask", mask));
+            Add(root, typeof(GameMainController), F("m_ScreenMask", maskControl.GetComponent<ScreenMaskControl>()), typeof(CCBehavior), typeof(GamePluginManager));
+            root.SetActive(true);
+        }
+
+        static void Cameras(Transform root)
+        {
+            GameObject main = Obj("Main Camera", root, "MainCamera", typeof(Camera));
+            main.transform.position = new Vector3(0, 0, -10);
+            Obj("UICamera", root, typeof(Camera));
+        }
+
+        static void Bare(string name)
+        {
+            Scene(name, Cameras);
+        }
+
+        static void CoverPage()
+        {
+            Scene("CoverPage", root =>
+            {
+                Cameras(root);
+                GameObject canvas = Obj("Canvas_UI", root, "Canvas_UI", typeof(Canvas));
+                Obj("Scene_Back", canvas.transform, typeof(Image), typeof(GameLoadSceneButton),
+                    F("m_ButtonID", GameButtonID.Scene_Back), F("m_SceneID", GameSceneID.OpenAnim), F("EnableBackService", false));
+            }, typeof(GameCoverPageManager));
+        }
+
+        /// <summary>
+        /// The shared pet rig: the bones the character code finds by name.
+        /// </summary>
+        static GameObject Player()
+        {
+            GameObject player = Obj("player", null, typeof(CCCharacterControl), typeof(CapsuleCollider), typeof(Animation), typeof(CCCharacterTouch));
+            GameObject pelvis = Obj("Bip001 Pelvis", player.transform);
+            GameObject spine = Obj("Bip001 Spine", pelvis.transform);
+            GameObject neck = Obj("Bip001 Neck1", spine.transform);
+            neck.transform.localPosition = new Vector3(0, 1, 0);
+            Obj("Bip001", player.transform, typeof(CCCharacterBoneControl),
+                F("m_MainBone", pelvis), F("m_Neck", neck), F("m_Body_Center", spine));
+            return player;
+        }
+
+        static GameObject Pet(string name)
+        {
+            GameObject pet = Obj(name, null);
+            GameObject body = Obj("body", pet.transform, typeof(SkinnedMeshRenderer));
+            Add(pet, typeof(CCCharacterBody), F("Body", body), F("m_bodyMeshRenderer", body.GetComponent<SkinnedMeshRenderer>()));
+            return pet;
+        }
+    }
+}

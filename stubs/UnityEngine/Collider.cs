@@ -1,0 +1,95 @@
+// Stand-in for UnityEngine's Collider, BoxCollider, CapsuleCollider and MeshCollider (engine stand-in: world bounds and ray tests, no simulation).
+namespace UnityEngine
+{
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+        public bool isTrigger { get; set; }
+
+        // The collider's box in the object's local space.
+        protected virtual Bounds LocalBounds
+        {
+            get { return new Bounds(Vector3.zero, Vector3.one); }
+        }
+
+        // World-space axis-aligned box around the local box, through the transform's position, rotation and scale.
+        public Bounds bounds
+        {
+            get
+            {
+                Bounds local = LocalBounds;
+                Vector3 e = local.extents;
+                Bounds world = new Bounds(transform.TransformPoint(local.center), Vector3.zero);
+                for (int i = 0; i < 8; i++)
+                {
+                    Vector3 corner = local.center + new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z);
+                    world.Encapsulate(transform.TransformPoint(corner));
+                }
+                return world;
+            }
+        }
+
+        // True when this collider can be hit: enabled and on an active object.
+        internal bool IsLive
+        {
+            get { return this != null && enabled && gameObject.activeInHierarchy; }
+        }
+
+        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+        {
+            hitInfo = new RaycastHit();
+            if (!IsLive)
+            {
+                return false;
+            }
+            Bounds b = bounds;
+            float distance;
+            // As Unity, a ray that starts inside the collider does not hit it.
+            if (!b.IntersectRay(ray, out distance) || distance <= 0f || distance > maxDistance)
+            {
+                return false;
+            }
+            hitInfo.m_Collider = this;
+            hitInfo.m_Distance = distance;
+            hitInfo.m_Point = ray.GetPoint(distance);
+            return true;
+        }
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center { get; set; } = Vector3.zero;
+        public Vector3 size { get; set; } = Vector3.one;
+
+        protected override Bounds LocalBounds
+        {
+            get { return new Bounds(center, size); }
+        }
+    }
+
+    public class CapsuleCollider : Collider
+    {
+        public Vector3 center { get; set; } = Vector3.zero;
+        public float radius { get; set; } = 0.5f;
+        public float height { get; set; } = 2f;
+        // 0 = x, 1 = y, 2 = z: the axis the capsule's height runs along.
+        public int direction { get; set; } = 1;
+
+        protected override Bounds LocalBounds
+        {
+            get
+            {
+                float d = radius * 2f;
+                float h = Mathf.Max(height, d);
+                Vector3 size = direction == 0 ? new Vector3(h, d, d) : direction == 2 ? new Vector3(d, d, h) : new Vector3(d, h, d);
+                return new Bounds(center, size);
+            }
+        }
+    }
+
+    // The mesh is not known: its box is the unit cube around the object's origin.
+    public class MeshCollider : Collider
+    {
+        public bool convex { get; set; }
+    }
+}
