@@ -25,6 +25,13 @@ namespace Host
                 EngineHost.RegisterPrefab(pet, () => Pet(pet));
             }
             EngineHost.RegisterPrefab("UI Scene Transition", () => Obj("UI Scene Transition", null, typeof(Canvas)));
+            IntroMapArea.Register();
+            PopupsArea.Register();
+            ClinicArea.Register();
+            SpaFeedArea.Register();
+            DressHomePlayArea.Register();
+            HomeArea.Register();
+            SingPartyArea.Register();
         }
 
         /// <summary>
@@ -44,7 +51,7 @@ namespace Host
             root.SetActive(true);
         }
 
-        static void Cameras(Transform root)
+        public static void Cameras(Transform root)
         {
             GameObject main = Obj("Main Camera", root, "MainCamera", typeof(Camera));
             main.transform.position = new Vector3(0, 0, -10);
