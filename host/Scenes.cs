@@ -32,6 +32,7 @@ namespace Host
             DressHomePlayArea.Register();
             HomeArea.Register();
             SingPartyArea.Register();
+            AppWideArea.Register();
         }
 
         /// <summary>
@@ -48,6 +49,7 @@ namespace Host
             mask.SetActive(false);
             GameObject maskControl = Obj("ScreenMaskControl", canvas.transform, typeof(ScreenMaskControl), F("m_ScreenMask", mask));
             Add(root, typeof(GameMainController), F("m_ScreenMask", maskControl.GetComponent<ScreenMaskControl>()), typeof(CCBehavior), typeof(GamePluginManager));
+            AppWideArea.BuildStart(root.transform);
             root.SetActive(true);
         }
 
@@ -55,7 +57,10 @@ namespace Host
         {
             GameObject main = Obj("Main Camera", root, "MainCamera", typeof(Camera));
             main.transform.position = new Vector3(0, 0, -10);
-            Obj("UICamera", root, typeof(Camera));
+            // UI positions are screen pixels (HostGame.ScreenPosition), so the UI camera looks
+            // straight at them: orthographic, half the screen high, centred on the screen.
+            GameObject ui = Obj("UICamera", root, typeof(Camera), F("orthographic", true), F("orthographicSize", Screen.height / 2f));
+            ui.transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f, -100);
         }
 
         static void Bare(string name)
@@ -71,6 +76,7 @@ namespace Host
                 GameObject canvas = Obj("Canvas_UI", root, "Canvas_UI", typeof(Canvas));
                 Obj("Scene_Back", canvas.transform, typeof(Image), typeof(GameLoadSceneButton),
                     F("m_ButtonID", GameButtonID.Scene_Back), F("m_SceneID", GameSceneID.OpenAnim), F("EnableBackService", false));
+                Obj("SoundButton", canvas.transform, typeof(Image), typeof(SoundButtonView));
             }, typeof(GameCoverPageManager));
         }
 
@@ -79,20 +85,25 @@ namespace Host
         /// </summary>
         static GameObject Player()
         {
-            GameObject player = Obj("player", null, typeof(CCCharacterControl), typeof(CapsuleCollider), typeof(Animation), typeof(CCCharacterTouch));
-            GameObject pelvis = Obj("Bip001 Pelvis", player.transform);
+            GameObject player = Obj("player", null, typeof(CCCharacterControl), typeof(CapsuleCollider), typeof(Animation));
+            // The touch sits under the collider's object and over the bones it measures
+            // (CCCharacterTouch.GetTouchPart).
+            GameObject bip = Obj("Bip001", player.transform);
+            GameObject pelvis = Obj("Bip001 Pelvis", bip.transform);
             GameObject spine = Obj("Bip001 Spine", pelvis.transform);
             GameObject neck = Obj("Bip001 Neck1", spine.transform);
             neck.transform.localPosition = new Vector3(0, 1, 0);
-            Obj("Bip001", player.transform, typeof(CCCharacterBoneControl),
-                F("m_MainBone", pelvis), F("m_Neck", neck), F("m_Body_Center", spine));
+            Obj("Bip001 Head", neck.transform, "Head_Bone").transform.localPosition = new Vector3(0, 0.3f, 0);
+            Add(bip, typeof(CCCharacterBoneControl),
+                F("m_MainBone", pelvis), F("m_Neck", neck), F("m_Body_Center", spine), typeof(CCCharacterTouch));
             return player;
         }
 
         static GameObject Pet(string name)
         {
             GameObject pet = Obj(name, null);
-            GameObject body = Obj("body", pet.transform, typeof(SkinnedMeshRenderer));
+            GameObject body = Obj("body", pet.transform, "Body_Model", typeof(SkinnedMeshRenderer));
+            Obj("head", pet.transform, "Head_Model", typeof(SkinnedMeshRenderer));
             Add(pet, typeof(CCCharacterBody), F("Body", body), F("m_bodyMeshRenderer", body.GetComponent<SkinnedMeshRenderer>()));
             return pet;
         }

@@ -21,10 +21,11 @@ public static class CCLoad
     /// the parent (what every caller asks for); false: its world ones are.</param>
     public static GameObject LoadGameObject(string name, Transform parent, bool keepLocal)
     {
-        GameObject obj = Instantiate(name);
-        if (obj != null)
+        // Made under the parent, so its Awake already finds what is above it.
+        GameObject obj = Instantiate(name, keepLocal ? parent : null);
+        if (obj != null && !keepLocal)
         {
-            obj.transform.SetParent(parent, !keepLocal);
+            obj.transform.SetParent(parent, true);
         }
         return obj;
     }
@@ -69,10 +70,14 @@ public static class CCLoad
         return Load<T>(name, parent);
     }
 
+    /// <summary>
+    /// The T of a new instance, found on it or below it (a target's callers remove the loaded
+    /// instance as the component's parent).
+    /// </summary>
     public static T LoadResource<T>(string name, Transform parent, bool keepLocal) where T : Component
     {
         GameObject obj = LoadGameObject(name, parent, keepLocal);
-        return obj != null ? obj.GetComponent<T>() : null;
+        return obj != null ? obj.GetComponentInChildren<T>() : null;
     }
 
     public static Sprite LoadSprite(string name)
@@ -105,11 +110,11 @@ public static class CCLoad
         File.WriteAllBytes(Path.Combine(Application.temporaryCachePath, fileName), texture.EncodeToPNG());
     }
 
-    static GameObject Instantiate(string name)
+    static GameObject Instantiate(string name, Transform parent = null)
     {
         GameObject prefab = Resources.Load<GameObject>(name);
         if (prefab == null)
             return null;
-        return Object.Instantiate(prefab);
+        return parent != null ? Object.Instantiate(prefab, parent) : Object.Instantiate(prefab);
     }
 }

@@ -117,7 +117,7 @@ public class DressUIControl : GameView
         bool canColor = true;
         //在加载时，确认色板是开启还是关闭的，以及显示正确的颜色
         CCDressItemData tData = m_CharacterManager.MainCharacter.Dress.GetDressItem(m_DressCategory);
-        if(!DressData.EnableColor(tData.m_DressType))
+        if(!DressData.EnableColor(m_DressCategory))
         {
             m_ColorBarShowSingal.Dispatch(false);
             canColor = false;

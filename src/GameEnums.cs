@@ -212,6 +212,9 @@ public enum GameItemID
 
     Party_Bell,
     Party_Caidai,
+    Party_Bubble,
+    Party_Star,
+    Party_Fangk,
 }
 
 public enum GameLanguage

@@ -158,6 +158,14 @@ public class GameMainController : GameView
         m_Context.injectionBinder.Bind<BillingServiceEvents>().ToSingleton();
         m_Context.injectionBinder.GetInstance<BillingServiceEvents>();
 
+        // The SDK's social and settings signals run the SDK's commands, which ship with the game.
+        m_Context.commandBinder.Bind<ShowAchievementsSignal>().To<ShowAchievementsCommand>();
+        m_Context.commandBinder.Bind<ShowLeaderboardSignal>().To<ShowLeaderboardButtonCommand>();
+        m_Context.commandBinder.Bind<ReportMaxProgressSignal>().To<ReportMaxProgressCommand>();
+        m_Context.commandBinder.Bind<SocialNetworkUserEmailReadySignal>().To<SocialNetworkUserEmailReadyCommand>();
+        m_Context.commandBinder.Bind<SocialNetworkInitSignal>().To<OnSocialNetworkInitCommand>();
+        m_Context.commandBinder.Bind<OpenSettingSignal>().To<OpenSettingCommand>();
+
         GameData.Instance.recordStateModel = m_Context.injectionBinder.GetInstance<GameRecordStateModel>();
         GameData.Instance.Init();
 
@@ -228,7 +236,8 @@ public class GameMainController : GameView
 
     /// <summary>
     /// Spa, Clinic, the sing room and Party are paid scenes; Party is also free while the daily
-    /// timer allows it.
+    /// timer allows it, and for the rest of the visit that restarted the timer
+    /// (PartySceneManager.tempReleaseState).
     /// </summary>
     public bool IsSceneLocked(GameSceneID id)
     {
@@ -241,7 +250,7 @@ public class GameMainController : GameView
             case GameSceneID.Singroom:
                 return !IsPurchased(GameProductID.Sing);
             case GameSceneID.Party:
-                return !IsPurchased(GameProductID.Party) && !gameData.DailyPresentCanUnlocked;
+                return !IsPurchased(GameProductID.Party) && !gameData.DailyPresentCanUnlocked && !PartySceneManager.tempReleaseState;
         }
         return false;
     }
@@ -256,7 +265,9 @@ public class GameMainController : GameView
         GameProductID product = gameData.GetItemPruductID(id);
         if (product == GameProductID.None)
             return false;
-        return !IsPurchased(product) && !gameData.IsTempReleased(id);
+        // A counted item (a food) is open while it has stock: its video adds one to the stock
+        // (GameData.AddTempRelease) instead of releasing it.
+        return !IsPurchased(product) && !gameData.IsTempReleased(id) && GetItemCount(id) <= 0;
     }
 
     public bool IsItemLocked(GameProductID productId, string key)

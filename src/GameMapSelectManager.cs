@@ -174,6 +174,11 @@ public class GameMapSelectManager : CCSceneBase {
 		yield return new WaitForSeconds(time);
 		m_MainController.SetTouchEnable(true);
 		isEnterMap = false;
+		// A finished scene's gift waits in HomeData; the car brings it to the current pet's home.
+		if(HomeData.Instance.NewGiftEnable())
+		{
+			mGiftCarStartSignal.Dispatch(HomeData.Instance.NewGiftType());
+		}
 	}
 
 

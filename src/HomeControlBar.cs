@@ -78,6 +78,9 @@ public class HomeControlBar : GameView
     public void InitBar()
     {
         InitCharacterButton();
+        // The finished scenes' gifts that reached this pet's home, each a way into its scene.
+        foreach (GameSceneID id in HomeData.Instance.GetGiftList(GameData.CurCharaterID))
+            AddSceneButton(id);
         InitBarButton();
         m_ScrollControl.UpdateGrid(true);
     }

@@ -30,6 +30,19 @@ public class MiniStoreManager : CCPopupView
         CCFlurry.OnPurchase(m_MainCtrl.gameData.CurSceneID, MiniStoreType);
     }
 
+    /// <summary>
+    /// Store_Gostore swaps the mini store for the main store.
+    /// </summary>
+    protected override void OnButtonClick(CCButton button)
+    {
+        base.OnButtonClick(button);
+        if (button.ButtonID == GameButtonID.Store_Gostore)
+        {
+            _view.Close();
+            m_MainCtrl.ShowPopup(PlayerKey.Store_MainStore);
+        }
+    }
+
     public override void OnDelayClose()
     {
         base.OnDelayClose();

@@ -3,17 +3,17 @@ using UnityEngine;
 using TabTale;
 
 /// <summary>
-/// The dance part of the party: its item buttons ring the door bell (the camera turns to the door
-/// while it rings, OnPlayBell(true), and back after, OnPlayBell(false)) or fire streamers.
+/// The dance part of the party: its item buttons ring the door bell (each ring turns the camera to
+/// the door, OnPlayBell(true), or back to the dance, OnPlayBell(false)) or play an item's particle
+/// and sound.
 /// </summary>
 public class PartyPlayControl : GameView
 {
     private const float ShowTime = 0.3f;
-    private const float BellTime = 3f;
 
     public System.Action<bool> OnPlayBell = (status) => { };
 
-    private bool m_BellRinging;
+    private bool m_BellOn;
 
     protected override void Start()
     {
@@ -39,14 +39,20 @@ public class PartyPlayControl : GameView
         switch (id)
         {
             case GameItemID.Party_Bell:
-                if (!m_BellRinging)
-                {
-                    StartCoroutine(RingBell());
-                }
+                m_BellOn = !m_BellOn;
+                OnPlayBell(m_BellOn);
                 break;
             case GameItemID.Party_Caidai:
-                CCLoad.LoadGameObject(PlayerKey.party_Particle_Caidai, transform);
-                CCSound.Play(GameAudioType.Party_Caidai);
+                PlayItem(PlayerKey.party_Particle_Caidai, GameAudioType.Party_Caidai);
+                break;
+            case GameItemID.Party_Bubble:
+                PlayItem(PlayerKey.party_Particle_Bubble, GameAudioType.Party_Bubble);
+                break;
+            case GameItemID.Party_Star:
+                PlayItem(PlayerKey.party_Particle_Star, GameAudioType.Party_Star);
+                break;
+            case GameItemID.Party_Fangk:
+                PlayItem(PlayerKey.party_Particle_Fangk, GameAudioType.Party_Fangk);
                 break;
         }
         if (PartySceneManager.Instance != null)
@@ -55,12 +61,9 @@ public class PartyPlayControl : GameView
         }
     }
 
-    private IEnumerator RingBell()
+    private void PlayItem(string particle, GameAudioType sound)
     {
-        m_BellRinging = true;
-        OnPlayBell(true);
-        yield return new WaitForSeconds(BellTime);
-        OnPlayBell(false);
-        m_BellRinging = false;
+        CCLoad.LoadGameObject(particle, transform);
+        CCSound.Play(sound);
     }
 }

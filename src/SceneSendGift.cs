@@ -32,6 +32,8 @@ public class SceneSendGift : GameView {
 		temp_view.GetComponent<Canvas> ().worldCamera = mCamera;
 
 		CCSound.Play ("1.12");
+		// The gift of the finished scene waits for the map's gift car.
+		HomeData.Instance.AddGift (TabTale.Zenmenia.GameData.Instance.CurSceneID);
 
 		return temp_view;
 	}

@@ -1,5 +1,8 @@
 // Builders for OpenAnim and HomeSelect (the map), issue 4.
+using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
+using TabTale.Zenmenia;
 using static Host.Build;
 
 namespace Host
@@ -8,6 +11,90 @@ namespace Host
     {
         public static void Register()
         {
+            EngineHost.RegisterScene("OpenAnim", OpenAnim);
+            EngineHost.RegisterScene("HomeSelect", HomeSelect);
+        }
+
+        static void OpenAnim()
+        {
+            Scene("OpenAnim", root =>
+            {
+                Scenes.Cameras(root);
+                GameObject canvas = Obj("Canvas_UI", root, "Canvas_UI", typeof(Canvas));
+                GameObject skip = Obj("Go_Next", canvas.transform, typeof(Image), typeof(CCButton), F("m_ButtonID", GameButtonID.Go_Next));
+                Obj("CameraPos", root);
+                Obj("CameraTar", root).transform.position = new Vector3(0, 0, 5);
+                Obj("CameraAnim", root, typeof(Animation));
+                Obj("GirlAnim", root, typeof(Animation));
+                Obj("DoorAnim", root, typeof(Animation));
+                Add(root.gameObject, typeof(GameOpenAnimSceneManager),
+                    F("m_CameraAnim", root.Find("CameraAnim").GetComponent<Animation>()),
+                    F("m_GirlAnim", root.Find("GirlAnim").GetComponent<Animation>()),
+                    F("m_DoorAnim", root.Find("DoorAnim").GetComponent<Animation>()),
+                    F("m_CameraPos", root.Find("CameraPos")), F("m_CameraTar", root.Find("CameraTar")),
+                    F("m_SkipBtn", skip));
+            });
+        }
+
+        /// <summary>
+        /// The map: a house per pet, each with two scene tiles (Party's entry is MapPartyView,
+        /// under its tile's lock). A tile's button is named after its scene; its lock covers it.
+        /// </summary>
+        static void HomeSelect()
+        {
+            Scene("HomeSelect", root =>
+            {
+                Scenes.Cameras(root);
+                Transform canvas = Obj("Canvas_UI", root, "Canvas_UI", typeof(Canvas)).transform;
+                Transform map = Obj("Map", canvas).transform;
+                map.position = new Vector3(512, 384, 0);
+                GameSceneID[] scenes = { GameSceneID.Home, GameSceneID.HomePlay, GameSceneID.Clinic, GameSceneID.Spa,
+                    GameSceneID.Feed, GameSceneID.Dress, GameSceneID.Singroom, GameSceneID.Party };
+                List<Transform> homes = new List<Transform>();
+                for (int i = 0; i < scenes.Length; i++)
+                {
+                    if (i % 2 == 0)
+                        homes.Add(Obj("House_" + (i / 2 + 1), map).transform);
+                    Vector3 pos = new Vector3(128 + 256 * (i / 2), i % 2 == 0 ? 576 : 192, 0);
+                    Tile(homes[i / 2], scenes[i], (GameCharacterID)(i / 2 + 1), pos);
+                }
+                Transform sign = Obj("SelectedSign", map).transform;
+                Transform car = Obj("GiftCar", canvas, typeof(RectTransform)).transform;
+                car.position = new Vector3(512, 700, 0);
+                GameObject gift = Obj("Gift", car, typeof(Image));
+                gift.SetActive(false);
+                Add(car.gameObject, typeof(MapGiftCarView), F("m_Car", Obj("Car", car).transform), F("m_Gift", gift.transform),
+                    F("m_MoveSpeed", 500f), F("homes", homes));
+                GameObject more = Obj("More_Apps", canvas, typeof(Image), typeof(MoreAppFlurry), typeof(Button));
+                more.GetComponent<Button>().onClick.AddListener(more.GetComponent<MoreAppFlurry>().OnClick);
+                Add(root.gameObject, typeof(GameMapSelectManager), F("SelectedSign", sign), F("MoveTrans", map));
+            });
+        }
+
+        static void Tile(Transform house, GameSceneID scene, GameCharacterID pet, Vector3 pos)
+        {
+            if (scene == GameSceneID.Party)
+            {
+                GameObject view = Obj("PartyView", house, typeof(Image));
+                Obj("Map_Party", view.transform, typeof(Image), typeof(CCButton), F("m_ButtonID", GameButtonID.Map_Party)).transform.position = pos;
+                Add(view, typeof(MapPartyView), F("m_Backgroud", view.GetComponent<Image>()),
+                    F("m_TimeBackgroud", Obj("PartyTime", view.transform, typeof(Image)).GetComponent<Image>()), F("m_Collider", Obj("PartyBlock", view.transform)));
+            }
+            Transform tile = Obj("Tile_" + scene, house).transform;
+            tile.position = pos;
+            if (scene != GameSceneID.Party)
+                Obj(scene.ToString(), tile, typeof(Image), typeof(CCButton), F("m_ButtonID", GameButtonID.Map_EnterHome));
+            GameObject lockCover = Obj(scene + "_Lock", tile, typeof(RectTransform), typeof(Image));
+            GameObject countDown = null;
+            if (scene == GameSceneID.Party)
+            {
+                countDown = Obj("CountDown", tile, typeof(Text));
+                Add(countDown, typeof(DailySendCountDown), F("m_CountDownText", countDown.GetComponent<Text>()));
+            }
+            Add(tile.gameObject, typeof(MapCharacterView), F("m_Backgroud", Obj("Background", tile, typeof(Image)).GetComponent<Image>()),
+                F("m_Collider", lockCover), F("m_CharacterParent", Obj("Pet", tile).transform), F("m_CharacterID", pet),
+                F("m_SceneID", scene), F("m_CountDownObj", countDown),
+                F("m_StopPos", Obj("StopPos", tile).transform), F("m_TopPos", Obj("TopPos", tile).transform));
         }
     }
 }

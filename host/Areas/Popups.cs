@@ -1,5 +1,7 @@
 // Builders for the popup and store prefabs, issue 5.
 using UnityEngine;
+using UnityEngine.UI;
+using TabTale;
 using static Host.Build;
 
 namespace Host
@@ -8,6 +10,94 @@ namespace Host
     {
         public static void Register()
         {
+            EngineHost.RegisterPrefab("DailyGiftCard", DailyGiftCard);
+            EngineHost.RegisterPrefab("RateUsPopup", RateUsPopup);
+            EngineHost.RegisterPrefab("Panel_SceneLock", SceneLock);
+            EngineHost.RegisterPrefab("Panel_MiniStore", MiniStore);
+            EngineHost.RegisterPrefab("Panel_MainStore", MainStore);
+            EngineHost.RegisterPrefab("ItemButtonState", ItemButtonState);
+        }
+
+        static GameObject Button(GameButtonID id, Transform parent)
+        {
+            return Obj(id.ToString(), parent, typeof(CCButton), F("m_ButtonID", id));
+        }
+
+        static GameObject DailyGiftCard()
+        {
+            GameObject card = Obj("DailyGiftCard", null);
+            GameObject go = Button(GameButtonID.Popup_Sure, card.transform);
+            GameObject later = Button(GameButtonID.Popup_Close, card.transform);
+            return Add(card, typeof(DailyGiftPopupView), F("m_LaterBtn", later), F("m_GoBtn", go));
+        }
+
+        static GameObject RateUsPopup()
+        {
+            GameObject popup = Obj("RateUsPopup", null);
+            Button(GameButtonID.Popup_Sure, popup.transform);
+            Button(GameButtonID.Popup_Close, popup.transform);
+            GameObject ask = Button(GameButtonID.RateUs_Ask, popup.transform);
+            GameObject askTrue = Obj("AskTrue", ask.transform);
+            GameObject askFalse = Obj("AskFalse", ask.transform);
+            return Add(popup, typeof(RateUsPopupView), F("m_AskTrue", askTrue), F("m_AskFalse", askFalse));
+        }
+
+        static GameObject SceneLock()
+        {
+            GameObject popup = Obj("Panel_SceneLock", null);
+            Button(GameButtonID.Store_Ministore, popup.transform);
+            GameObject back = Button(GameButtonID.Scene_Back, popup.transform);
+            GameObject countDown = Obj("CountDown", popup.transform);
+            Obj("Time", countDown.transform, typeof(Text));
+            return Add(popup, typeof(SceneLockManager), F("m_BackButton", back.GetComponent<CCButton>()), F("m_TimeCountDown", countDown));
+        }
+
+        /// <summary>
+        /// A store popup: a button (with its price text) per product, and Popup_Close.
+        /// </summary>
+        static GameObject Store(string name, params GameProductID[] products)
+        {
+            GameObject store = Obj(name, null);
+            foreach (GameProductID id in products)
+            {
+                GameObject product = Obj("Product_" + id, store.transform);
+                Text price = Obj("Price", product.transform, typeof(Text)).GetComponent<Text>();
+                // Only the remove-ads button has a name label (UpdatePrice moves it when owned).
+                Text label = id == GameProductID.NoAds ? Obj("Name", product.transform, typeof(Text)).GetComponent<Text>() : null;
+                Add(product, typeof(StoreItemButton), F("m_StoreItemID", id), F("price", price), F("Name", label));
+            }
+            Button(GameButtonID.Popup_Close, store.transform);
+            return store;
+        }
+
+        static GameObject MiniStore()
+        {
+            GameObject store = Store("Panel_MiniStore", GameProductID.FullVersion);
+            Button(GameButtonID.Store_Gostore, store.transform);
+            return Add(store, typeof(MiniStoreManager));
+        }
+
+        /// <summary>
+        /// The main store: every product, restore (m_RestoreBtn is left unset, so the button stays
+        /// shown), the test-mode tools and the bottom-left anchor it grows from on the map.
+        /// </summary>
+        static GameObject MainStore()
+        {
+            GameObject store = Store("Panel_MainStore", GameProductID.FullVersion, GameProductID.NoAds,
+                GameProductID.AllItems, GameProductID.Spa, GameProductID.Clinic, GameProductID.Sing, GameProductID.Party);
+            Add(Button(GameButtonID.Store_Restore, store.transform), typeof(RestoreButtonView));
+            Button(GameButtonID.Store_God, store.transform);
+            Button(GameButtonID.Store_Reset, store.transform);
+            GameObject anchor = Obj("PosLeftBottom", store.transform);
+            return Add(store, typeof(MainStoreManager), F("m_PosLeftBottom", anchor));
+        }
+
+        static GameObject ItemButtonState()
+        {
+            GameObject state = Obj("ItemButtonState", null);
+            GameObject free = Obj("Free", state.transform);
+            GameObject locked = Obj("Lock", state.transform);
+            return Add(state, typeof(ButtonStateControl), F("m_FreeObj", free), F("m_LockObj", locked));
         }
     }
 }

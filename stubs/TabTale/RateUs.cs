@@ -9,12 +9,15 @@ namespace TabTale
 	{
 	}
 
+	/// <summary>
+	/// Rate and Close are the game popup's names for Accepted and Rejected.
+	/// </summary>
 	public enum RateUsDialogResult
 	{
 		Accepted,
 		Rejected,
-		Rate,
-		Close
+		Rate = Accepted,
+		Close = Rejected
 	}
 
 	/// <summary>

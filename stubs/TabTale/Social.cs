@@ -42,6 +42,7 @@ namespace TabTale
 		public void SetEmail(string email)
 		{
 			m_Email = email;
+			Debug.Log("[social] e-mail " + m_Email);
 		}
 	}
 }

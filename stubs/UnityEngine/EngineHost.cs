@@ -53,6 +53,7 @@ namespace UnityEngine
             Resources.Reset();
             PlayerPrefs.Forget();
             Input.Clear();
+            Microphone.SetSamples(null);
         }
 
         public static IEnumerable<GameObject> SceneRoots()

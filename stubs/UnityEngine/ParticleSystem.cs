@@ -6,8 +6,8 @@ namespace UnityEngine
         private bool m_Playing;
         private float m_PlayTime;
 
-        public bool isPlaying { get { return m_Playing; } }
-        public bool isStopped { get { return !m_Playing; } }
+        public bool isPlaying { get { return IsAlive(); } }
+        public bool isStopped { get { return !IsAlive(); } }
 
         public void Play()
         {

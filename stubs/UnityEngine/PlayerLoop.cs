@@ -443,6 +443,7 @@ namespace UnityEngine
                 RunMessage("Update");
                 RunCoroutines(false);
                 RunMessage("LateUpdate");
+                Contacts.Step();
                 RunInvokes();
                 s_EndOfFramePhase = true;
                 RunCoroutines(true);
@@ -471,6 +472,7 @@ namespace UnityEngine
             s_Coroutines.Clear();
             s_Invokes.Clear();
             s_PendingDestroy.Clear();
+            Contacts.Reset();
             s_Scenes.Clear();
             s_DeferDepth = 0;
             s_AssetDepth = 0;

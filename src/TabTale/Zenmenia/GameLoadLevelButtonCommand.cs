@@ -45,6 +45,9 @@ namespace TabTale.Zenmenia
 
 		[Inject]
 		public SoundManager soundManager { get; set; }
+
+		[Inject]
+		public SceneProcessSaveSignal processSaveSignal { get; set; }
 		
 		private string targetSceneName;
 		private string targetSceneTransitionResName = "UI Scene Transition";
@@ -59,6 +62,9 @@ namespace TabTale.Zenmenia
 			Retain ();
 			delaySignal.AddListener(OnFinishedLoadSignalEvent);
 			interstitialAdResultSignal.AddListener(OnInterstitialAdResutl);
+
+			// The scene being left saves its progress bar (or clears it once complete) for the next visit.
+			processSaveSignal.Dispatch();
 
 			// The previous scene must be saved before the current one is overwritten.
 			mData.lastSceneId = mData.CurSceneID;

@@ -147,6 +147,8 @@ namespace TabTale.Zenmenia
             yield return new WaitForSeconds(time);
 
             m_MainCtrl.SetTouchEnable(true);
+            // The gift has reached the pet's home: it waits in the room's bar.
+            HomeData.Instance.SendGift(GameData.CurCharaterID);
             mGiftCarEndSignal.Dispatch(GameData.CurCharaterID);
         }
 
