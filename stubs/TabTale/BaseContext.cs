@@ -40,6 +40,7 @@ namespace TabTale
 			injectionBinder.Bind<ISocialService>().To<SocialService>().ToSingleton();
 			injectionBinder.Bind<ISyncService>().To<SyncService>().ToSingleton();
 			injectionBinder.Bind<SocialStateModel>().ToSingleton();
+			injectionBinder.Bind<ILocalNotificationService>().To<LocalNotificationService>().ToSingleton();
 
 			// Made now so it hears RequestRewardedAdsSignal from the first request on.
 			injectionBinder.GetInstance<IRewardedAds>();

@@ -51,15 +51,14 @@ namespace Program.Tests
             try
             {
                 CultureInfo.CurrentUICulture = new CultureInfo("ja-JP");
-                new Play().Do("wait 1");
+                Play play = new Play().Do("wait 1");
                 Assert.Equal("language_ja", GameLocalization.language);
                 Assert.True(GameLocalization.localizationHasBeenSet);
 
-                // The notification command retains itself and is never released.
-                object binder = ((MVCSContext)Context.firstContext).commandBinder;
-                List<ICommand> retained = (List<ICommand>)binder.GetType()
-                    .GetField("m_Retained", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(binder);
-                Assert.Contains(retained, c => c is RequestGeneralLocalNotificationCommand);
+                // Old notifications are cancelled before the general ones are registered.
+                int cancel = play.Lines.IndexOf("[notification] cancel all");
+                Assert.True(0 <= cancel && cancel < play.Lines.IndexOf("[notification] register general"));
+                Assert.True(play.Printed("[notification] init, cancel old ones: True"));
 
                 CultureInfo.CurrentUICulture = new CultureInfo("fr-FR");
                 new Play().Do("wait 1");

@@ -257,7 +257,7 @@ namespace Program.Tests
         public void AGiftBoxOpensOnTheThirdTapAndItsItemJoinsTheBar()
         {
             Play play = Room().Do("click Prompt_Bubble", "wait 1", "drag PlayItem player(Clone)");
-            while (Find("GiftBox") == null)
+            for (int i = 0; i < 100 && Find("GiftBox") == null; i++)
                 play.Do("wait 0.1");
             Assert.Contains("Home_01_Rocker", Record.GetString("HomeData_Button"));
 
@@ -288,7 +288,6 @@ namespace Program.Tests
             Assert.NotNull(Find("Gift"));
 
             play.Do("click Prompt_Bubble", "wait 1");
-            File.WriteAllLines("/tmp/home-all.txt", play.Lines);
             Assert.True(play.Printed("[ad] rewarded video home_RV_RequestKey"));
             Assert.NotNull(Find("GiftBox"));
         }
@@ -317,7 +316,8 @@ namespace Program.Tests
             Assert.Equal(GameCharacterID.Character_2, GameData.CurCharaterID);
             Assert.Equal(GameCharacterID.Character_2, Pet.CharacterID);
             int outAt = play.Lines.FindIndex(l => l.Contains(": home_out"));
-            Assert.True(outAt >= 0 && play.Lines.FindIndex(outAt, l => l.Contains(": party_01_prepare")) < play.Lines.FindIndex(l => l.Contains(": home_in")));
+            int prepareAt = play.Lines.FindIndex(l => l.Contains(": party_01_prepare"));
+            Assert.True(0 <= outAt && outAt < prepareAt && prepareAt < play.Lines.FindIndex(l => l.Contains(": home_in")));
         }
 
         [Fact]
@@ -325,7 +325,7 @@ namespace Program.Tests
         {
             Play play = Room();
             GameObject guide = null;
-            while (guide == null)
+            for (int i = 0; i < 400 && guide == null; i++)
             {
                 play.Do("wait 0.1");
                 foreach (string pet in new[] { "Character_2", "Character_3", "Character_4" })

@@ -6,6 +6,9 @@ namespace TabTale.Zenmenia
 {
 	public class RequestGeneralLocalNotificationCommand : Command 
 	{
+		[Inject]
+		public ILocalNotificationService notificationService { get; set; }
+
 		public override void Execute()
 		{
 			Retain();
@@ -18,13 +21,19 @@ namespace TabTale.Zenmenia
 		}
 		
 		public void RegisterNotification()
-		{}
+		{
+			notificationService.RegisterGeneralNotifications();
+		}
 		
 		public void InitLocalNotifications(bool pCancelAllOldOnes)
-		{}
+		{
+			notificationService.Init(pCancelAllOldOnes);
+			Release();
+		}
 
 		public void CleanLocalNotifications()
 		{
+			notificationService.CancelAllNotifications();
 		}
 	}
 	
