@@ -63,6 +63,15 @@ namespace Host
             ui.transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f, -100);
         }
 
+        /// <summary>
+        /// An activity's way back to the map.
+        /// </summary>
+        public static void BackButton(Transform canvas)
+        {
+            Obj("Scene_Back", canvas, typeof(Image), typeof(GameLoadSceneButton),
+                F("m_ButtonID", GameButtonID.Scene_Back), F("m_SceneID", GameSceneID.Map));
+        }
+
         static void Bare(string name)
         {
             Scene(name, Cameras);

@@ -49,6 +49,7 @@ namespace Host
                 ClinicArea.ProcessBar(root.Find("UICamera"));
                 GameObject canvas = Obj("Canvas_UI", root, "Canvas_UI", typeof(Canvas));
 
+                Scenes.BackButton(canvas.transform);
                 GameObject ui = Obj("DressUI", canvas.transform);
                 GameObject scroll = Obj("ItemScroll", ui.transform, typeof(CCScrollControl), typeof(ScrollRect));
                 Obj("Grid", scroll.transform, typeof(RectTransform), typeof(GridLayoutGroup));
@@ -83,6 +84,7 @@ namespace Host
                 ClinicArea.ProcessBar(root.Find("UICamera"));
                 Obj("TV", root, typeof(MediaPlayerCtrl));
                 GameObject canvas = Obj("Canvas_UI", root, "Canvas_UI", typeof(Canvas));
+                Scenes.BackButton(canvas.transform);
                 GameObject scroll = Obj("Toys", canvas.transform, typeof(CCScrollControl));
                 GameObject grid = Obj("Grid", scroll.transform, typeof(GridLayoutGroup));
                 GameItemID[] toys =

@@ -27,7 +27,7 @@ namespace Host
             Scene("Sing", root =>
             {
                 Scenes.Cameras(root);
-                Obj("Canvas_UI", root, "Canvas_UI", typeof(Canvas));
+                Scenes.BackButton(Obj("Canvas_UI", root, "Canvas_UI", typeof(Canvas)).transform);
                 GameObject bar = Obj("VolumeEffectController", root);
                 VolumeEffect[] lights = new VolumeEffect[VolumeLights];
                 for (int i = 0; i < VolumeLights; i++)
@@ -58,6 +58,7 @@ namespace Host
                     F("m_audio", Obj("party_audio_01", build.transform)), F("m_light", Obj("party_light_01", build.transform)));
                 GameObject canvas = Obj("Canvas_UI", root, "Canvas_UI", typeof(Canvas));
 
+                Scenes.BackButton(canvas.transform);
                 GameObject ui = Obj("PartyUI", canvas.transform);
                 GameObject scroll = Obj("ItemScroll", ui.transform, typeof(CCScrollControl), F("m_Vertical", true), typeof(ScrollRect));
                 Obj("Grid", scroll.transform, typeof(RectTransform), typeof(GridLayoutGroup));
