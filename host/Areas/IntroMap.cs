@@ -84,7 +84,11 @@ namespace Host
             tile.position = pos;
             if (scene != GameSceneID.Party)
                 Obj(scene.ToString(), tile, typeof(Image), typeof(CCButton), F("m_ButtonID", GameButtonID.Map_EnterHome));
-            GameObject lockCover = Obj(scene + "_Lock", tile, typeof(RectTransform), typeof(Image));
+            // Party's lock waits out its timer over the tile; a paid activity's lock is a marker, so
+            // the activity is entered and shows its lock popup there.
+            GameObject lockCover = scene == GameSceneID.Party
+                ? Obj(scene + "_Lock", tile, typeof(RectTransform), typeof(Image))
+                : Obj(scene + "_Lock", tile, typeof(BoxCollider));
             GameObject countDown = null;
             if (scene == GameSceneID.Party)
             {

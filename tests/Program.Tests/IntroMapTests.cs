@@ -184,14 +184,13 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void LockedTilesRefuseEntryAndPartyOpensWhenItsCountdownEnds()
+        public void TheLockedPartyTileRefusesEntryAndOpensWhenItsCountdownEnds()
         {
             Play play = new Play().Do("wait 1");
             GameData.Instance.SetDailyPresentStartTime();
             GameMainController.EnterScene(GameSceneID.Map);
-            play.Do("wait 3", "click Clinic", "click Map_Party", "wait 2");
+            play.Do("wait 3", "click Map_Party", "wait 2");
 
-            Assert.True(play.Printed("[host] Clinic is covered by Clinic_Lock"));
             Assert.True(play.Printed("[host] Map_Party is covered by Party_Lock"));
             Assert.Equal("HomeSelect", Application.loadedLevelName);
             Assert.Matches("^05:5[89]:[0-5][0-9]$", HostGame.Find("CountDown").GetComponent<Text>().text);
