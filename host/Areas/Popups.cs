@@ -23,9 +23,21 @@ namespace Host
             return Obj(id.ToString(), parent, typeof(CCButton), F("m_ButtonID", id));
         }
 
+        /// <summary>
+        /// A popup's root: a full-screen image, so the popup takes every touch over the scene.
+        /// </summary>
+        static GameObject Popup(string name)
+        {
+            GameObject popup = Obj(name, null, typeof(RectTransform), typeof(Image));
+            RectTransform rect = popup.GetComponent<RectTransform>();
+            rect.pivot = Vector2.zero;
+            rect.sizeDelta = new Vector2(Screen.width, Screen.height);
+            return popup;
+        }
+
         static GameObject DailyGiftCard()
         {
-            GameObject card = Obj("DailyGiftCard", null);
+            GameObject card = Popup("DailyGiftCard");
             GameObject go = Button(GameButtonID.Popup_Sure, card.transform);
             GameObject later = Button(GameButtonID.Popup_Close, card.transform);
             return Add(card, typeof(DailyGiftPopupView), F("m_LaterBtn", later), F("m_GoBtn", go));
@@ -33,7 +45,7 @@ namespace Host
 
         static GameObject RateUsPopup()
         {
-            GameObject popup = Obj("RateUsPopup", null);
+            GameObject popup = Popup("RateUsPopup");
             Button(GameButtonID.Popup_Sure, popup.transform);
             Button(GameButtonID.Popup_Close, popup.transform);
             GameObject ask = Button(GameButtonID.RateUs_Ask, popup.transform);
@@ -44,7 +56,7 @@ namespace Host
 
         static GameObject SceneLock()
         {
-            GameObject popup = Obj("Panel_SceneLock", null);
+            GameObject popup = Popup("Panel_SceneLock");
             Button(GameButtonID.Store_Ministore, popup.transform);
             GameObject back = Button(GameButtonID.Scene_Back, popup.transform);
             GameObject countDown = Obj("CountDown", popup.transform);
@@ -57,7 +69,7 @@ namespace Host
         /// </summary>
         static GameObject Store(string name, params GameProductID[] products)
         {
-            GameObject store = Obj(name, null);
+            GameObject store = Popup(name);
             foreach (GameProductID id in products)
             {
                 GameObject product = Obj("Product_" + id, store.transform);

@@ -17,7 +17,11 @@ namespace Program.Tests
         {
             Play play = new Play(data).Do("wait 1");
             GameMainController.EnterScene(GameSceneID.Map);
-            return play.Do("wait 3");
+            play.Do("wait 3");
+            // The daily card covers the map on the first visit: back closes it.
+            if (Active("DailyGiftCard(Clone)"))
+                play.Do("back", "wait 1");
+            return play;
         }
 
         static bool Active(string name)

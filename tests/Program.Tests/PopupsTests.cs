@@ -182,9 +182,19 @@ namespace Program.Tests
             play.Do("click Popup_Close", "wait 3");
             Assert.NotNull(HostGame.Find("Panel_SceneLock(Clone)"));
             Assert.Null(HostGame.Find("Panel_MiniStore(Clone)"));
-            play.Do("click Scene_Back", "wait 3");
+            // The second Scene_Back is the popup's, over the scene's own.
+            play.Do("click Scene_Back 2", "wait 3");
             Assert.True(play.Printed("[scene] HomeSelect"));
             Assert.Equal(GameSceneID.Map, GameData.Instance.CurSceneID);
+        }
+
+        [Fact]
+        public void TheLockedActivityTakesNoTouchUnderItsPopups()
+        {
+            Play play = Visit(NewGame(), GameSceneID.Clinic).Do("drag Clinic_Temp player(Clone)", "wait 8");
+
+            Assert.True(play.Printed("[host] Clinic_Temp is covered by Panel_MiniStore(Clone)"));
+            Assert.False(GameData.Instance.GetCurSceneItemFinish(GameItemID.Clinic_Temp));
         }
 
         [Fact]
