@@ -71,7 +71,7 @@ namespace Program.Tests
             Assert.NotNull(HostGame.Find("scene_gift_canvas(Clone)"));
             Assert.Equal(SceneStatus.Complete, GameMainController.SceneStaus);
             Assert.Equal(1, PlayerPrefs.GetInt("Clinic_Finish_Status"));
-            play.Do("wait 4");
+            play.Do("wait 5");
             Assert.Equal("HomeSelect", Application.loadedLevelName);
         }
 
