@@ -21,14 +21,6 @@ namespace Program.Tests
             get { return ((CrossContext)Context.firstContext).injectionBinder; }
         }
 
-        /// <summary>
-        /// A new launch is a new process: the room data is read again from the record.
-        /// </summary>
-        static void NewLaunch()
-        {
-            typeof(HomeData).GetField("mInstance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        }
-
         [Fact]
         public void SoundButtonMutesAndUnmutesEveryLayer()
         {
@@ -94,7 +86,6 @@ namespace Program.Tests
             GameData.Instance.SetDailyPresentStartTime();
             first.Quit();
 
-            NewLaunch();
             new Play(first.Data).Do("wait 1");
 
             Assert.Equal(2, GameData.Instance.GetItemCount("Feed_001"));
@@ -162,7 +153,6 @@ namespace Program.Tests
         [Fact]
         public void DebugAidsToggleThePanelReplayTheGiftCarAndAddStars()
         {
-            NewLaunch();
             Play play = new Play().Do("wait 1", "click DebugButton");
             Assert.NotNull(HostGame.Find("DebugPanel"));
             play.Do("click DebugButton");

@@ -16,8 +16,6 @@ namespace Program.Tests
         static Play Clinic(bool bought = true, params GameItemID[] finished)
         {
             Play play = new Play();
-            // GameData is one per process: the clinic starts as a fresh run would find it.
-            GameData.Instance.ClearSceneProcessData();
             foreach (GameItemID id in finished)
                 GameData.Instance.GetSceneProcessData(GameSceneID.Clinic).AddItem(id);
             if (bought)
@@ -51,7 +49,6 @@ namespace Program.Tests
         public void ToolStarsFillTheBarAndAFullBarSendsTheGiftThenTheMap()
         {
             Play play = new Play();
-            GameData.Instance.ClearSceneProcessData();
             Buy();
             play.Do("wait 1", "click Scene_Back", "wait 5", "click Clinic", "wait 4");
             Assert.True(play.Printed("[scene] Clinic"));

@@ -14,26 +14,11 @@ namespace Program.Tests
     /// left of the middle is a world x above 0. On the floor row y 538: x 300 is world x 2.6, x 724
     /// is -2.6; the pet stands in the middle, the bar below y 150.
     /// </summary>
-    public class HomeTests : IDisposable
+    public class HomeTests
     {
         const string Left = "300,538";
         const string Right = "724,538";
         const string Bar = "700,60";
-
-        /// <summary>
-        /// The room's data (the bar, the pets, the current pet) live in static stores, which a new
-        /// process starts afresh: each test starts and ends with them forgotten.
-        /// </summary>
-        static void Forget()
-        {
-            typeof(HomeData).GetField("mInstance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-            typeof(GameData).GetField("_this", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        }
-
-        public void Dispose()
-        {
-            Forget();
-        }
 
         /// <summary>
         /// A game played from the cover page through the map into the room; the bar is given the
@@ -41,7 +26,6 @@ namespace Program.Tests
         /// </summary>
         static Play Room(string data = null, params object[] gifts)
         {
-            Forget();
             Play play = new Play(data).Do("wait 1", "click Scene_Back", "wait 10");
             foreach (object gift in gifts)
             {

@@ -11,15 +11,9 @@ namespace Program.Tests
 {
     public class SpaFeedTests
     {
-        /// <summary>
-        /// A new game, with what a new process holds in memory: no scene progress, the first pet.
-        /// </summary>
         static Play Start()
         {
-            Play play = new Play().Do("wait 1");
-            GameData.Instance.ClearSceneProcessData();
-            GameData.CurCharaterID = GameCharacterID.Character_1;
-            return play;
+            return new Play().Do("wait 1");
         }
 
         /// <summary>
