@@ -42,9 +42,12 @@ namespace TabTale
 			return false;
 		}
 
+		/// <summary>
+		/// No store is reached, so no price is known: the button keeps its label.
+		/// </summary>
 		public string GetLocalizedPriceString(string iapConfigId)
 		{
-			return "$1.99";
+			return string.Empty;
 		}
 
 		/// <summary>

@@ -1,21 +1,12 @@
-// Stand-in for the publisher SDK's inventory model (item quantities, kept in PlayerPrefs as JSON).
+// Stand-in for the publisher SDK's inventory model (item quantities). Billing never sells, so the
+// quantities live in memory only: no saved file can make a product owned.
 namespace TabTale
 {
 	using System.Collections.Generic;
-	using System.Text.Json;
-	using UnityEngine;
 
 	public class InventoryStateModel
 	{
-		const string PrefsKey = "sdk_inventory";
-
-		Dictionary<string, int> m_Quantities;
-
-		public InventoryStateModel()
-		{
-			string json = PlayerPrefs.GetString(PrefsKey, "");
-			m_Quantities = json == "" ? new Dictionary<string, int>() : JsonSerializer.Deserialize<Dictionary<string, int>>(json);
-		}
+		Dictionary<string, int> m_Quantities = new Dictionary<string, int>();
 
 		public int GetQuantity(string itemId)
 		{
@@ -26,8 +17,6 @@ namespace TabTale
 		public void SetQuantity(string itemId, int quantity)
 		{
 			m_Quantities[itemId] = quantity;
-			PlayerPrefs.SetString(PrefsKey, JsonSerializer.Serialize(m_Quantities));
-			PlayerPrefs.Save();
 		}
 	}
 }

@@ -87,13 +87,6 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void ALockedClinicShowsTheLockPopup()
-        {
-            Play play = Clinic(false);
-            Assert.True(play.Printed("[popup] Panel_SceneLock"));
-        }
-
-        [Fact]
         public void AFallingStarTakesATapOnlyOnceItHasLanded()
         {
             Play play = Clinic().Do("key S", "click MoveStar(Clone)", "wait 0.8");

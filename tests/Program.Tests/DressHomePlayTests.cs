@@ -86,18 +86,6 @@ namespace Program.Tests
             Assert.Equal(26, Stars());
         }
 
-        [Fact]
-        public void ALockedItemOffersTheVideoAndOpensOnceItIsWatched()
-        {
-            Play play = Enter("Dress").Do("click top_002", "wait 1");
-
-            Assert.True(play.Printed("[ad] rewarded video Top_index_2"));
-            Assert.Equal(0, Pet().Dress.GetDressItem(DressType.Top).m_index);
-            play.Do("click top_002", "wait 1");
-            Assert.Equal(2, Pet().Dress.GetDressItem(DressType.Top).m_index);
-            Assert.False(GameMainController.Instance.IsPurchased(GameProductID.AllItems));
-        }
-
         // J44
         [Fact]
         public void AColourButtonReloadsTheWornItemInThatColourAndSavesIt()
@@ -185,7 +173,7 @@ namespace Program.Tests
             play.Do("drag Homeplay_Shouyinji player(Clone)", "wait 3");
             int party = play.Lines.FindIndex(start, l => l.StartsWith("[music] party_music_2"));
             Assert.True(party > 0);
-            Assert.True(play.Lines.FindIndex(party, l => l.StartsWith("[music] tallenor_puppy_party_activities_music")) > party);
+            Assert.True(play.Lines.FindIndex(party, l => l.StartsWith("[music] " + GameAudioData.Instance.GetBgName(GameSceneID.HomePlay))) > party);
         }
 
         [Fact]

@@ -122,10 +122,10 @@ namespace Program.Tests
         {
             Play play = OpenMainStore().Do("click Product_Sing");
 
-            Assert.True(play.Printed("[billing] purchase com.zenmenia.puppyparty.singing: cancelled (unpaid)"));
+            Assert.True(play.Printed("[billing] purchase " + StoreData.Instance.GetProductKey(GameProductID.Sing) + ": cancelled (unpaid)"));
             Assert.True(play.Printed("[analytics] Store_Click {Store: MainStore, Item: Sing}"));
             Assert.False(Owned(GameProductID.Sing));
-            Assert.Equal("$1.99", Price(GameProductID.Sing));
+            Assert.NotEqual("Unlocked", Price(GameProductID.Sing));
             play.Do("click Popup_Close", "wait 1");
             Assert.NotNull(HostGame.Find("Panel_SceneLock(Clone)"));
         }
@@ -139,9 +139,9 @@ namespace Program.Tests
             Assert.True(Owned(GameProductID.Sing));
             Assert.False(Owned(GameProductID.FullVersion));
             Assert.Equal("Unlocked", Price(GameProductID.Sing));
-            Assert.Equal("$1.99", Price(GameProductID.Spa));
+            Assert.NotEqual("Unlocked", Price(GameProductID.Spa));
             play.Do("click Product_Sing", "click Popup_Close", "wait 1");
-            Assert.False(play.Printed("[billing] purchase com.zenmenia.puppyparty.singing"));
+            Assert.False(play.Printed("[billing] purchase " + StoreData.Instance.GetProductKey(GameProductID.Sing)));
             Assert.Null(HostGame.Find("Panel_SceneLock(Clone)"));
         }
 

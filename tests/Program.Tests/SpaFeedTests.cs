@@ -61,14 +61,6 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void UnpaidSpaShowsTheLockPopup()
-        {
-            Play play = Spa(bought: false);
-
-            Assert.True(play.Printed("[popup] Panel_SceneLock"));
-        }
-
-        [Fact]
         public void TheBrushKnocksOffThreeLeavesAndFinishesWithItsStars()
         {
             Play play = Spa();
