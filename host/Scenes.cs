@@ -57,10 +57,30 @@ namespace Host
         {
             GameObject main = Obj("Main Camera", root, "MainCamera", typeof(Camera));
             main.transform.position = new Vector3(0, 0, -10);
-            // UI positions are screen pixels (HostGame.ScreenPosition), so the UI camera looks
-            // straight at them: orthographic, half the screen high, centred on the screen.
-            GameObject ui = Obj("UICamera", root, typeof(Camera), F("orthographic", true), F("orthographicSize", Screen.height / 2f));
-            ui.transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f, -100);
+            // The canvases are laid out in pixels at a hundredth of a unit each, as the game's
+            // canvases are, so what moves at so many units a second keeps the game's pace; the UI
+            // camera looks at them from their own rectangle.
+            GameObject ui = Obj("UICamera", root, typeof(Camera), F("orthographic", true), F("orthographicSize", Screen.height / 200f));
+            ui.transform.position = new Vector3(Screen.width / 200f, Screen.height / 200f, -1);
+        }
+
+        /// <summary>
+        /// The scene's UI canvas: its origin at the screen's bottom left, a pixel a hundredth of a unit.
+        /// </summary>
+        public static Transform UICanvas(Transform root)
+        {
+            Transform canvas = Obj("Canvas_UI", root, "Canvas_UI", typeof(Canvas)).transform;
+            canvas.localScale = Vector3.one / 100;
+            return canvas;
+        }
+
+        /// <summary>
+        /// The more-apps button of the cover page and the map.
+        /// </summary>
+        public static void MoreApps(Transform canvas)
+        {
+            GameObject more = Obj("More_Apps", canvas, typeof(Image), typeof(MoreAppFlurry), typeof(Button));
+            more.GetComponent<Button>().onClick.AddListener(more.GetComponent<MoreAppFlurry>().OnClick);
         }
 
         /// <summary>
@@ -82,10 +102,11 @@ namespace Host
             Scene("CoverPage", root =>
             {
                 Cameras(root);
-                GameObject canvas = Obj("Canvas_UI", root, "Canvas_UI", typeof(Canvas));
+                GameObject canvas = UICanvas(root).gameObject;
                 Obj("Scene_Back", canvas.transform, typeof(Image), typeof(GameLoadSceneButton),
                     F("m_ButtonID", GameButtonID.Scene_Back), F("m_SceneID", GameSceneID.OpenAnim), F("EnableBackService", false));
                 Obj("SoundButton", canvas.transform, typeof(Image), typeof(SoundButtonView));
+                MoreApps(canvas.transform);
             }, typeof(GameCoverPageManager));
         }
 

@@ -78,7 +78,7 @@ namespace Host
                 foreach (GameItemID id in new[] { GameItemID.Clinic_Temp, GameItemID.Clinic_Heart, GameItemID.Clinic_Inject, GameItemID.Clinic_Pill })
                     Target(root, id, GameItemChildID.Non, new Vector3(0, 0, 1), PatientSize);
 
-                Transform canvas = Obj("Canvas_UI", root, "Canvas_UI", typeof(Canvas)).transform;
+                Transform canvas = Scenes.UICanvas(root);
                 Button(GameButtonID.Scene_Check, canvas);
                 Button(GameButtonID.Grid_Prev, canvas);
                 Button(GameButtonID.Grid_Next, canvas);

@@ -47,7 +47,7 @@ namespace Host
                 camera.position = new Vector3(-0.31f, 0.5f, 2.41f);
                 camera.rotation = Quaternion.Euler(0, 180, 0);
                 ClinicArea.ProcessBar(root.Find("UICamera"));
-                GameObject canvas = Obj("Canvas_UI", root, "Canvas_UI", typeof(Canvas));
+                GameObject canvas = Scenes.UICanvas(root).gameObject;
 
                 Scenes.BackButton(canvas.transform);
                 GameObject ui = Obj("DressUI", canvas.transform);
@@ -82,8 +82,8 @@ namespace Host
             {
                 Scenes.Cameras(root);
                 ClinicArea.ProcessBar(root.Find("UICamera"));
-                Obj("TV", root, typeof(MediaPlayerCtrl));
-                GameObject canvas = Obj("Canvas_UI", root, "Canvas_UI", typeof(Canvas));
+                Obj("TV", root, typeof(MediaPlayerCtrl), F("m_strFileName", "cocogirl.mp4"), F("m_bLoop", true), F("m_bAutoPlay", true));
+                GameObject canvas = Scenes.UICanvas(root).gameObject;
                 Scenes.BackButton(canvas.transform);
                 GameObject scroll = Obj("Toys", canvas.transform, typeof(CCScrollControl));
                 GameObject grid = Obj("Grid", scroll.transform, typeof(GridLayoutGroup));

@@ -64,15 +64,7 @@ namespace Host
                 Obj("HomeControlGuide", root, typeof(HomeControlGuide));
                 Obj("HomeDragAnimation", root, typeof(Animation), typeof(HomeDragAnimation));
 
-                // The room's canvases are laid out in pixels at a hundredth of a unit each, as
-                // the game's canvases are, so what moves at so many units a second (the wish's
-                // item gliding back into the hand as the hand slides away) keeps its pace; the UI
-                // camera looks at them from their own rectangle.
-                Camera ui = root.Find("UICamera").GetComponent<Camera>();
-                ui.orthographicSize = Screen.height / 200f;
-                ui.transform.position = new Vector3(Screen.width / 200f, Screen.height / 200f, -1);
-                Transform canvas = Obj("Canvas_UI", root, "Canvas_UI", typeof(Canvas)).transform;
-                canvas.localScale = Vector3.one / 100;
+                Transform canvas = Scenes.UICanvas(root);
                 At(Obj("Panel_BottomLeft", canvas), 0, 0);
                 At(Obj("Panel_BottomRight", canvas), 1024, 0);
                 At(Obj("BarEnablePosY", canvas), 512, 150);

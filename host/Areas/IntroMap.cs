@@ -20,7 +20,7 @@ namespace Host
             Scene("OpenAnim", root =>
             {
                 Scenes.Cameras(root);
-                GameObject canvas = Obj("Canvas_UI", root, "Canvas_UI", typeof(Canvas));
+                GameObject canvas = Scenes.UICanvas(root).gameObject;
                 GameObject skip = Obj("Go_Next", canvas.transform, typeof(Image), typeof(CCButton), F("m_ButtonID", GameButtonID.Go_Next));
                 Obj("CameraPos", root);
                 Obj("CameraTar", root).transform.position = new Vector3(0, 0, 5);
@@ -39,15 +39,17 @@ namespace Host
         /// <summary>
         /// The map: a house per pet, each with two scene tiles (Party's entry is MapPartyView,
         /// under its tile's lock). A tile's button is named after its scene; its lock covers it.
+        /// The map sits at local zero under a canvas whose origin is the screen's centre, where
+        /// GameMapSelectManager brings it back from an activity; positions are in pixels from there.
         /// </summary>
         static void HomeSelect()
         {
             Scene("HomeSelect", root =>
             {
                 Scenes.Cameras(root);
-                Transform canvas = Obj("Canvas_UI", root, "Canvas_UI", typeof(Canvas)).transform;
+                Transform canvas = Scenes.UICanvas(root);
+                canvas.localPosition = new Vector3(Screen.width / 200f, Screen.height / 200f, 0);
                 Transform map = Obj("Map", canvas).transform;
-                map.position = new Vector3(512, 384, 0);
                 GameSceneID[] scenes = { GameSceneID.Home, GameSceneID.HomePlay, GameSceneID.Clinic, GameSceneID.Spa,
                     GameSceneID.Feed, GameSceneID.Dress, GameSceneID.Singroom, GameSceneID.Party };
                 List<Transform> homes = new List<Transform>();
@@ -55,18 +57,17 @@ namespace Host
                 {
                     if (i % 2 == 0)
                         homes.Add(Obj("House_" + (i / 2 + 1), map).transform);
-                    Vector3 pos = new Vector3(128 + 256 * (i / 2), i % 2 == 0 ? 576 : 192, 0);
+                    Vector3 pos = new Vector3(-384 + 256 * (i / 2), i % 2 == 0 ? 192 : -192, 0);
                     Tile(homes[i / 2], scenes[i], (GameCharacterID)(i / 2 + 1), pos);
                 }
                 Transform sign = Obj("SelectedSign", map).transform;
                 Transform car = Obj("GiftCar", canvas, typeof(RectTransform)).transform;
-                car.position = new Vector3(512, 700, 0);
+                car.localPosition = new Vector3(0, 316, 0);
                 GameObject gift = Obj("Gift", car, typeof(Image));
                 gift.SetActive(false);
                 Add(car.gameObject, typeof(MapGiftCarView), F("m_Car", Obj("Car", car).transform), F("m_Gift", gift.transform),
-                    F("m_MoveSpeed", 500f), F("homes", homes));
-                GameObject more = Obj("More_Apps", canvas, typeof(Image), typeof(MoreAppFlurry), typeof(Button));
-                more.GetComponent<Button>().onClick.AddListener(more.GetComponent<MoreAppFlurry>().OnClick);
+                    F("m_MoveSpeed", 5f), F("homes", homes));
+                Scenes.MoreApps(canvas);
                 Add(root.gameObject, typeof(GameMapSelectManager), F("SelectedSign", sign), F("MoveTrans", map));
             });
         }
@@ -76,12 +77,12 @@ namespace Host
             if (scene == GameSceneID.Party)
             {
                 GameObject view = Obj("PartyView", house, typeof(Image));
-                Obj("Map_Party", view.transform, typeof(Image), typeof(CCButton), F("m_ButtonID", GameButtonID.Map_Party)).transform.position = pos;
+                Obj("Map_Party", view.transform, typeof(Image), typeof(CCButton), F("m_ButtonID", GameButtonID.Map_Party)).transform.localPosition = pos;
                 Add(view, typeof(MapPartyView), F("m_Backgroud", view.GetComponent<Image>()),
                     F("m_TimeBackgroud", Obj("PartyTime", view.transform, typeof(Image)).GetComponent<Image>()), F("m_Collider", Obj("PartyBlock", view.transform)));
             }
             Transform tile = Obj("Tile_" + scene, house).transform;
-            tile.position = pos;
+            tile.localPosition = pos;
             if (scene != GameSceneID.Party)
                 Obj(scene.ToString(), tile, typeof(Image), typeof(CCButton), F("m_ButtonID", GameButtonID.Map_EnterHome));
             // Party's lock waits out its timer over the tile; a paid activity's lock is a marker, so

@@ -27,7 +27,7 @@ namespace Host
             Scene("Sing", root =>
             {
                 Scenes.Cameras(root);
-                Scenes.BackButton(Obj("Canvas_UI", root, "Canvas_UI", typeof(Canvas)).transform);
+                Scenes.BackButton(Scenes.UICanvas(root));
                 GameObject bar = Obj("VolumeEffectController", root);
                 VolumeEffect[] lights = new VolumeEffect[VolumeLights];
                 for (int i = 0; i < VolumeLights; i++)
@@ -56,7 +56,7 @@ namespace Host
                 Add(build, typeof(PartyBuildControl), F("m_floor", Obj("party_floor_01", build.transform)), F("m_wall", Obj("party_wallpaper_01", build.transform)),
                     F("m_sofa", Obj("party_sofa_01", build.transform)), F("m_balloon", Obj("party_balloon_01", build.transform)),
                     F("m_audio", Obj("party_audio_01", build.transform)), F("m_light", Obj("party_light_01", build.transform)));
-                GameObject canvas = Obj("Canvas_UI", root, "Canvas_UI", typeof(Canvas));
+                GameObject canvas = Scenes.UICanvas(root).gameObject;
 
                 Scenes.BackButton(canvas.transform);
                 GameObject ui = Obj("PartyUI", canvas.transform);

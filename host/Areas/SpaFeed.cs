@@ -42,11 +42,11 @@ namespace Host
                     if (id == GameItemID.spa_towel)
                         area.AddComponent<MeshRenderer>();
                 }
-                GameObject canvas = Obj("Canvas_UI", root, "Canvas_UI", typeof(Canvas));
+                GameObject canvas = Scenes.UICanvas(root).gameObject;
                 Obj("Scene_Back", canvas.transform, typeof(GameLoadSceneButton), F("m_ButtonID", GameButtonID.Scene_Back), F("m_SceneID", GameSceneID.Map));
                 GameObject spots = Obj("Spots", canvas.transform);
                 for (int i = 0; i < 5; i++)
-                    Obj("Spot_" + (i + 1), spots.transform, typeof(BoxCollider), F("size", new Vector3(30, 30, 1))).transform.position = new Vector3(412 + 50 * i, 384, 0);
+                    Obj("Spot_" + (i + 1), spots.transform, typeof(BoxCollider), F("size", new Vector3(30, 30, 1))).transform.localPosition = new Vector3(412 + 50 * i, 384, 0);
                 GameObject popups = Obj("Popups", canvas.transform);
                 Tool(GameItemID.spa_brush, canvas, new Vector3(512, 540, 0), typeof(SpaBrushDragButton));
                 Add(Tool(GameItemID.spa_soap, canvas, new Vector3(512, 300, 0), typeof(SpaSoapDragButton)), typeof(Image), typeof(SpaSoapDragButton),
@@ -69,7 +69,7 @@ namespace Host
         static GameObject Tool(GameItemID id, GameObject canvas, Vector3 pos, System.Type type)
         {
             GameObject tool = Obj(id.ToString(), canvas.transform);
-            tool.transform.position = pos;
+            tool.transform.localPosition = pos;
             return Add(tool, type, F("m_ItemID", id), F("m_TriggerPoint", Obj("TriggerPoint", tool.transform).transform));
         }
 
@@ -94,7 +94,7 @@ namespace Host
             {
                 Scenes.Cameras(root);
                 ClinicArea.ProcessBar(root.Find("UICamera"));
-                GameObject canvas = Obj("Canvas_UI", root, "Canvas_UI", typeof(Canvas));
+                GameObject canvas = Scenes.UICanvas(root).gameObject;
                 Obj("Scene_Back", canvas.transform, typeof(GameLoadSceneButton), F("m_ButtonID", GameButtonID.Scene_Back), F("m_SceneID", GameSceneID.Map));
                 GameObject grid = Obj("Grid", canvas.transform);
                 for (int i = 0; i < 10; i++)

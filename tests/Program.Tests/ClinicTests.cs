@@ -143,12 +143,13 @@ namespace Program.Tests
         [Fact]
         public void TweezersCarryEachThornToThePlateAndAThornLetGoGoesBack()
         {
-            Play play = Clinic().Do("drag Clinic_Clip thron_001", "wait 2");
+            Play play = Clinic().Do("drag Clinic_Clip thron_001", "wait 1");
+            Assert.True(HostGame.Find("Clinic_Clip").transform.localPosition == new Vector3(0, 140, 0));
             Assert.True(play.Printed("[sound] 5.01"));
             Assert.NotNull(HostGame.Find("thron_001"));
             Assert.False(play.Printed("[sound] 5.02"));
 
-            play.Do("drag Clinic_Clip Plate", "wait 9", "drag Clinic_Clip Plate", "wait 9", "drag Clinic_Clip Plate", "wait 1");
+            play.Do("drag Clinic_Clip Plate", "wait 1", "drag Clinic_Clip Plate", "wait 1", "drag Clinic_Clip Plate", "wait 1");
             Assert.True(play.Printed("[anim] player(Clone): hospital_pain01"));
             Assert.True(play.Printed("[anim] player(Clone): hospital_pain02"));
             Assert.True(play.Printed("[sound] 5.02"));

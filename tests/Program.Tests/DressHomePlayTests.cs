@@ -162,6 +162,7 @@ namespace Program.Tests
             Play play = Enter("HomePlay");
             Transform tv = HostGame.Find("TV").transform;
             float home = 10000f;
+            Assert.True(play.Printed("[video] cocogirl.mp4 play"));
 
             Assert.Equal(home, tv.localPosition.x);
             play.Do("drag Homeplay_TV player(Clone)", "wait 0.3");

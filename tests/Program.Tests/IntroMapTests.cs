@@ -112,10 +112,12 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void MoreAppsClicksAreCountedOnTheMap()
+        public void MoreAppsClicksAreCountedOnTheCoverPageAndTheMap()
         {
-            Play play = Map().Do("click More_Apps");
+            Play play = new Play().Do("wait 1", "click More_Apps");
+            Assert.True(play.Printed("[analytics] Cover_Page {Clicks: More_Apps}"));
 
+            play = Map().Do("click More_Apps");
             Assert.True(play.Printed("[analytics] Map {Clicks: More_Apps}"));
         }
 
@@ -140,9 +142,11 @@ namespace Program.Tests
         [Fact]
         public void ATileZoomsInToItsSceneAndTheMapZoomsOutOnReturn()
         {
-            Play play = Map().Do("click Home", "wait 0.5");
+            Play play = Map();
+            Vector2 tile = HostGame.ScreenPosition(HostGame.Find("Tile_Home"));
+            play.Do("click Home", "wait 0.5");
             Transform map = HostGame.Find("Map").transform;
-            Assert.Equal(HostGame.Find("Tile_Home").transform.position, HostGame.Find("SelectedSign").transform.position);
+            Assert.True(HostGame.Find("Tile_Home").transform.position == HostGame.Find("SelectedSign").transform.position);
             Assert.False(GameMainController.Instance.GetTouchEnable());
             Assert.True(map.localScale.x > 1.1f);
 
@@ -157,6 +161,11 @@ namespace Program.Tests
             play.Do("wait 2.5");
             Assert.Equal(1f, map.localScale.x, 3);
             Assert.True(GameMainController.Instance.GetTouchEnable());
+            // Back where it was, on the screen.
+            Vector2 back = HostGame.ScreenPosition(HostGame.Find("Tile_Home"));
+            Assert.Equal(tile.x, back.x, 0);
+            Assert.Equal(tile.y, back.y, 0);
+            Assert.True(tile.x > 0 && tile.x < Screen.width && tile.y > 0 && tile.y < Screen.height);
         }
 
         [Fact]

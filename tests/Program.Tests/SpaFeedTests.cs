@@ -187,7 +187,7 @@ namespace Program.Tests
             play.Do("drag Feed_005 Feed_006", "wait 3");
 
             Assert.Equal(1, Stock("Feed_005"));
-            play.Do("drag Feed_004 player(Clone)", "wait 16", "drag Feed_004 player(Clone)", "wait 2");
+            play.Do("drag Feed_004 player(Clone)", "wait 2", "drag Feed_004 player(Clone)", "wait 2");
 
             Assert.Single(play.Lines, "[anim] player(Clone): feed_03");
             Assert.True(play.Printed("[ad] rewarded video Feed_004"));
@@ -201,7 +201,7 @@ namespace Program.Tests
             foreach (string food in new[] { "Feed_004", "Feed_005", "Feed_006", "Feed_008", "Feed_010" })
                 play.Do("drag " + food + " player(Clone)", "wait 2");
             for (int i = 0; i < 3; i++)
-                play.Do("wait 18", "drag Feed_010 player(Clone)");
+                play.Do("wait 2", "drag Feed_010 player(Clone)");
             play.Do("wait 13");
 
             Assert.Equal(1, SceneCountData.Instance.Get(GameSceneID.Feed));
