@@ -5,7 +5,7 @@ using TabTale;
 /// <summary>
 /// The dance part of the party: its item buttons ring the door bell (each ring turns the camera to
 /// the door, OnPlayBell(true), or back to the dance, OnPlayBell(false)) or play an item's particle
-/// and sound.
+/// and sound. When the controls are in, the pets start dancing.
 /// </summary>
 public class PartyPlayControl : GameView
 {
@@ -26,12 +26,16 @@ public class PartyPlayControl : GameView
     }
 
     /// <summary>
-    /// Brings in the dance controls; ends when they are in place.
+    /// Brings in the dance controls; ends when they are in place and the pets dance.
     /// </summary>
     public IEnumerator StartShow()
     {
         gameObject.SetActive(true);
         yield return new WaitForSeconds(ShowTime);
+        if (PartySceneManager.Instance != null)
+        {
+            PartySceneManager.Instance.GetComponent<PartyCharacterControl>().StartDance();
+        }
     }
 
     private void OnItemClick(GameItemID id)

@@ -143,9 +143,35 @@ namespace Program.Tests
             Assert.True(HostGame.Find("Character_2").transform.Find("Selected").gameObject.activeSelf);
             Assert.True(play.Printed("[analytics] Party_Puppies_Enter {Count: 2}"));
 
-            play.Do("click Character_2", "click Character_1");
+            play.Do("click Character_2", "click Character_1", "wait 2");
             Assert.Equal(0, ActivePets());
             Assert.Null(HostGame.Find("Selected"));
+        }
+
+        [Fact]
+        public void ThePetsKeepTheirIdleClipsUntilTheDanceAndThenEachDancesItsOwn()
+        {
+            Play play = Enter(GameSceneID.Party).Do("wait 2");
+            Assert.DoesNotContain(play.Lines, l => l.Contains("party_dance_"));
+            Assert.Contains(play.Lines, l => l.StartsWith("[anim] player(Clone): standby_") || l.StartsWith("[anim] player(Clone): pose_"));
+
+            play.Do("click Party_Start", "wait 3");
+            Assert.True(play.Lines.Count(l => l == "[anim] player(Clone): party_dance_01") >= 2);
+        }
+
+        [Fact]
+        public void AGuestComesInWithItsClipJoinsTheDanceAndLeavesWithItsClip()
+        {
+            Play play = Enter(GameSceneID.Party).Do("click Party_Start", "wait 1", "click Character_3", "wait 2");
+            int comeIn = play.Lines.IndexOf("[anim] player(Clone): party_doorbell_03_in");
+            Assert.True(comeIn >= 0);
+            Assert.Contains("[anim] player(Clone): party_dance_03", play.Lines.Skip(comeIn));
+
+            play.Do("click Character_3");
+            Assert.Equal("[anim] player(Clone): party_doorbell_03_out", play.Lines.Last(l => l.Contains("party_doorbell_03")));
+            Assert.Equal(2, ActivePets());
+            play.Do("wait 1.5");
+            Assert.Equal(1, ActivePets());
         }
 
         [Fact]
