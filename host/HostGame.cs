@@ -256,7 +256,8 @@ namespace Host
                         hit = t.gameObject;
                 }
             }
-            hit = Find("ScreenMask") ?? hit;
+            // The touch mask and the transition screen cover everything while they are up.
+            hit = Find("ScreenMask") ?? Find("UI Scene Transition(Clone)") ?? hit;
             EventSystem.SetPointerOverUI(hit != null && hit.GetComponentInParent<Canvas>() != null);
             if (hit != go)
                 EngineHost.Print("[host] " + (go != null ? go.name : pos.ToString()) + " is covered by " + hit.name);

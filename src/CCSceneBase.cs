@@ -161,5 +161,6 @@ public class CCSceneBase : GameView, IBackButtonListener
         m_InPlay = false;
         PlayEnd();
         m_CharacterManager.SaveState();
+        m_CharacterManager.LoadState();
     }
 }

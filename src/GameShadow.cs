@@ -51,6 +51,12 @@ public class GameShadow : MonoBehaviour
 
     void LateUpdate()
     {
+        // The shadow goes with the object that casts it.
+        if (m_Target == null)
+        {
+            Destroy(gameObject);
+            return;
+        }
         Follow();
     }
 

@@ -45,6 +45,8 @@ public class HomeButtonGift : CCScrollDragButton
 				m_MainCtrl.gameData.m_SaveCharaterID = GameData.CurCharaterID;
 				m_MainCtrl.gameData.ClearSceneProcessData();
 			}
+			// The gift is used up: its button is gone from the bar next time.
+			HomeData.Instance.RemoveGift(SceneID);
 			GameMainController.EnterScene(SceneID);
 		}
 	}

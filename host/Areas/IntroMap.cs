@@ -41,14 +41,15 @@ namespace Host
         /// under its tile's lock). A tile's button is named after its scene; its lock covers it.
         /// The map sits at local zero under a canvas whose origin is the screen's centre, where
         /// GameMapSelectManager brings it back from an activity; positions are in pixels from there.
+        /// That canvas is nested in Canvas_UI, whose origin stays at the bottom left for the popups.
         /// </summary>
         static void HomeSelect()
         {
             Scene("HomeSelect", root =>
             {
                 Scenes.Cameras(root);
-                Transform canvas = Scenes.UICanvas(root);
-                canvas.localPosition = new Vector3(Screen.width / 200f, Screen.height / 200f, 0);
+                Transform canvas = Obj("Canvas_Map", Scenes.UICanvas(root), typeof(Canvas)).transform;
+                canvas.localPosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
                 Transform map = Obj("Map", canvas).transform;
                 GameSceneID[] scenes = { GameSceneID.Home, GameSceneID.HomePlay, GameSceneID.Clinic, GameSceneID.Spa,
                     GameSceneID.Feed, GameSceneID.Dress, GameSceneID.Singroom, GameSceneID.Party };
@@ -61,7 +62,8 @@ namespace Host
                     Tile(homes[i / 2], scenes[i], (GameCharacterID)(i / 2 + 1), pos);
                 }
                 Transform sign = Obj("SelectedSign", map).transform;
-                Transform car = Obj("GiftCar", canvas, typeof(RectTransform)).transform;
+                // The car runs from edge to edge of its rectangle (MapGiftCarView.Awake).
+                Transform car = Obj("GiftCar", canvas, typeof(RectTransform), F("sizeDelta", new Vector2(Screen.width, 200))).transform;
                 car.localPosition = new Vector3(0, 316, 0);
                 GameObject gift = Obj("Gift", car, typeof(Image));
                 gift.SetActive(false);
@@ -97,9 +99,19 @@ namespace Host
                 Add(countDown, typeof(DailySendCountDown), F("m_CountDownText", countDown.GetComponent<Text>()));
             }
             Add(tile.gameObject, typeof(MapCharacterView), F("m_Backgroud", Obj("Background", tile, typeof(Image)).GetComponent<Image>()),
-                F("m_Collider", lockCover), F("m_CharacterParent", Obj("Pet", tile).transform), F("m_CharacterID", pet),
+                F("m_Collider", lockCover), F("m_CharacterParent", PetParent(tile)), F("m_CharacterID", pet),
                 F("m_SceneID", scene), F("m_CountDownObj", countDown),
                 F("m_StopPos", Obj("StopPos", tile).transform), F("m_TopPos", Obj("TopPos", tile).transform));
+        }
+
+        /// <summary>
+        /// The tile's pet stands in world units on the canvas's hundredth-of-a-unit pixels.
+        /// </summary>
+        static Transform PetParent(Transform tile)
+        {
+            Transform pet = Obj("Pet", tile).transform;
+            pet.localScale = Vector3.one * 100;
+            return pet;
         }
     }
 }

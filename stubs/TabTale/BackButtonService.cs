@@ -1,4 +1,4 @@
-// Stand-in for the publisher SDK's back-button service (a stack of listeners, the newest answers).
+// Stand-in for the publisher SDK's back-button service (a stack of listeners, asked newest first).
 namespace TabTale
 {
 	using System.Collections.Generic;
@@ -30,15 +30,17 @@ namespace TabTale
 		}
 
 		/// <summary>
-		/// The newest listener handles the key; when there is none or it returns false, the default
-		/// action runs.
+		/// The listeners are asked newest first until one handles the key; when none does, the
+		/// default action runs.
 		/// </summary>
 		internal void OnBackKey()
 		{
-			if (m_Listeners.Count == 0 || !m_Listeners[m_Listeners.Count - 1].HandleBackButtonPress())
+			for (int i = m_Listeners.Count - 1; i >= 0; i--)
 			{
-				DefaultBackButtonAction();
+				if (m_Listeners[i].HandleBackButtonPress())
+					return;
 			}
+			DefaultBackButtonAction();
 		}
 	}
 }

@@ -50,7 +50,7 @@ namespace Program.Tests
         {
             Play play = new Play();
             Buy();
-            play.Do("wait 1", "click Scene_Back", "wait 5", "click Clinic", "wait 4");
+            play.Do("wait 1", "click Scene_Back", "wait 6", "click Clinic", "wait 4");
             Assert.True(play.Printed("[scene] Clinic"));
 
             play.Do("drag Clinic_Temp player(Clone)", "wait 12");

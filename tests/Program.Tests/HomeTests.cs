@@ -337,13 +337,16 @@ namespace Program.Tests
         [Fact]
         public void AFinishedActivityLeavesAGiftButtonThatEntersItsScene()
         {
-            Play play = Room().Do("click Scene_Back", "wait 5", "click HomePlay", "wait 5");
+            Play play = Room().Do("click Scene_Back", "wait 6", "back", "wait 1", "click HomePlay", "wait 5");
             for (int i = 0; i < 10; i++)
                 play.Do("key S");
-            play.Do("wait 30", "click Home", "wait 5", "click Home_Button_Gift(Clone)", "wait 5");
-
+            play.Do("wait 30", "click Home", "wait 5");
             Assert.Contains("HomePlay", Record.GetString("HomeData_Gift"));
+
+            play.Do("click Home_Button_Gift(Clone)", "wait 5");
             Assert.Equal(GameSceneID.HomePlay, GameData.Instance.CurSceneID);
+            // Used up: the gift no longer waits in the room's bar.
+            Assert.DoesNotContain("HomePlay", Record.GetString("HomeData_Gift"));
         }
     }
 }

@@ -134,7 +134,10 @@ namespace Program.Tests
             Assert.Equal("HomeSelect", Application.loadedLevelName);
             first.Quit();
 
-            Play second = new Play(first.Data).Do("wait 1", "click Scene_Back", "wait 2", "click Go_Next", "wait 3");
+            // The transition screen takes the touches until it is gone.
+            Play second = new Play(first.Data).Do("wait 1", "click Scene_Back", "wait 0.3", "click Go_Next");
+            Assert.True(second.Printed("[host] Go_Next is covered by UI Scene Transition(Clone)"));
+            second.Do("wait 2", "click Go_Next", "wait 3");
             Assert.True(second.Printed("[analytics] Intro_Animation_Skipped"));
             Assert.Equal("HomeSelect", Application.loadedLevelName);
         }
@@ -187,6 +190,7 @@ namespace Program.Tests
 
             Transform feedPet = HostGame.Find("Tile_Feed").transform.Find("Pet/player(Clone)");
             Assert.Equal(GameCharacterID.Character_3, feedPet.GetComponent<CCCharacterControl>().CharacterID);
+            Assert.Equal(1f, feedPet.lossyScale.x, 3);
             Assert.NotNull(feedPet.Find("headdress_010_color_001(Clone)"));
             Assert.Equal(323f, feedPet.localEulerAngles.y, 1);
             Assert.True(play.Printed("[anim] player(Clone): hospital_standby01"));

@@ -74,6 +74,8 @@ namespace Program.Tests
             Assert.True(play.Printed("[popup] DailyGiftCard"));
             Assert.True(GameMainController.Instance.gameRecord.GetBool("DailyPresentShowed"));
             Assert.Null(HostGame.Find("Popup_Close"));
+            play.Do("click Home");
+            Assert.True(play.Printed("[host] Home is covered by DailyGiftCard(Clone)"));
             play.Do("click Popup_Sure", "wait 5");
             Assert.True(play.Printed("[scene] Party"));
             Assert.Equal(GameSceneID.Party, GameData.Instance.CurSceneID);
