@@ -64,8 +64,15 @@ namespace Host
             EngineHost.Step();
         }
 
+        /// <summary>
+        /// As the app closes: every object is destroyed (the scenes save what they keep on
+        /// leaving), then the prefs are written.
+        /// </summary>
         public void Quit()
         {
+            foreach (GameObject root in EngineHost.SceneRoots().ToList())
+                UnityEngine.Object.Destroy(root);
+            EngineHost.Step();
             PlayerPrefs.Save();
         }
 

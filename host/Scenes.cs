@@ -115,14 +115,17 @@ namespace Host
         /// </summary>
         static GameObject Player()
         {
-            GameObject player = Obj("player", null, typeof(CCCharacterControl), typeof(CapsuleCollider), typeof(Animation));
+            // The capsule stands on the pet's feet (its origin), as the Home floor does, and reaches a
+            // little under them so that a touch at the origin lands on it.
+            GameObject player = Obj("player", null, typeof(CCCharacterControl), typeof(CapsuleCollider), F("center", new Vector3(0, 0.9f, 0)), F("height", 2.2f), typeof(Animation));
             // The touch sits under the collider's object and over the bones it measures
-            // (CCCharacterTouch.GetTouchPart).
+            // (CCCharacterTouch.GetTouchPart): feet below the spine, body up to the neck, head above.
             GameObject bip = Obj("Bip001", player.transform);
             GameObject pelvis = Obj("Bip001 Pelvis", bip.transform);
             GameObject spine = Obj("Bip001 Spine", pelvis.transform);
+            spine.transform.localPosition = new Vector3(0, 0.5f, 0);
             GameObject neck = Obj("Bip001 Neck1", spine.transform);
-            neck.transform.localPosition = new Vector3(0, 1, 0);
+            neck.transform.localPosition = new Vector3(0, 0.7f, 0);
             Obj("Bip001 Head", neck.transform, "Head_Bone").transform.localPosition = new Vector3(0, 0.3f, 0);
             Add(bip, typeof(CCCharacterBoneControl),
                 F("m_MainBone", pelvis), F("m_Neck", neck), F("m_Body_Center", spine), typeof(CCCharacterTouch));

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -28,6 +29,8 @@ public class CCScrollControl : MonoBehaviour
     private float m_ContentLength;
     private float m_Velocity;
     private float m_ScrollTime = -1f;
+    // The buttons laid out by the last UpdateGrid.
+    private List<Transform> m_Placed = new List<Transform>();
 
     public GridLayoutGroup GridGroup
     {
@@ -77,7 +80,8 @@ public class CCScrollControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Puts every active button in its cell, in sibling order; with animation they glide there.
+    /// Puts every active button in its cell, in sibling order; with animation the buttons already
+    /// in the list glide there, and a button new to it takes its cell at once.
     /// </summary>
     public void UpdateGrid(bool animation = false)
     {
@@ -85,6 +89,7 @@ public class CCScrollControl : MonoBehaviour
         Transform grid = GridGroup.transform;
         Vector2 cell = GridGroup.cellSize;
         Vector2 spacing = GridGroup.spacing;
+        List<Transform> placed = new List<Transform>();
         int count = 0;
         for (int i = 0; i < grid.childCount; i++)
         {
@@ -95,7 +100,7 @@ public class CCScrollControl : MonoBehaviour
             Vector3 pos = m_Vertical
                 ? new Vector3(cell.x / 2f, -(cell.y / 2f + count * (cell.y + spacing.y)), 0f)
                 : new Vector3(cell.x / 2f + count * (cell.x + spacing.x), -cell.y / 2f, 0f);
-            if (animation)
+            if (animation && m_Placed.Contains(child))
             {
                 CCAction.MoveLocal(child.gameObject, pos, LayoutTime, LeanTweenType.easeOutSine);
             }
@@ -103,8 +108,10 @@ public class CCScrollControl : MonoBehaviour
             {
                 child.localPosition = pos;
             }
+            placed.Add(child);
             count++;
         }
+        m_Placed = placed;
 
         float step = m_Vertical ? cell.y + spacing.y : cell.x + spacing.x;
         float space = m_Vertical ? spacing.y : spacing.x;

@@ -179,14 +179,17 @@ namespace Host
         }
 
         /// <summary>
-        /// The find-worm popup: five worms to tap (each with its own ID), its background and its
-        /// close button.
+        /// The find-worm popup: a full-screen image at the screen centre (the worms wander within 200
+        /// of it, two sprite frames each), five worms to tap (each with its own ID), its background
+        /// and its close button.
         /// </summary>
         static GameObject FindWorm()
         {
-            GameObject popup = Obj("findworm_pupup", null);
+            GameObject popup = Obj("findworm_pupup", null, typeof(RectTransform), typeof(Image));
+            popup.GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, Screen.height);
+            popup.transform.localPosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
             for (int i = 0; i < 5; i++)
-                Obj("Worm" + (i + 1), popup.transform, typeof(ClinicWromManager), F("m_ClinicWormID", GameItemChildID.Scary_001 + i), F("m_WromSpriteArr", new Sprite[0]));
+                Obj("Worm" + (i + 1), popup.transform, typeof(ClinicWromManager), F("m_ClinicWormID", GameItemChildID.Scary_001 + i), F("m_WromSpriteArr", new[] { new Sprite(), new Sprite() }));
             Button(GameButtonID.Popup_Close, popup.transform);
             return Add(popup, typeof(ClinicFindWormPopupView), F("m_ImageBG", Obj("Background", popup.transform, typeof(Image)).GetComponent<Image>()));
         }
@@ -214,11 +217,14 @@ namespace Host
 
         /// <summary>
         /// The progress bar under the UI camera (GameMainController.UICamera's child), with the
-        /// falling-star template it copies.
+        /// falling-star template it copies. It is a canvas in pixels, as the code's star slots and
+        /// jumps are, its centre near the top of the screen (512,684).
         /// </summary>
         public static GameObject ProcessBar(Transform uiCamera)
         {
-            GameObject bar = Obj("GameProcessBarManager", uiCamera);
+            GameObject bar = Obj("GameProcessBarManager", uiCamera, typeof(Canvas));
+            bar.transform.localPosition = new Vector3(0, 3, 1);
+            bar.transform.localScale = Vector3.one / 100;
             GameObject star = Obj("MoveStar", bar.transform, typeof(GameMoveStar));
             star.SetActive(false);
             return Add(bar, typeof(GameProcessBarManager),

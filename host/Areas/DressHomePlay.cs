@@ -35,8 +35,10 @@ namespace Host
         }
 
         /// <summary>
-        /// The camera starts at the zoom's near point, facing the pet; the colour bar sits level
-        /// with the pet on screen.
+        /// The camera starts at the zoom's near point, facing the pet. At the left the way back,
+        /// the tabs in a column and the item list beside them, a column of cells that scrolls up
+        /// and down in its view; at the right edge the colour bar, level with the pet, which slides
+        /// 120 to the right off the screen to hide (DressColorControl).
         /// </summary>
         static void Dress()
         {
@@ -50,20 +52,27 @@ namespace Host
                 GameObject canvas = Scenes.UICanvas(root).gameObject;
 
                 Scenes.BackButton(canvas.transform);
+                canvas.transform.Find("Scene_Back").localPosition = new Vector3(50, 720, 0);
                 GameObject ui = Obj("DressUI", canvas.transform);
-                GameObject scroll = Obj("ItemScroll", ui.transform, typeof(CCScrollControl), typeof(ScrollRect));
+                GameObject scroll = Obj("ItemScroll", ui.transform, typeof(RectTransform), F("pivot", new Vector2(0, 1)), F("sizeDelta", new Vector2(100, 600)),
+                    typeof(CCScrollControl), F("m_Vertical", true), typeof(ScrollRect));
+                scroll.transform.localPosition = new Vector3(110, 700, 0);
                 Obj("Grid", scroll.transform, typeof(RectTransform), typeof(GridLayoutGroup));
                 foreach (DressType type in Enum.GetValues(typeof(DressType)))
-                    Obj("Category_" + type, ui.transform, typeof(Image), typeof(DressCategoryButton), F("m_DressType", type));
+                    Obj("Category_" + type, ui.transform, typeof(Image), typeof(DressCategoryButton), F("m_DressType", type))
+                        .transform.localPosition = new Vector3(50, 630 - 80 * (int)type, 0);
                 Add(ui, typeof(DressUIControl), F("m_ItemScroll", scroll.GetComponent<CCScrollControl>()));
 
-                GameObject bar = Obj("ColorBar", canvas.transform);
+                GameObject panel = Obj("Panel_Right", canvas.transform);
+                panel.transform.localPosition = new Vector3(960, 0, 0);
+                GameObject bar = Obj("ColorBar", panel.transform);
                 bar.transform.localPosition = new Vector3(0, 250, 0);
                 GameObject blocker = Obj("Blocker", bar.transform);
                 blocker.SetActive(false);
                 for (int c = 1; c <= 5; c++)
                 {
                     GameObject color = Obj("Color_" + c, bar.transform);
+                    color.transform.localPosition = new Vector3(0, 240 - 80 * c, 0);
                     GameObject selected = Obj("Selected", color.transform);
                     selected.SetActive(false);
                     Add(color, typeof(Image), typeof(DressColorButton), F("colorIndex", c), F("m_Selected", selected));
@@ -74,7 +83,9 @@ namespace Host
 
         /// <summary>
         /// The toys sit in a column at the right of the screen, so a drag to the pet is sideways
-        /// (their default drag); the grid is the one the page buttons move.
+        /// (their default drag); the grid is the one the page buttons move, four toys a page: it
+        /// starts at the first page's place (local y -30) and Grid_Next lifts the second page,
+        /// 780 below the first, into the same rows (HomePlaySceneManager).
         /// </summary>
         static void HomePlay()
         {
@@ -85,8 +96,11 @@ namespace Host
                 Obj("TV", root, typeof(MediaPlayerCtrl), F("m_strFileName", "cocogirl.mp4"), F("m_bLoop", true), F("m_bAutoPlay", true));
                 GameObject canvas = Scenes.UICanvas(root).gameObject;
                 Scenes.BackButton(canvas.transform);
+                canvas.transform.Find("Scene_Back").localPosition = new Vector3(50, 720, 0);
                 GameObject scroll = Obj("Toys", canvas.transform, typeof(CCScrollControl));
+                scroll.transform.localPosition = new Vector3(960, 0, 0);
                 GameObject grid = Obj("Grid", scroll.transform, typeof(GridLayoutGroup));
+                grid.transform.localPosition = new Vector3(0, -30, 0);
                 GameItemID[] toys =
                 {
                     GameItemID.Homeplay_Baozhi, GameItemID.Homeplay_Juanzhi, GameItemID.Homeplay_Penhu, GameItemID.Homeplay_Phone,
@@ -96,10 +110,12 @@ namespace Host
                 {
                     GameObject toy = Obj(toys[i].ToString(), grid.transform, typeof(Image), typeof(HomeplayDragItem),
                         F("m_ItemID", toys[i]), F("m_DefaultDragType", ScrollMoveType.Horizontal));
-                    toy.transform.localPosition = new Vector3(960, 700 - 90 * i, 0);
+                    toy.transform.localPosition = new Vector3(0, 680 - 150 * (i % 4) - 780 * (i / 4), 0);
                 }
-                Obj("Grid_Prev", canvas.transform, typeof(Image), typeof(CCButton), F("m_ButtonID", GameButtonID.Grid_Prev));
-                Obj("Grid_Next", canvas.transform, typeof(Image), typeof(CCButton), F("m_ButtonID", GameButtonID.Grid_Next));
+                Obj("Grid_Prev", canvas.transform, typeof(Image), typeof(CCButton), F("m_ButtonID", GameButtonID.Grid_Prev))
+                    .transform.localPosition = new Vector3(960, 730, 0);
+                Obj("Grid_Next", canvas.transform, typeof(Image), typeof(CCButton), F("m_ButtonID", GameButtonID.Grid_Next))
+                    .transform.localPosition = new Vector3(960, 80, 0);
                 Add(root.gameObject, typeof(HomePlaySceneManager), F("UIGrid", grid));
             });
         }
@@ -125,7 +141,8 @@ namespace Host
             GameObject bg = Obj("bg", item.transform);
             GameObject selected = Obj("Selected", item.transform);
             selected.SetActive(false);
-            return Add(item, typeof(DressItemButton), F("m_Icon", icon.GetComponent<Image>()), F("m_bg", bg), F("m_Selected", selected));
+            // A drag up or down scrolls the list; only a sideways one drags the item.
+            return Add(item, typeof(DressItemButton), F("m_DefaultDragType", ScrollMoveType.Horizontal), F("m_Icon", icon.GetComponent<Image>()), F("m_bg", bg), F("m_Selected", selected));
         }
     }
 }

@@ -35,8 +35,9 @@ namespace Host
 
         /// <summary>
         /// The room seen from its open side: the camera looks down -z at the wall (z -2.29), tilted
-        /// down to the floor, whose row of furniture is at screen y 540 or so; the
-        /// floor box takes the item and camera rays, the plane at the pet's depth the pet's. The
+        /// a little down, so the pet stands at screen y 418, its wish bubble 300 above, the floor's
+        /// row of furniture is at y 440 or so and the wall is above y 453; the room's mesh (floor
+        /// and wall) takes the item and camera rays, the plane at the pet's depth the pet's. The
         /// bar runs along the bottom of the screen; a drop below BarEnablePosY is a drop on it.
         /// </summary>
         static void Home()
@@ -53,12 +54,12 @@ namespace Host
                 Scenes.Cameras(root);
                 Transform camera = root.Find("Main Camera");
                 camera.position = new Vector3(0, 1.04f, 7.48f);
-                camera.rotation = Quaternion.Euler(20, 180, 0);
+                camera.rotation = Quaternion.Euler(12, 180, 0);
                 Add(ClinicArea.ProcessBar(root.Find("UICamera")), typeof(GameProcessBarManager), F("m_AutoSendGift", false));
                 Obj("GameObjectRoot", root);
-                GameObject floor = Obj("Floor", root, typeof(BoxCollider), F("center", new Vector3(0, -50, 8.85f)), F("size", new Vector3(40, 100, 22.3f)));
+                GameObject room = Obj("Room", root, typeof(MeshCollider), F("m_Boxes", new[] { new Bounds(new Vector3(0, -50, 8.85f), new Vector3(40, 100, 22.3f)), new Bounds(new Vector3(0, 50, -2.79f), new Vector3(40, 100, 1)) }));
                 GameObject plane = Obj("CharacterPlane", root, typeof(BoxCollider), F("center", new Vector3(0, 5, 0.5f)), F("size", new Vector3(40, 30, 1)));
-                Obj("HomeControlBg", root, typeof(HomeControlBg), F("BgCollider", floor.GetComponent<Collider>()), F("CharacterCollider", plane.GetComponent<Collider>()));
+                Obj("HomeControlBg", root, typeof(HomeControlBg), F("BgCollider", room.GetComponent<Collider>()), F("CharacterCollider", plane.GetComponent<Collider>()));
                 Obj("HomeControlCamera", root, typeof(HomeControlCamera));
                 Obj("HomeControlCharacter", root, typeof(HomeControlCharacter));
                 Obj("HomeControlGuide", root, typeof(HomeControlGuide));
@@ -68,7 +69,7 @@ namespace Host
                 At(Obj("Panel_BottomLeft", canvas), 0, 0);
                 At(Obj("Panel_BottomRight", canvas), 1024, 0);
                 At(Obj("BarEnablePosY", canvas), 512, 150);
-                At(Obj("BarDragPos", canvas), 300, 538);
+                At(Obj("BarDragPos", canvas), 300, 440);
                 At(Obj("Panel_Top", canvas), 512, 700);
                 At(Obj("gift_endPos", canvas), 960, 60);
                 At(Obj("Scene_Check", canvas, typeof(Image), typeof(CCButton), F("m_ButtonID", GameButtonID.Scene_Check)), 980, 700);

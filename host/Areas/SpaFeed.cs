@@ -25,7 +25,8 @@ namespace Host
 
         /// <summary>
         /// The spa pet is made by the scene. The nozzle, towel and perfume count while over a box
-        /// round the pet and the way from the tools to it (main camera); the soap's five spots lie
+        /// round the pet and the way from the tools to it (main camera), behind the pet (z 1), so a
+        /// tap on the pet still meets the pet first; the soap's five spots lie
         /// in a row on the UI over the pet (UI camera), so that a drag from the soap meets only the
         /// spot it ends on.
         /// </summary>
@@ -37,7 +38,7 @@ namespace Host
                 ClinicArea.ProcessBar(root.Find("UICamera"));
                 foreach (GameItemID id in new[] { GameItemID.spa_nozzle, GameItemID.spa_towel, GameItemID.spa_perfume })
                 {
-                    GameObject area = Obj(id + "_Area", root, typeof(BoxCollider), F("center", new Vector3(0.4f, 0, 0)), F("size", new Vector3(2, 3, 1)),
+                    GameObject area = Obj(id + "_Area", root, typeof(BoxCollider), F("center", new Vector3(0.4f, 0, 1)), F("size", new Vector3(2, 3, 1)),
                         typeof(GameItemIDColliderObject), F("m_GameItemID", id));
                     if (id == GameItemID.spa_towel)
                         area.AddComponent<MeshRenderer>();
@@ -86,7 +87,8 @@ namespace Host
 
         /// <summary>
         /// The pet (the main character) at the centre; the foods in the tray grid at the right, each
-        /// with its count label; the hint bubble. No mouth target: the foods aim at the screen centre.
+        /// with its count label, five a page (the grid shows page one at 325, page two at 1125); the
+        /// hint bubble. No mouth target: the foods aim at the screen centre.
         /// </summary>
         static void Feed()
         {
@@ -97,11 +99,12 @@ namespace Host
                 GameObject canvas = Scenes.UICanvas(root).gameObject;
                 Obj("Scene_Back", canvas.transform, typeof(GameLoadSceneButton), F("m_ButtonID", GameButtonID.Scene_Back), F("m_SceneID", GameSceneID.Map));
                 GameObject grid = Obj("Grid", canvas.transform);
+                grid.transform.localPosition = new Vector3(0, 325, 0);
                 for (int i = 0; i < 10; i++)
                 {
                     GameItemID id = GameItemID.Feed_001 + i;
                     GameObject slot = Obj("Slot_" + (i + 1), grid.transform);
-                    slot.transform.localPosition = new Vector3(900, 720 - 70 * i, 0);
+                    slot.transform.localPosition = new Vector3(900, 620 - 100 * (i % 5) - 325 - (i / 5) * 800, 0);
                     GameObject food = Obj(id.ToString(), slot.transform);
                     GameObject count = Obj("Count", food.transform, typeof(Text));
                     Add(food, typeof(Image), typeof(FeedItemDragBase), F("m_ItemID", id), F("mNumText", count.GetComponent<Text>()));

@@ -12,21 +12,40 @@ namespace UnityEngine
             get { return new Bounds(Vector3.zero, Vector3.one); }
         }
 
-        // World-space axis-aligned box around the local box, through the transform's position, rotation and scale.
+        // The collider's shape in the object's local space, as boxes: one box unless a mesh has more.
+        protected virtual Bounds[] LocalBoxes
+        {
+            get { return new[] { LocalBounds }; }
+        }
+
+        // World-space axis-aligned box around all the local boxes, through the transform's position, rotation and scale.
         public Bounds bounds
         {
             get
             {
-                Bounds local = LocalBounds;
-                Vector3 e = local.extents;
-                Bounds world = new Bounds(transform.TransformPoint(local.center), Vector3.zero);
-                for (int i = 0; i < 8; i++)
+                Bounds[] boxes = LocalBoxes;
+                Bounds world = WorldBox(boxes[0]);
+                for (int i = 1; i < boxes.Length; i++)
                 {
-                    Vector3 corner = local.center + new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z);
-                    world.Encapsulate(transform.TransformPoint(corner));
+                    Bounds b = WorldBox(boxes[i]);
+                    world.Encapsulate(b.min);
+                    world.Encapsulate(b.max);
                 }
                 return world;
             }
+        }
+
+        // World-space axis-aligned box around one local box.
+        Bounds WorldBox(Bounds local)
+        {
+            Vector3 e = local.extents;
+            Bounds world = new Bounds(transform.TransformPoint(local.center), Vector3.zero);
+            for (int i = 0; i < 8; i++)
+            {
+                Vector3 corner = local.center + new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z);
+                world.Encapsulate(transform.TransformPoint(corner));
+            }
+            return world;
         }
 
         // True when this collider can be hit: enabled and on an active object.
@@ -42,10 +61,17 @@ namespace UnityEngine
             {
                 return false;
             }
-            Bounds b = bounds;
-            float distance;
-            // As Unity, a ray that starts inside the collider does not hit it.
-            if (!b.IntersectRay(ray, out distance) || distance <= 0f || distance > maxDistance)
+            // The nearest box the ray enters; as Unity, a ray that starts inside a box does not hit it.
+            float distance = float.PositiveInfinity;
+            foreach (Bounds box in LocalBoxes)
+            {
+                float d;
+                if (WorldBox(box).IntersectRay(ray, out d) && d > 0f && d < distance)
+                {
+                    distance = d;
+                }
+            }
+            if (float.IsPositiveInfinity(distance) || distance > maxDistance)
             {
                 return false;
             }
@@ -87,9 +113,16 @@ namespace UnityEngine
         }
     }
 
-    // The mesh is not known: its box is the unit cube around the object's origin.
+    // The mesh is not known: it is the boxes the scene gives it (local space), else the unit cube around the object's origin.
     public class MeshCollider : Collider
     {
         public bool convex { get; set; }
+
+        Bounds[] m_Boxes;
+
+        protected override Bounds[] LocalBoxes
+        {
+            get { return m_Boxes != null && m_Boxes.Length > 0 ? m_Boxes : base.LocalBoxes; }
+        }
     }
 }

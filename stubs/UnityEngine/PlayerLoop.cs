@@ -445,6 +445,9 @@ namespace UnityEngine
                 RunMessage("LateUpdate");
                 Contacts.Step();
                 RunInvokes();
+                // Objects destroyed in the updates are gone before rendering, so before the
+                // end-of-frame coroutines; those destroyed by the coroutines go after them.
+                RunDestroys();
                 s_EndOfFramePhase = true;
                 RunCoroutines(true);
                 RunDestroys();

@@ -45,6 +45,13 @@ namespace Program.Tests
             return HostGame.Find(name).GetComponent<T>();
         }
 
+        static void OnScreen(string name)
+        {
+            Vector2 pos = HostGame.ScreenPosition(HostGame.Find(name));
+            Assert.InRange(pos.x, 0, Screen.width);
+            Assert.InRange(pos.y, 0, Screen.height);
+        }
+
         [Fact]
         public void ToolStarsFillTheBarAndAFullBarSendsTheGiftThenTheMap()
         {
@@ -89,7 +96,10 @@ namespace Program.Tests
         [Fact]
         public void AFallingStarTakesATapOnlyOnceItHasLanded()
         {
-            Play play = Clinic().Do("key S", "click MoveStar(Clone)", "wait 0.8");
+            // At 0.23 s the star has come onto the screen but is still dropping.
+            Play play = Clinic().Do("key S", "wait 0.23");
+            OnScreen("MoveStar(Clone)");
+            play.Do("click MoveStar(Clone)", "wait 0.8");
             Assert.False(play.Printed("[sound] 1.07"));
             Assert.Equal(0, Bar.StatusValue);
 
@@ -205,7 +215,7 @@ namespace Program.Tests
         [Fact]
         public void TheInjectionDrainsThenFinishes()
         {
-            Play play = Clinic().Do("drag Clinic_Inject player(Clone)");
+            Play play = Clinic().Do("click Grid_Next", "wait 0.5", "drag Clinic_Inject player(Clone)");
             Assert.True(play.Printed("[anim] player(Clone): hospital_pain01"));
             Assert.True(play.Printed("[sound] 5.04"));
             play.Do("wait 2");
@@ -216,7 +226,7 @@ namespace Program.Tests
         [Fact]
         public void ThePillIsEatenThenFinishes()
         {
-            Play play = Clinic().Do("drag Clinic_Pill player(Clone)");
+            Play play = Clinic().Do("click Grid_Next", "wait 0.5", "drag Clinic_Pill player(Clone)");
             Assert.True(play.Printed("[anim] player(Clone): hospital_chiyao"));
             Assert.Null(HostGame.Find("Pill"));
             play.Do("wait 2");
@@ -249,7 +259,13 @@ namespace Program.Tests
             Assert.False(Done(GameItemID.Clinic_Zoom));
             Assert.True(HostGame.Find("Clinic_Zoom").GetComponent<Image>().enabled);
 
-            play.Do("drag Clinic_Zoom player(Clone)", "wait 0.5", "click Worm5", "wait 1");
+            play.Do("drag Clinic_Zoom player(Clone)", "wait 0.5");
+            Transform worm = HostGame.Find("Worm5").transform;
+            Vector3 from = worm.localPosition;
+            play.Do("wait 1");
+            Assert.NotEqual(from, worm.localPosition);
+            OnScreen("Worm5");
+            play.Do("click Worm5", "wait 1");
             Assert.True(Done(GameItemID.Clinic_Zoom));
             Assert.Null(HostGame.Find("clinic_doudou(Clone)"));
         }

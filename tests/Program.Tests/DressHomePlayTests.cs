@@ -43,6 +43,9 @@ namespace Program.Tests
             Assert.Equal(120f, bar.localPosition.x);
             play.Do("click Category_Glass", "wait 1");
             Assert.Equal(13, grid.childCount);
+            Assert.Equal(new Vector2(160, 650), HostGame.ScreenPosition(HostGame.Find("glass_none")));
+            play.Do("drag glass_005 glass_none", "wait 1");
+            Assert.Equal(150f, HostGame.ScreenPosition(HostGame.Find("glass_012")).y);
             Assert.Equal(0f, bar.localPosition.x);
             play.Do("click Category_Top", "wait 1");
             GameObject worn = HostGame.Find("top_003");
@@ -134,7 +137,7 @@ namespace Program.Tests
         [Fact]
         public void DragsThatStartOnTheUiOrGoMostlyUpLeaveThePet()
         {
-            Play play = Enter("Dress").Do("drag ColorBar player(Clone)", "drag player(Clone) top_004");
+            Play play = Enter("Dress").Do("drag ColorBar player(Clone)", "drag player(Clone) 426,700");
 
             Assert.Equal(0f, Pet().transform.eulerAngles.y);
         }
@@ -143,7 +146,9 @@ namespace Program.Tests
         [Fact]
         public void DraggingAToyOntoThePetPlaysItsPropAndClipThenAddsStars()
         {
-            Play play = Enter("HomePlay").Do("drag Homeplay_Skate player(Clone)");
+            Play play = Enter("HomePlay").Do("click Grid_Next", "wait 1");
+            Assert.Equal(new Vector2(960, 500), HostGame.ScreenPosition(HostGame.Find("Homeplay_Skate")));
+            play.Do("drag Homeplay_Skate player(Clone)");
 
             Assert.True(play.Printed("[anim] player(Clone): homeplay_skate"));
             Assert.NotNull(HostGame.Find("homeplay@skate(Clone)"));
@@ -165,7 +170,7 @@ namespace Program.Tests
             Assert.True(play.Printed("[video] cocogirl.mp4 play"));
 
             Assert.Equal(home, tv.localPosition.x);
-            play.Do("drag Homeplay_TV player(Clone)", "wait 0.3");
+            play.Do("click Grid_Next", "wait 1", "drag Homeplay_TV player(Clone)", "wait 0.3");
             Assert.Equal(0f, tv.localPosition.x);
             play.Do("wait 2");
             Assert.Equal(home, tv.localPosition.x);
@@ -197,7 +202,7 @@ namespace Program.Tests
         [Fact]
         public void ASecondToyIsIgnoredWhileOnePlays()
         {
-            Play play = Enter("HomePlay").Do("drag Homeplay_Skate player(Clone)", "drag Homeplay_Shouyinji player(Clone)", "wait 12");
+            Play play = Enter("HomePlay").Do("click Grid_Next", "wait 1", "drag Homeplay_Skate player(Clone)", "drag Homeplay_Shouyinji player(Clone)", "wait 12");
 
             Assert.False(play.Printed("homeplay_shouyinji"));
             Assert.Equal(13, Stars());
@@ -209,7 +214,7 @@ namespace Program.Tests
             Play play = Enter("HomePlay");
             for (int i = 0; i < 9; i++)
                 play.Do("key S");
-            play.Do("drag Homeplay_Skate player(Clone)", "wait 30");
+            play.Do("click Grid_Next", "wait 1", "drag Homeplay_Skate player(Clone)", "wait 30");
 
             Assert.True(play.Printed("[anim] player(Clone): homeplay_win"));
             Assert.True(play.Printed("[sound] 1.12"));

@@ -11,13 +11,13 @@ namespace Program.Tests
 {
     /// <summary>
     /// The room (scene "Home"). The camera looks at the wall from the open side, so a screen point
-    /// left of the middle is a world x above 0. On the floor row y 538: x 300 is world x 2.6, x 724
-    /// is -2.6; the pet stands in the middle, the bar below y 150.
+    /// left of the middle is a world x above 0. On the floor row y 440: x 400 is world x 1.4, x 624
+    /// is -1.4; the wall is above y 453; the pet stands in the middle at y 418, the bar below y 150.
     /// </summary>
     public class HomeTests
     {
-        const string Left = "300,538";
-        const string Right = "724,538";
+        const string Left = "400,440";
+        const string Right = "624,440";
         const string Bar = "700,60";
 
         /// <summary>
@@ -78,14 +78,18 @@ namespace Program.Tests
         [Fact]
         public void AnItemDraggedOutOfTheBarIsPlacedOnAFreeSpot()
         {
-            Play play = Room(null, HomeItemTag.Home_01_Sofa, HomeItemTag.Home_01_Sofa);
+            Play play = Room(null, HomeItemTag.Home_01_Sofa, HomeItemTag.Home_01_Sofa, HomeItemTag.Home_01_Clock);
             play.Do("drag button/home_01_sofa_01 " + Left, "wait 2");
 
             HomeDragItem sofa = Get<HomeDragItem>("home_01_sofa_01(Clone)");
-            Assert.Equal(2.7f, sofa.LockPos.x, 1);
+            Assert.Equal(1.4f, sofa.LockPos.x, 1);
             Assert.True(play.Printed("[sound] 1.11"));
             Assert.True(play.Printed("[analytics] Gift_Used {Count: 1}"));
             Assert.Equal("1", Get<HomeButtonMenu>("button/home_01_sofa_01").Text.text);
+
+            // A wall piece hangs on the wall under the finger.
+            play.Do("drag button/home_01_clock_01 300,650", "wait 2");
+            Assert.Equal(2.7f, Find("home_01_clock_01(Clone)").transform.position.y, 1);
         }
 
         [Fact]
@@ -134,8 +138,8 @@ namespace Program.Tests
             Assert.Equal(from, chair.LockPos);
             Assert.Equal(from, chair.transform.position);
 
-            play.Do("drag home_01_chair_01(Clone) 650,538", "wait 2");
-            Assert.Equal(-1.7f, chair.LockPos.x, 1);
+            play.Do("drag home_01_chair_01(Clone) 660,440", "wait 2");
+            Assert.Equal(-1.8f, chair.LockPos.x, 1);
 
             play.Do("drag home_01_chair_01(Clone) " + Bar, "wait 2");
             Assert.Null(Find("home_01_chair_01(Clone)"));
@@ -181,7 +185,7 @@ namespace Program.Tests
         public void DraggingEmptySpacePansTheCameraAFlickCoastsAndSceneCheckResetsIt()
         {
             // 80 pixels in a third of a second: 1 unit of drag, then the flick coasts about 0.5.
-            Play play = Room().Do("drag 640,538 560,538", "wait 2");
+            Play play = Room().Do("drag 640,440 560,440", "wait 2");
             Assert.Equal(-1.5f, Camera.main.transform.position.x, 1);
 
             play.Do("drag " + Right + " " + Left, "wait 2");
@@ -189,12 +193,16 @@ namespace Program.Tests
 
             play.Do("click Scene_Check");
             Assert.Equal(new Vector3(0, 1.04f, 7.48f), Camera.main.transform.localPosition);
+
+            // Over the wall as well.
+            play.Do("drag 900,650 100,650", "wait 2");
+            Assert.Equal(-2.4f, Camera.main.transform.position.x, 1);
         }
 
         [Fact]
         public void AnItemDraggedToTheScreenEdgeScrollsTheRoom()
         {
-            Play play = Room(null, HomeItemTag.Home_01_Sofa).Do("drag button/home_01_sofa_01 100,538 2");
+            Play play = Room(null, HomeItemTag.Home_01_Sofa).Do("drag button/home_01_sofa_01 100,440 2");
             Assert.True(Camera.main.transform.position.x > 1f);
         }
 
@@ -229,6 +237,7 @@ namespace Program.Tests
         {
             Play play = Room();
             Assert.True(play.Printed("[guide] touch"));
+            Assert.InRange(HostGame.ScreenPosition(Find("Prompt_Bubble")).y, 0, 768);
 
             Wish(play);
             Assert.True(play.Printed("[analytics] Home_completed"));
@@ -251,7 +260,7 @@ namespace Program.Tests
             Assert.True(play.Printed("[analytics] Gift_Opened {Count: 1}"));
             Assert.NotNull(Find("button/home_01_rocker_01"));
             Assert.True(Record.GetBool("Home_Gift_Guide"));
-            Assert.True(play.Printed("[guide] finger (9.6, 0.6, 0.0) -> (3.0, 5.4, 0.0)"));
+            Assert.True(play.Printed("[guide] finger (2.6, 0.6, 0.0) -> (3.0, 4.4, 0.0)"));
         }
 
         [Fact]
@@ -320,6 +329,16 @@ namespace Program.Tests
             Assert.Equal(guide.name, GameData.CurCharaterID.ToString());
             Assert.Equal(2, play.Lines.FindAll(l => l == "[scene] Home").Count);
             Assert.Equal(GameData.CurCharaterID, Pet.CharacterID);
+        }
+
+        [Fact]
+        public void TappingThePetReactsWithThePartTapped()
+        {
+            Play play = Room();
+            foreach (float y in new[] { 1.7f, 0.8f, 0.2f })
+                play.Do("tap " + Screen(Pet.transform.position + new Vector3(-0.2f, y, 0.5f)), "wait 3");
+            int head = play.Lines.IndexOf("[anim] player(Clone): hit_head"), body = play.Lines.IndexOf("[anim] player(Clone): touch");
+            Assert.True(0 <= head && head < body && body < play.Lines.IndexOf("[anim] player(Clone): hit_foot_l"));
         }
 
         [Fact]

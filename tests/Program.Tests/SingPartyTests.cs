@@ -122,7 +122,13 @@ namespace Program.Tests
             Assert.Null(HostGame.Find("PartyUI"));
             Assert.NotNull(HostGame.Find("PartyPlay"));
             Assert.NotNull(HostGame.Find("SceneLight"));
-            Assert.Equal(4, GameMainController.SceneManagerRoot.GetComponentsInChildren<CCCharacterControl>(true).Length);
+            CCCharacterControl[] pets = GameMainController.SceneManagerRoot.GetComponentsInChildren<CCCharacterControl>(true);
+            Assert.Equal(4, pets.Length);
+            // The camera looks at the row of pets: each is on screen, and a ray through the host hits it.
+            foreach (Vector2 point in pets.Select(pet => HostGame.ScreenPosition(pet.gameObject)))
+                Assert.True(point.x >= 0 && point.x <= Screen.width && point.y >= 0 && point.y <= Screen.height);
+            RaycastHit hit;
+            Assert.True(Physics.Raycast(Camera.main.ScreenPointToRay(HostGame.ScreenPosition(pets[0].gameObject)), out hit) && hit.transform == pets[0].transform);
             Assert.True(GameMainController.Instance.GetTouchEnable());
             Assert.True(play.Printed("[analytics] PartyDance_Entry {State: Unlocked, Count: 1}"));
 

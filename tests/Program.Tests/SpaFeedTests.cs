@@ -60,19 +60,27 @@ namespace Program.Tests
             return GameData.Instance.GetItemCount(food);
         }
 
+        static void OnScreen(string name)
+        {
+            Vector2 pos = HostGame.ScreenPosition(HostGame.Find(name));
+            Assert.InRange(pos.x, 0, Screen.width);
+            Assert.InRange(pos.y, 0, Screen.height);
+        }
+
         [Fact]
         public void TheBrushKnocksOffThreeLeavesAndFinishesWithItsStars()
         {
+            // The top leaf first: the brush comes down from above and cleans the first leaf it meets.
             Play play = Spa();
+            Use(play, "spa_brush", "SPA_Leaf_04(Clone)");
             Use(play, "spa_brush", "SPA_Leaf_02(Clone)");
-            Use(play, "spa_brush", "SPA_Leaf_03(Clone)");
 
             Assert.Null(HostGame.Find("SPA_Leaf_02(Clone)"));
             Assert.False(Finished(GameItemID.spa_brush));
-            Use(play, "spa_brush", "SPA_Leaf_04(Clone)");
+            Use(play, "spa_brush", "SPA_Leaf_03(Clone)");
             play.Do("wait 9");
 
-            Assert.Null(HostGame.Find("SPA_Leaf_04(Clone)"));
+            Assert.Null(HostGame.Find("SPA_Leaf_03(Clone)"));
             Assert.Equal(3, play.Lines.Count(l => l.StartsWith("[sound] 4.01")));
             Assert.True(Finished(GameItemID.spa_brush));
             Assert.NotNull(HostGame.Find("SPAFinsishStar(Clone)"));
@@ -95,6 +103,13 @@ namespace Program.Tests
             Assert.True(Finished(GameItemID.spa_soap));
             Assert.Equal(0f, Traces.waterMatAlpha);
             Assert.StartsWith("spa_water_traces", GameObject.FindWithTag("Head_Model").GetComponent<SkinnedMeshRenderer>().sharedMaterials[0].name);
+        }
+
+        [Fact]
+        public void TappingThePetPlaysTheSpaTouchClip()
+        {
+            Play play = Spa().Do("tap player(Clone)");
+            Assert.True(play.Printed("[anim] player(Clone): spa_dianji"));
         }
 
         [Fact]
@@ -126,9 +141,9 @@ namespace Program.Tests
             Use(play, "spa_towel", "player(Clone)");
             Assert.False(Finished(GameItemID.spa_towel));
 
+            Use(play, "spa_brush", "SPA_Leaf_04(Clone)");
             Use(play, "spa_brush", "SPA_Leaf_02(Clone)");
             Use(play, "spa_brush", "SPA_Leaf_03(Clone)");
-            Use(play, "spa_brush", "SPA_Leaf_04(Clone)");
             Use(play, "spa_soap", "Spot_1", back: 5);
             Use(play, "spa_soap", "Spot_2", back: 5);
             Use(play, "spa_nozzle", "Spot_1", back: 6);
@@ -167,6 +182,8 @@ namespace Program.Tests
             Assert.True(play.Printed("[anim] player(Clone): feed_03"));
             Assert.Equal(0, Stock("Feed_004"));
             Assert.Equal("0", HostGame.Find("Feed_004").GetComponentInChildren<Text>().text);
+            play.Do("click Grid_Next", "wait 0.5");
+            OnScreen("Feed_008");
             play.Do("drag Feed_008 player(Clone)", "wait 12");
 
             Assert.Contains(play.Lines, l => l.StartsWith("[anim] player(Clone): feed_buxihuan_0"));
@@ -184,7 +201,7 @@ namespace Program.Tests
         public void AFoodOutOfReachIsNotEatenAndOneOutOfStockOffersTheVideoThatRestocksIt()
         {
             Play play = Feed();
-            play.Do("drag Feed_005 Feed_006", "wait 3");
+            play.Do("drag Feed_005 Feed_004", "wait 3");
 
             Assert.Equal(1, Stock("Feed_005"));
             play.Do("drag Feed_004 player(Clone)", "wait 2", "drag Feed_004 player(Clone)", "wait 2");
@@ -198,7 +215,8 @@ namespace Program.Tests
         public void AFullBarPlaysTheFeedWinThenTheGiftAndTheMap()
         {
             Play play = Feed();
-            foreach (string food in new[] { "Feed_004", "Feed_005", "Feed_006", "Feed_008", "Feed_010" })
+            play.Do("drag Feed_004 player(Clone)", "wait 2", "drag Feed_005 player(Clone)", "wait 2", "click Grid_Next", "wait 0.5");
+            foreach (string food in new[] { "Feed_006", "Feed_008", "Feed_010" })
                 play.Do("drag " + food + " player(Clone)", "wait 2");
             for (int i = 0; i < 3; i++)
                 play.Do("wait 2", "drag Feed_010 player(Clone)");
@@ -216,7 +234,7 @@ namespace Program.Tests
         public void TheHintBubbleShowsALikedFoodAtTheStartAndAfterADislikedOne()
         {
             Play play = Feed();
-            play.Do("drag Feed_008 player(Clone)", "wait 2");
+            play.Do("click Grid_Next", "wait 0.5", "drag Feed_008 player(Clone)", "wait 2");
 
             string[] hints = play.Lines.Where(l => l.StartsWith("[prompt] ")).ToArray();
             Assert.Equal(2, hints.Length);
