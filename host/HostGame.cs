@@ -110,7 +110,10 @@ namespace Host
                     break;
                 case "drag":
                     if (IsPoint(words[1]))
-                        Gesture(null, Point(words[1]), Point(words[2]));
+                    {
+                        if (OnScreen(null, Point(words[1]), Point(words[2])))
+                            Gesture(null, Point(words[1]), Point(words[2]));
+                    }
                     else
                         Drag(Need(words[1]), Point(words[2]), words.Length > 3 ? float.Parse(words[3], CultureInfo.InvariantCulture) : 0f);
                     break;
@@ -288,9 +291,27 @@ namespace Host
             }
         }
 
+        /// <summary>
+        /// A finger touches only the screen: a point off it is refused.
+        /// </summary>
+        static bool OnScreen(GameObject go, params Vector2[] points)
+        {
+            foreach (Vector2 p in points)
+            {
+                if (p.x < 0 || p.x > Screen.width || p.y < 0 || p.y > Screen.height)
+                {
+                    EngineHost.Print("[host] " + (go != null ? go.name : p.ToString()) + " is off the screen at " + p);
+                    return false;
+                }
+            }
+            return true;
+        }
+
         void Click(GameObject go)
         {
             Vector2 pos = ScreenPosition(go);
+            if (!OnScreen(go, pos))
+                return;
             PointerEventData data = Pointer(pos);
             Input.mousePosition = pos;
             go = Hit(go, pos);
@@ -309,6 +330,8 @@ namespace Host
         void Drag(GameObject go, Vector2 target, float hold)
         {
             Vector2 start = ScreenPosition(go);
+            if (!OnScreen(go, start, target))
+                return;
             if (go.GetComponentsInParent<Component>().OfType<IDragHandler>().Any())
             {
                 PointerEventData data = Pointer(start);
@@ -375,6 +398,8 @@ namespace Host
 
         void Tap(GameObject go, Vector2 pos)
         {
+            if (!OnScreen(go, pos))
+                return;
             Input.mousePosition = pos;
             Hit(go, pos);
             FingerGestures.FireEvent(new TapGesture { Position = pos });

@@ -84,12 +84,12 @@ namespace Host
         }
 
         /// <summary>
-        /// An activity's way back to the map.
+        /// An activity's way back to the map, at the top left.
         /// </summary>
         public static void BackButton(Transform canvas)
         {
             Obj("Scene_Back", canvas, typeof(Image), typeof(GameLoadSceneButton),
-                F("m_ButtonID", GameButtonID.Scene_Back), F("m_SceneID", GameSceneID.Map));
+                F("m_ButtonID", GameButtonID.Scene_Back), F("m_SceneID", GameSceneID.Map)).transform.localPosition = new Vector3(50, 720, 0);
         }
 
         static void Bare(string name)

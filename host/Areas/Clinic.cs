@@ -82,7 +82,7 @@ namespace Host
                 Button(GameButtonID.Scene_Check, canvas);
                 Button(GameButtonID.Grid_Prev, canvas);
                 Button(GameButtonID.Grid_Next, canvas);
-                Obj("Scene_Back", canvas, typeof(GameLoadSceneButton), F("m_ButtonID", GameButtonID.Scene_Back), F("m_SceneID", GameSceneID.Map));
+                Scenes.BackButton(canvas);
 
                 GameObject plateRoot = Obj("Panel_Plate", canvas);
                 plateRoot.transform.localPosition = new Vector3(500, 530, 0);

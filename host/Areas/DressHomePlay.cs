@@ -52,7 +52,6 @@ namespace Host
                 GameObject canvas = Scenes.UICanvas(root).gameObject;
 
                 Scenes.BackButton(canvas.transform);
-                canvas.transform.Find("Scene_Back").localPosition = new Vector3(50, 720, 0);
                 GameObject ui = Obj("DressUI", canvas.transform);
                 GameObject scroll = Obj("ItemScroll", ui.transform, typeof(RectTransform), F("pivot", new Vector2(0, 1)), F("sizeDelta", new Vector2(100, 600)),
                     typeof(CCScrollControl), F("m_Vertical", true), typeof(ScrollRect));
@@ -96,7 +95,6 @@ namespace Host
                 Obj("TV", root, typeof(MediaPlayerCtrl), F("m_strFileName", "cocogirl.mp4"), F("m_bLoop", true), F("m_bAutoPlay", true));
                 GameObject canvas = Scenes.UICanvas(root).gameObject;
                 Scenes.BackButton(canvas.transform);
-                canvas.transform.Find("Scene_Back").localPosition = new Vector3(50, 720, 0);
                 GameObject scroll = Obj("Toys", canvas.transform, typeof(CCScrollControl));
                 scroll.transform.localPosition = new Vector3(960, 0, 0);
                 GameObject grid = Obj("Grid", scroll.transform, typeof(GridLayoutGroup));

@@ -24,14 +24,14 @@ namespace Host
         }
 
         /// <summary>
-        /// A popup's root: a full-screen image, so the popup takes every touch over the scene.
+        /// A popup's root: a full-screen image at the screen's centre, so the popup takes every
+        /// touch over the scene and its buttons sit around the centre.
         /// </summary>
         static GameObject Popup(string name)
         {
             GameObject popup = Obj(name, null, typeof(RectTransform), typeof(Image));
-            RectTransform rect = popup.GetComponent<RectTransform>();
-            rect.pivot = Vector2.zero;
-            rect.sizeDelta = new Vector2(Screen.width, Screen.height);
+            popup.GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, Screen.height);
+            popup.transform.localPosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
             return popup;
         }
 

@@ -44,7 +44,7 @@ namespace Host
                         area.AddComponent<MeshRenderer>();
                 }
                 GameObject canvas = Scenes.UICanvas(root).gameObject;
-                Obj("Scene_Back", canvas.transform, typeof(GameLoadSceneButton), F("m_ButtonID", GameButtonID.Scene_Back), F("m_SceneID", GameSceneID.Map));
+                Scenes.BackButton(canvas.transform);
                 GameObject spots = Obj("Spots", canvas.transform);
                 for (int i = 0; i < 5; i++)
                     Obj("Spot_" + (i + 1), spots.transform, typeof(BoxCollider), F("size", new Vector3(30, 30, 1))).transform.localPosition = new Vector3(412 + 50 * i, 384, 0);
@@ -97,7 +97,7 @@ namespace Host
                 Scenes.Cameras(root);
                 ClinicArea.ProcessBar(root.Find("UICamera"));
                 GameObject canvas = Scenes.UICanvas(root).gameObject;
-                Obj("Scene_Back", canvas.transform, typeof(GameLoadSceneButton), F("m_ButtonID", GameButtonID.Scene_Back), F("m_SceneID", GameSceneID.Map));
+                Scenes.BackButton(canvas.transform);
                 GameObject grid = Obj("Grid", canvas.transform);
                 grid.transform.localPosition = new Vector3(0, 325, 0);
                 for (int i = 0; i < 10; i++)

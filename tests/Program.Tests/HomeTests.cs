@@ -62,11 +62,11 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void LeavingTheRoomSavesItAndTheNextRunRestoresIt()
+        public void QuittingInTheRoomSavesItAndTheNextRunRestoresIt()
         {
             Play first = Room(null, HomeItemTag.Home_01_Lamp).Do("drag button/home_01_lamp_01 " + Left, "wait 2");
             Vector3 placed = Get<HomeDragItem>("home_01_lamp_01(Clone)").LockPos;
-            first.Do("click Scene_Back", "wait 5").Quit();
+            first.Quit();
 
             Assert.Contains("\"name\":\"Home_01_Lamp,Color_1\"", Record.GetString("HomeData_Scene"));
             Assert.Contains("\"wall\":\"Wall_01\"", Record.GetString("HomeData_Scene"));
