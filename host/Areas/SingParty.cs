@@ -64,7 +64,9 @@ namespace Host
 
                 Scenes.BackButton(canvas.transform);
                 GameObject ui = Obj("PartyUI", canvas.transform);
-                GameObject scroll = Obj("ItemScroll", ui.transform, typeof(CCScrollControl), F("m_Vertical", true), typeof(ScrollRect));
+                // The list's visible area runs down the screen's height (CCScrollControl.ViewLength).
+                GameObject scroll = Obj("ItemScroll", ui.transform, typeof(RectTransform), F("pivot", new Vector2(0, 1)), F("sizeDelta", new Vector2(130, Screen.height)),
+                    typeof(CCScrollControl), F("m_Vertical", true), typeof(ScrollRect));
                 scroll.transform.localPosition = new Vector3(780, Screen.height, 0);
                 Obj("Grid", scroll.transform, typeof(RectTransform), typeof(GridLayoutGroup));
                 foreach (PartyCategory category in Enum.GetValues(typeof(PartyCategory)))
@@ -107,7 +109,8 @@ namespace Host
             GameObject image = Obj("Image", item.transform, typeof(Image));
             GameObject selected = Obj("Selected", item.transform);
             selected.SetActive(false);
-            return Add(item, typeof(PartyItemButton), F("m_image", image.GetComponent<Image>()), F("m_selected", selected),
+            // Items are picked by a tap; a drag along the list scrolls it.
+            return Add(item, typeof(PartyItemButton), F("m_DefaultDragType", ScrollMoveType.Horizontal), F("m_image", image.GetComponent<Image>()), F("m_selected", selected),
                 F("m_SoundType", GameAudioType.Button_Partybulid_Item));
         }
     }

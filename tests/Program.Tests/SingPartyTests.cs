@@ -98,6 +98,10 @@ namespace Program.Tests
             Assert.NotNull(HostGame.Find("party_floor_05(Clone)"));
             Assert.Single(play.Lines.FindAll(l => l.Contains("Progrssion {Party_Design: 1}")));
             Assert.True(play.Printed("[music] party_music_3"));
+
+            // The balloons' list is longer than the screen: a drag along it brings the last one up.
+            play.Do("click Ballon", "wait 2", "drag party_item(Clone) 826,768", "wait 1");
+            Assert.InRange(HostGame.ScreenPosition(HostGame.Find("Grid").transform.GetChild(5).gameObject).y, 0f, 768f);
         }
 
         [Fact]
