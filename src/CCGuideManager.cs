@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Tutorial hints over the UI: a finger that slides from one point to another again and again, an
-/// arrow that points at a spot, or a tapping finger on a spot. One hint shows at a time.
+/// arrow that points at a spot, or a tapping finger on a spot. A tool's finger and arrow show
+/// together: each replaces only its own part.
 /// </summary>
 public class CCGuideManager : MonoBehaviour
 {
@@ -44,7 +45,8 @@ public class CCGuideManager : MonoBehaviour
     /// </summary>
     public void ShowFinger(Vector3 from, Vector3 to)
     {
-        Hide();
+        StopAllCoroutines();
+        CCAction.Stop(m_Finger);
         Debug.Log("[guide] finger " + from + " -> " + to);
         m_Finger.SetActive(true);
         StartCoroutine(MoveFinger(from, to));
@@ -65,7 +67,6 @@ public class CCGuideManager : MonoBehaviour
     /// </summary>
     public void ShowTip(Vector3 pos, GuideArrowType arrow)
     {
-        Hide();
         Debug.Log("[guide] tip " + arrow + " " + pos);
         m_Tip.transform.position = pos;
         switch (arrow)

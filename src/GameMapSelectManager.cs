@@ -174,8 +174,14 @@ public class GameMapSelectManager : CCSceneBase {
 		yield return new WaitForSeconds(time);
 		m_MainController.SetTouchEnable(true);
 		isEnterMap = false;
-		// A finished scene's gift waits in HomeData; the car brings it to the current pet's home.
-		if(HomeData.Instance.NewGiftEnable())
+		// A finished scene's gift waits in HomeData; the car brings it to the current pet's home
+		// once the popups of the return (daily card, rate-us) have had their turn and are closed.
+		yield return null;
+		while(m_MainController.isPopupShowing)
+		{
+			yield return null;
+		}
+		if(HomeData.Instance.NewGiftEnable() && !isOutMap)
 		{
 			mGiftCarStartSignal.Dispatch(HomeData.Instance.NewGiftType());
 		}

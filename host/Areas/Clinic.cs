@@ -79,9 +79,9 @@ namespace Host
                     Target(root, id, GameItemChildID.Non, new Vector3(0, 0, 1), PatientSize);
 
                 Transform canvas = Scenes.UICanvas(root);
-                Button(GameButtonID.Scene_Check, canvas);
-                Button(GameButtonID.Grid_Prev, canvas);
-                Button(GameButtonID.Grid_Next, canvas);
+                Button(GameButtonID.Scene_Check, canvas).transform.localPosition = new Vector3(980, 700, 0);
+                Button(GameButtonID.Grid_Prev, canvas).transform.localPosition = new Vector3(ToolX, 530, 0);
+                Button(GameButtonID.Grid_Next, canvas).transform.localPosition = new Vector3(ToolX, 270, 0);
                 Scenes.BackButton(canvas);
 
                 GameObject plateRoot = Obj("Panel_Plate", canvas);
@@ -160,19 +160,20 @@ namespace Host
         }
 
         /// <summary>
-        /// The bone repair popup: three bones to drag onto their slots, and its close button.
+        /// The bone repair popup (full-screen, centred): three bones to drag onto their slots, and its
+        /// close button.
         /// </summary>
         static GameObject RepairBone(string name)
         {
-            GameObject popup = Obj(name, null);
+            GameObject popup = PopupsArea.Popup(name);
             for (int i = 0; i < 3; i++)
             {
                 GameItemChildID id = GameItemChildID.Xray_001 + i;
-                Vector3 slot = new Vector3(300 + 200 * i, 550, 0);
+                Vector3 slot = new Vector3(-200 + 200 * i, 166, 0);
                 Obj(id + "_Slot", popup.transform, typeof(GameItemIDColliderObject), F("m_ChildID", id), typeof(BoxCollider), F("size", new Vector3(60, 60, 10)))
                     .transform.localPosition = slot;
                 Obj(id.ToString(), popup.transform, typeof(ClinicXRayBoneDragButton), F("boneID", id), F("targetPosition", slot))
-                    .transform.localPosition = new Vector3(300 + 200 * i, 200, 0);
+                    .transform.localPosition = new Vector3(-200 + 200 * i, -184, 0);
             }
             Button(GameButtonID.Popup_Close, popup.transform);
             return Add(popup, typeof(ClinicXrayMachinePopupView));
@@ -185,9 +186,7 @@ namespace Host
         /// </summary>
         static GameObject FindWorm()
         {
-            GameObject popup = Obj("findworm_pupup", null, typeof(RectTransform), typeof(Image));
-            popup.GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, Screen.height);
-            popup.transform.localPosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+            GameObject popup = PopupsArea.Popup("findworm_pupup");
             for (int i = 0; i < 5; i++)
                 Obj("Worm" + (i + 1), popup.transform, typeof(ClinicWromManager), F("m_ClinicWormID", GameItemChildID.Scary_001 + i), F("m_WromSpriteArr", new[] { new Sprite(), new Sprite() }));
             Button(GameButtonID.Popup_Close, popup.transform);
@@ -217,14 +216,16 @@ namespace Host
 
         /// <summary>
         /// The progress bar under the UI camera (GameMainController.UICamera's child), with the
-        /// falling-star template it copies. It is a canvas in pixels, as the code's star slots and
-        /// jumps are, its centre near the top of the screen (512,684).
+        /// falling-star template it copies. It hangs 70 pixels below the top centre of a canvas in
+        /// pixels, as the code's star slots and jumps are and as the room slides it (HomeControlPlay).
         /// </summary>
         public static GameObject ProcessBar(Transform uiCamera)
         {
-            GameObject bar = Obj("GameProcessBarManager", uiCamera, typeof(Canvas));
-            bar.transform.localPosition = new Vector3(0, 3, 1);
-            bar.transform.localScale = Vector3.one / 100;
+            Transform top = Obj("Panel_ProcessBar", uiCamera, typeof(Canvas)).transform;
+            top.localPosition = new Vector3(0, Screen.height / 200f, 1);
+            top.localScale = Vector3.one / 100;
+            GameObject bar = Obj("GameProcessBarManager", top);
+            bar.transform.localPosition = new Vector3(0, -70, 0);
             GameObject star = Obj("MoveStar", bar.transform, typeof(GameMoveStar));
             star.SetActive(false);
             return Add(bar, typeof(GameProcessBarManager),
@@ -243,7 +244,7 @@ namespace Host
         /// </summary>
         public static GameObject CheckPopup(string name, GameItemID[] items)
         {
-            GameObject popup = Obj(name, null);
+            GameObject popup = PopupsArea.Popup(name);
             foreach (GameItemID item in items)
                 Obj(item.ToString(), popup.transform, typeof(Image), typeof(GameCheckListItem), F("ItemID", item));
             Button(GameButtonID.Popup_Close, popup.transform);

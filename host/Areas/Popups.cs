@@ -27,7 +27,7 @@ namespace Host
         /// A popup's root: a full-screen image at the screen's centre, so the popup takes every
         /// touch over the scene and its buttons sit around the centre.
         /// </summary>
-        static GameObject Popup(string name)
+        public static GameObject Popup(string name)
         {
             GameObject popup = Obj(name, null, typeof(RectTransform), typeof(Image));
             popup.GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, Screen.height);

@@ -60,7 +60,7 @@ namespace Host
                 Tool(GameItemID.spa_towel, canvas, new Vector3(560, 330, 0), typeof(SpaTowelDragButton));
                 GameObject perfume = Tool(GameItemID.spa_perfume, canvas, new Vector3(560, 440, 0), typeof(SpaPerfumeDragButton));
                 Add(perfume, typeof(SpaPerfumeDragButton), F("m_Perticle", Obj("Spray", perfume.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>()));
-                Obj("Scene_Check", canvas.transform, typeof(Image), typeof(CCButton), F("m_ButtonID", GameButtonID.Scene_Check));
+                Obj("Scene_Check", canvas.transform, typeof(Image), typeof(CCButton), F("m_ButtonID", GameButtonID.Scene_Check)).transform.localPosition = new Vector3(980, 700, 0);
             }, typeof(GameSpaSceneManager), typeof(SpaWaterTracescontrol));
         }
 
@@ -109,8 +109,8 @@ namespace Host
                     GameObject count = Obj("Count", food.transform, typeof(Text));
                     Add(food, typeof(Image), typeof(FeedItemDragBase), F("m_ItemID", id), F("mNumText", count.GetComponent<Text>()));
                 }
-                Obj("Grid_Prev", canvas.transform, typeof(Image), typeof(CCButton), F("m_ButtonID", GameButtonID.Grid_Prev));
-                Obj("Grid_Next", canvas.transform, typeof(Image), typeof(CCButton), F("m_ButtonID", GameButtonID.Grid_Next));
+                Obj("Grid_Prev", canvas.transform, typeof(Image), typeof(CCButton), F("m_ButtonID", GameButtonID.Grid_Prev)).transform.localPosition = new Vector3(900, 710, 0);
+                Obj("Grid_Next", canvas.transform, typeof(Image), typeof(CCButton), F("m_ButtonID", GameButtonID.Grid_Next)).transform.localPosition = new Vector3(900, 130, 0);
                 GameObject bubble = Obj("PromptBubble", canvas.transform, typeof(Image));
                 GameObject icon = Obj("Icon", bubble.transform, typeof(Image));
                 bubble.SetActive(false);

@@ -118,6 +118,8 @@ namespace Program.Tests
             Assert.False(popup.Find("Clinic_Pill").GetComponent<Image>().enabled);
             Assert.Equal(0.125f, popup.Find("ProcressImage").GetComponent<Image>().fillAmount);
             Assert.Equal("13%", popup.Find("ProcressText").GetComponent<Text>().text);
+            play.Do("click Scene_Check");
+            Assert.True(play.Printed("[host] Scene_Check is covered by clinic_check_popup(Clone)"));
         }
 
         [Fact]

@@ -231,6 +231,10 @@ namespace Program.Tests
             SceneSendGift.Create();
             play.Do("wait 9");
 
+            // The daily card of the return shows first; the car sets off once it is closed.
+            Assert.True(play.Printed("[popup] DailyGiftCard"));
+            Assert.Equal(GameCharacterID.None, arrived);
+            play.Do("back", "wait 1");
             Assert.Equal("HomeSelect", Application.loadedLevelName);
             Assert.Equal("home_gift_food", HostGame.Find("GiftCar").GetComponentInChildren<Image>(true).sprite.name);
             Assert.False(GameMainController.Instance.GetTouchEnable());
