@@ -80,6 +80,7 @@ namespace Host
         public static void MoreApps(Transform canvas)
         {
             GameObject more = Obj("More_Apps", canvas, typeof(Image), typeof(MoreAppFlurry), typeof(Button));
+            more.transform.localPosition = new Vector3(950, 700, 0);
             more.GetComponent<Button>().onClick.AddListener(more.GetComponent<MoreAppFlurry>().OnClick);
         }
 
@@ -103,9 +104,10 @@ namespace Host
             {
                 Cameras(root);
                 GameObject canvas = UICanvas(root).gameObject;
+                // Play at the bottom centre, sound at the top left, more apps at the top right.
                 Obj("Scene_Back", canvas.transform, typeof(Image), typeof(GameLoadSceneButton),
-                    F("m_ButtonID", GameButtonID.Scene_Back), F("m_SceneID", GameSceneID.OpenAnim), F("EnableBackService", false));
-                Obj("SoundButton", canvas.transform, typeof(Image), typeof(SoundButtonView));
+                    F("m_ButtonID", GameButtonID.Scene_Back), F("m_SceneID", GameSceneID.OpenAnim), F("EnableBackService", false)).transform.localPosition = new Vector3(512, 150, 0);
+                Obj("SoundButton", canvas.transform, typeof(Image), typeof(SoundButtonView)).transform.localPosition = new Vector3(60, 700, 0);
                 MoreApps(canvas.transform);
             }, typeof(GameCoverPageManager));
         }

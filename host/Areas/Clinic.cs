@@ -80,8 +80,8 @@ namespace Host
 
                 Transform canvas = Scenes.UICanvas(root);
                 Button(GameButtonID.Scene_Check, canvas).transform.localPosition = new Vector3(980, 700, 0);
-                Button(GameButtonID.Grid_Prev, canvas).transform.localPosition = new Vector3(ToolX, 530, 0);
-                Button(GameButtonID.Grid_Next, canvas).transform.localPosition = new Vector3(ToolX, 270, 0);
+                Button(GameButtonID.Grid_Prev, canvas).transform.localPosition = new Vector3(ToolX, 580, 0);
+                Button(GameButtonID.Grid_Next, canvas).transform.localPosition = new Vector3(ToolX, 220, 0);
                 Scenes.BackButton(canvas);
 
                 GameObject plateRoot = Obj("Panel_Plate", canvas);
@@ -152,7 +152,8 @@ namespace Host
         /// </summary>
         static void Tool(GameObject grid, int n, GameItemID id, System.Type type, System.Func<GameObject, object[]> parts)
         {
-            GameObject tool = Obj(id.ToString(), grid.transform, typeof(Image));
+            // A row 36 pixels high, clear of the patient at the centre and of the next row.
+            GameObject tool = Obj(id.ToString(), grid.transform, typeof(Image), typeof(RectTransform), F("sizeDelta", new Vector2(80, 36)));
             tool.transform.localPosition = new Vector3(0, RowY[n % 4] - 280 - (n / 4) * 778, 0);
             List<object> all = new List<object> { type, F("m_ItemID", id), F("m_TriggerPoint", tool.transform) };
             all.AddRange(parts(tool));
@@ -187,10 +188,12 @@ namespace Host
         static GameObject FindWorm()
         {
             GameObject popup = PopupsArea.Popup("findworm_pupup");
+            Image background = Obj("Background", popup.transform, typeof(Image)).GetComponent<Image>();
             for (int i = 0; i < 5; i++)
-                Obj("Worm" + (i + 1), popup.transform, typeof(ClinicWromManager), F("m_ClinicWormID", GameItemChildID.Scary_001 + i), F("m_WromSpriteArr", new[] { new Sprite(), new Sprite() }));
+                Obj("Worm" + (i + 1), popup.transform, typeof(ClinicWromManager), F("m_ClinicWormID", GameItemChildID.Scary_001 + i), F("m_WromSpriteArr", new[] { new Sprite(), new Sprite() }),
+                    typeof(RectTransform), F("sizeDelta", new Vector2(30, 30)));
             Button(GameButtonID.Popup_Close, popup.transform);
-            return Add(popup, typeof(ClinicFindWormPopupView), F("m_ImageBG", Obj("Background", popup.transform, typeof(Image)).GetComponent<Image>()));
+            return Add(popup, typeof(ClinicFindWormPopupView), F("m_ImageBG", background));
         }
 
         static readonly GameItemID[] ClinicItems =

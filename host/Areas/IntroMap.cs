@@ -69,36 +69,36 @@ namespace Host
                 gift.SetActive(false);
                 Add(car.gameObject, typeof(MapGiftCarView), F("m_Car", Obj("Car", car).transform), F("m_Gift", gift.transform),
                     F("m_MoveSpeed", 5f), F("homes", homes));
-                Scenes.MoreApps(canvas);
+                Scenes.MoreApps(canvas.parent);
                 Add(root.gameObject, typeof(GameMapSelectManager), F("SelectedSign", sign), F("MoveTrans", map));
             });
         }
 
         static void Tile(Transform house, GameSceneID scene, GameCharacterID pet, Vector3 pos)
         {
-            if (scene == GameSceneID.Party)
-            {
-                GameObject view = Obj("PartyView", house, typeof(Image));
-                Obj("Map_Party", view.transform, typeof(Image), typeof(CCButton), F("m_ButtonID", GameButtonID.Map_Party)).transform.localPosition = pos;
-                Add(view, typeof(MapPartyView), F("m_Backgroud", view.GetComponent<Image>()),
-                    F("m_TimeBackgroud", Obj("PartyTime", view.transform, typeof(Image)).GetComponent<Image>()), F("m_Collider", Obj("PartyBlock", view.transform)));
-            }
+            // Drawn in order: the tile's picture (and Party's countdown), its button (Party's within
+            // its view), then its lock.
             Transform tile = Obj("Tile_" + scene, house).transform;
             tile.localPosition = pos;
-            if (scene != GameSceneID.Party)
+            Image background = Obj("Background", tile, typeof(Image)).GetComponent<Image>();
+            GameObject countDown = null;
+            if (scene == GameSceneID.Party)
+            {
+                countDown = Obj("CountDown", tile, typeof(Text));
+                Add(countDown, typeof(DailySendCountDown), F("m_CountDownText", countDown.GetComponent<Text>()));
+                GameObject view = Obj("PartyView", tile, typeof(Image));
+                Add(view, typeof(MapPartyView), F("m_Backgroud", view.GetComponent<Image>()),
+                    F("m_TimeBackgroud", Obj("PartyTime", view.transform, typeof(Image)).GetComponent<Image>()), F("m_Collider", Obj("PartyBlock", view.transform)));
+                Obj("Map_Party", view.transform, typeof(Image), typeof(CCButton), F("m_ButtonID", GameButtonID.Map_Party));
+            }
+            else
                 Obj(scene.ToString(), tile, typeof(Image), typeof(CCButton), F("m_ButtonID", GameButtonID.Map_EnterHome));
             // Party's lock waits out its timer over the tile; a paid activity's lock is a marker, so
             // the activity is entered and shows its lock popup there.
             GameObject lockCover = scene == GameSceneID.Party
                 ? Obj(scene + "_Lock", tile, typeof(RectTransform), typeof(Image))
                 : Obj(scene + "_Lock", tile, typeof(BoxCollider));
-            GameObject countDown = null;
-            if (scene == GameSceneID.Party)
-            {
-                countDown = Obj("CountDown", tile, typeof(Text));
-                Add(countDown, typeof(DailySendCountDown), F("m_CountDownText", countDown.GetComponent<Text>()));
-            }
-            Add(tile.gameObject, typeof(MapCharacterView), F("m_Backgroud", Obj("Background", tile, typeof(Image)).GetComponent<Image>()),
+            Add(tile.gameObject, typeof(MapCharacterView), F("m_Backgroud", background),
                 F("m_Collider", lockCover), F("m_CharacterParent", PetParent(tile)), F("m_CharacterID", pet),
                 F("m_SceneID", scene), F("m_CountDownObj", countDown),
                 F("m_StopPos", Obj("StopPos", tile).transform), F("m_TopPos", Obj("TopPos", tile).transform));

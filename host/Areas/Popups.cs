@@ -70,9 +70,12 @@ namespace Host
         static GameObject Store(string name, params GameProductID[] products)
         {
             GameObject store = Popup(name);
-            foreach (GameProductID id in products)
+            // The products in a row across the popup, each price under its own button.
+            for (int i = 0; i < products.Length; i++)
             {
+                GameProductID id = products[i];
                 GameObject product = Obj("Product_" + id, store.transform);
+                product.transform.localPosition = new Vector3(-300 + 150 * i, 0, 0);
                 Text price = Obj("Price", product.transform, typeof(Text)).GetComponent<Text>();
                 // Only the remove-ads button has a name label (UpdatePrice moves it when owned).
                 Text label = id == GameProductID.NoAds ? Obj("Name", product.transform, typeof(Text)).GetComponent<Text>() : null;

@@ -69,7 +69,7 @@ namespace Host
         /// </summary>
         static GameObject Tool(GameItemID id, GameObject canvas, Vector3 pos, System.Type type)
         {
-            GameObject tool = Obj(id.ToString(), canvas.transform);
+            GameObject tool = Obj(id.ToString(), canvas.transform, typeof(RectTransform), F("sizeDelta", new Vector2(80, 80)));
             tool.transform.localPosition = pos;
             return Add(tool, type, F("m_ItemID", id), F("m_TriggerPoint", Obj("TriggerPoint", tool.transform).transform));
         }

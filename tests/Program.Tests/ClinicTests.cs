@@ -256,7 +256,18 @@ namespace Program.Tests
         {
             Play play = Clinic().Do("click Grid_Next", "wait 0.5", "drag Clinic_Zoom player(Clone)");
             Assert.True(play.Printed("[popup] findworm_pupup"));
-            play.Do("wait 0.5", "click Worm1", "click Worm1", "click Worm2", "click Worm3", "click Worm4", "click Popup_Close", "wait 1");
+            // The worms wander at random and a found one stays drawn, so each tap first sets them
+            // apart, as a finger picks the one it sees.
+            System.Action<int> tapWorm = n =>
+            {
+                for (int i = 1; i <= 5; i++)
+                    HostGame.Find("findworm_pupup(Clone)").transform.Find("Worm" + i).localPosition = new Vector3(-300 + 100 * i, 0, 0);
+                play.Do("click Worm" + n);
+            };
+            play.Do("wait 0.5");
+            foreach (int n in new[] { 1, 1, 2, 3, 4 })
+                tapWorm(n);
+            play.Do("click Popup_Close", "wait 1");
             Assert.Equal(4, play.Lines.FindAll(l => l.StartsWith("[sound] 5.10")).Count);
             Assert.False(Done(GameItemID.Clinic_Zoom));
             Assert.True(HostGame.Find("Clinic_Zoom").GetComponent<Image>().enabled);
@@ -267,7 +278,8 @@ namespace Program.Tests
             play.Do("wait 1");
             Assert.NotEqual(from, worm.localPosition);
             OnScreen("Worm5");
-            play.Do("click Worm5", "wait 1");
+            tapWorm(5);
+            play.Do("wait 1");
             Assert.True(Done(GameItemID.Clinic_Zoom));
             Assert.Null(HostGame.Find("clinic_doudou(Clone)"));
         }
