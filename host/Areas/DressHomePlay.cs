@@ -106,9 +106,11 @@ namespace Host
                 };
                 for (int i = 0; i < toys.Length; i++)
                 {
-                    GameObject toy = Obj(toys[i].ToString(), grid.transform, typeof(Image), typeof(HomeplayDragItem),
+                    // Each toy in its own slot, where its lock badge is loaded (HomeplayDragItem.Start).
+                    GameObject slot = Obj("Slot_" + (i + 1), grid.transform);
+                    slot.transform.localPosition = new Vector3(0, 680 - 150 * (i % 4) - 780 * (i / 4), 0);
+                    Obj(toys[i].ToString(), slot.transform, typeof(Image), typeof(HomeplayDragItem),
                         F("m_ItemID", toys[i]), F("m_DefaultDragType", ScrollMoveType.Horizontal));
-                    toy.transform.localPosition = new Vector3(0, 680 - 150 * (i % 4) - 780 * (i / 4), 0);
                 }
                 Obj("Grid_Prev", canvas.transform, typeof(Image), typeof(CCButton), F("m_ButtonID", GameButtonID.Grid_Prev))
                     .transform.localPosition = new Vector3(960, 730, 0);

@@ -56,14 +56,18 @@ namespace Host
                 List<Transform> homes = new List<Transform>();
                 for (int i = 0; i < scenes.Length; i++)
                 {
+                    // A house per column, its two tiles above and below its centre, where the gift car
+                    // brings its gifts (MapGiftCarView.GetEndPos).
                     if (i % 2 == 0)
                         homes.Add(Obj("House_" + (i / 2 + 1), map).transform);
-                    Vector3 pos = new Vector3(-384 + 256 * (i / 2), i % 2 == 0 ? 192 : -192, 0);
+                    homes[i / 2].localPosition = new Vector3(-384 + 256 * (i / 2), 0, 0);
+                    Vector3 pos = new Vector3(0, i % 2 == 0 ? 192 : -192, 0);
                     Tile(homes[i / 2], scenes[i], (GameCharacterID)(i / 2 + 1), pos);
                 }
                 Transform sign = Obj("SelectedSign", map).transform;
-                // The car runs from edge to edge of its rectangle (MapGiftCarView.Awake).
-                Transform car = Obj("GiftCar", canvas, typeof(RectTransform), F("sizeDelta", new Vector2(Screen.width, 200))).transform;
+                // The car comes in from beyond one edge of its rectangle and leaves beyond the other
+                // (MapGiftCarView.Awake: 150 inside each).
+                Transform car = Obj("GiftCar", canvas, typeof(RectTransform), F("sizeDelta", new Vector2(Screen.width + 500, 200))).transform;
                 car.localPosition = new Vector3(0, 316, 0);
                 GameObject gift = Obj("Gift", car, typeof(Image));
                 gift.SetActive(false);
@@ -101,7 +105,17 @@ namespace Host
             Add(tile.gameObject, typeof(MapCharacterView), F("m_Backgroud", background),
                 F("m_Collider", lockCover), F("m_CharacterParent", PetParent(tile)), F("m_CharacterID", pet),
                 F("m_SceneID", scene), F("m_CountDownObj", countDown),
-                F("m_StopPos", Obj("StopPos", tile).transform), F("m_TopPos", Obj("TopPos", tile).transform));
+                F("m_StopPos", Obj("StopPos", tile).transform), F("m_TopPos", TopPos(tile)));
+        }
+
+        /// <summary>
+        /// The top of the gift's arc from the car down to the house.
+        /// </summary>
+        static Transform TopPos(Transform tile)
+        {
+            Transform top = Obj("TopPos", tile).transform;
+            top.localPosition = new Vector3(0, 150, 0);
+            return top;
         }
 
         /// <summary>

@@ -185,7 +185,13 @@ namespace Program.Tests
         [Fact]
         public void ALockedToyOffersTheVideoThenPlaysItsOwnSteps()
         {
-            Play play = Enter("HomePlay").Do("drag Homeplay_Penhu player(Clone)", "wait 1");
+            Play play = Enter("HomePlay");
+            Transform penhu = HostGame.Find("Homeplay_Penhu").transform;
+            // Its badge sits on it.
+            Transform badge = penhu.parent.Find("ItemButtonState(Clone)");
+            Assert.True(badge.Find("Free").gameObject.activeSelf);
+            Assert.True(HostGame.ScreenPosition(badge.gameObject) == HostGame.ScreenPosition(penhu.gameObject));
+            play.Do("drag Homeplay_Penhu player(Clone)", "wait 1");
 
             Assert.True(play.Printed("[ad] rewarded video Homeplay_Penhu"));
             Assert.False(play.Printed("homeplay_penhu"));

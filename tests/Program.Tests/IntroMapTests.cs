@@ -240,6 +240,8 @@ namespace Program.Tests
             Assert.False(GameMainController.Instance.GetTouchEnable());
             play.Do("wait 5");
             Assert.Equal(GameCharacterID.Character_1, arrived);
+            // The gift went into the first pet's house.
+            Assert.Equal(HostGame.ScreenPosition(HostGame.Find("Tile_Home")).x, HostGame.ScreenPosition(HostGame.Find("GiftCar").transform.Find("Gift").gameObject).x, 0);
             Assert.True(GameMainController.Instance.GetTouchEnable());
         }
     }
