@@ -20,15 +20,17 @@ namespace Host
                 EngineHost.RegisterPrefab(name, () => Prop(name));
             }
             EngineHost.RegisterPrefab("Tallenor SkinnedMesh ParticleEffect", () => Obj("Tallenor SkinnedMesh ParticleEffect", null, typeof(TallenorSkinnedMeshParticleEffect)));
-            // Every item in each of its five colours: "top/top_003_color_002" (tattoos are textures).
+            // Every item in each of its five colours: "top/top_003_color_002" (tattoos are textures);
+            // item 0, "none", has no model.
             foreach (DressType type in Enum.GetValues(typeof(DressType)))
             {
-                for (int i = 1; i <= DressData.Instance.GetCount(type) && type != DressType.Tattoo; i++)
+                for (int i = 0; i <= DressData.Instance.GetCount(type) && type != DressType.Tattoo; i++)
                 {
                     for (int c = 1; c <= 5; c++)
                     {
                         string name = string.Format("{0}_{1:D3}_color_{2:D3}", CCEnum.Get(type), i, c);
-                        EngineHost.RegisterPrefab(CCEnum.Get(type) + "/" + name, () => Obj(name, null, typeof(SkinnedMeshRenderer)));
+                        bool none = i == 0;
+                        EngineHost.RegisterPrefab(CCEnum.Get(type) + "/" + name, () => none ? null : Obj(name, null, typeof(SkinnedMeshRenderer)));
                     }
                 }
             }

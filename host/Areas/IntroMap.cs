@@ -22,6 +22,7 @@ namespace Host
                 Scenes.Cameras(root);
                 GameObject canvas = Scenes.UICanvas(root).gameObject;
                 GameObject skip = Obj("Go_Next", canvas.transform, typeof(Image), typeof(CCButton), F("m_ButtonID", GameButtonID.Go_Next));
+                skip.transform.localPosition = new Vector3(950, 60, 0);
                 Obj("CameraPos", root);
                 Obj("CameraTar", root).transform.position = new Vector3(0, 0, 5);
                 Obj("CameraAnim", root, typeof(Animation));

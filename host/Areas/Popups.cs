@@ -18,9 +18,20 @@ namespace Host
             EngineHost.RegisterPrefab("ItemButtonState", ItemButtonState);
         }
 
-        static GameObject Button(GameButtonID id, Transform parent)
+        // A popup's buttons, from its centre: closing at the top right, a way back at the top left,
+        // the choices along the bottom.
+        static readonly Vector3 TopRight = new Vector3(450, 330, 0), TopLeft = new Vector3(-450, 330, 0);
+
+        static GameObject Button(GameButtonID id, Transform parent, Vector3 position)
         {
-            return Obj(id.ToString(), parent, typeof(CCButton), F("m_ButtonID", id));
+            GameObject button = Obj(id.ToString(), parent, typeof(CCButton), F("m_ButtonID", id));
+            button.transform.localPosition = position;
+            return button;
+        }
+
+        static Vector3 Bottom(int n)
+        {
+            return new Vector3(-300 + 150 * n, -250, 0);
         }
 
         /// <summary>
@@ -38,17 +49,17 @@ namespace Host
         static GameObject DailyGiftCard()
         {
             GameObject card = Popup("DailyGiftCard");
-            GameObject go = Button(GameButtonID.Popup_Sure, card.transform);
-            GameObject later = Button(GameButtonID.Popup_Close, card.transform);
+            GameObject go = Button(GameButtonID.Popup_Sure, card.transform, Bottom(1));
+            GameObject later = Button(GameButtonID.Popup_Close, card.transform, Bottom(3));
             return Add(card, typeof(DailyGiftPopupView), F("m_LaterBtn", later), F("m_GoBtn", go));
         }
 
         static GameObject RateUsPopup()
         {
             GameObject popup = Popup("RateUsPopup");
-            Button(GameButtonID.Popup_Sure, popup.transform);
-            Button(GameButtonID.Popup_Close, popup.transform);
-            GameObject ask = Button(GameButtonID.RateUs_Ask, popup.transform);
+            Button(GameButtonID.Popup_Sure, popup.transform, Bottom(1));
+            Button(GameButtonID.Popup_Close, popup.transform, TopRight);
+            GameObject ask = Button(GameButtonID.RateUs_Ask, popup.transform, Bottom(3));
             GameObject askTrue = Obj("AskTrue", ask.transform);
             GameObject askFalse = Obj("AskFalse", ask.transform);
             return Add(popup, typeof(RateUsPopupView), F("m_AskTrue", askTrue), F("m_AskFalse", askFalse));
@@ -57,8 +68,8 @@ namespace Host
         static GameObject SceneLock()
         {
             GameObject popup = Popup("Panel_SceneLock");
-            Button(GameButtonID.Store_Ministore, popup.transform);
-            GameObject back = Button(GameButtonID.Scene_Back, popup.transform);
+            Button(GameButtonID.Store_Ministore, popup.transform, Bottom(2));
+            GameObject back = Button(GameButtonID.Scene_Back, popup.transform, TopLeft);
             GameObject countDown = Obj("CountDown", popup.transform);
             Obj("Time", countDown.transform, typeof(Text));
             return Add(popup, typeof(SceneLockManager), F("m_BackButton", back.GetComponent<CCButton>()), F("m_TimeCountDown", countDown));
@@ -75,20 +86,20 @@ namespace Host
             {
                 GameProductID id = products[i];
                 GameObject product = Obj("Product_" + id, store.transform);
-                product.transform.localPosition = new Vector3(-300 + 150 * i, 0, 0);
+                product.transform.localPosition = new Vector3(-450 + 150 * i, 0, 0);
                 Text price = Obj("Price", product.transform, typeof(Text)).GetComponent<Text>();
                 // Only the remove-ads button has a name label (UpdatePrice moves it when owned).
                 Text label = id == GameProductID.NoAds ? Obj("Name", product.transform, typeof(Text)).GetComponent<Text>() : null;
                 Add(product, typeof(StoreItemButton), F("m_StoreItemID", id), F("price", price), F("Name", label));
             }
-            Button(GameButtonID.Popup_Close, store.transform);
+            Button(GameButtonID.Popup_Close, store.transform, TopRight);
             return store;
         }
 
         static GameObject MiniStore()
         {
             GameObject store = Store("Panel_MiniStore", GameProductID.FullVersion);
-            Button(GameButtonID.Store_Gostore, store.transform);
+            Button(GameButtonID.Store_Gostore, store.transform, Bottom(2));
             return Add(store, typeof(MiniStoreManager));
         }
 
@@ -100,9 +111,9 @@ namespace Host
         {
             GameObject store = Store("Panel_MainStore", GameProductID.FullVersion, GameProductID.NoAds,
                 GameProductID.AllItems, GameProductID.Spa, GameProductID.Clinic, GameProductID.Sing, GameProductID.Party);
-            Add(Button(GameButtonID.Store_Restore, store.transform), typeof(RestoreButtonView));
-            Button(GameButtonID.Store_God, store.transform);
-            Button(GameButtonID.Store_Reset, store.transform);
+            Add(Button(GameButtonID.Store_Restore, store.transform, Bottom(2)), typeof(RestoreButtonView));
+            Button(GameButtonID.Store_God, store.transform, Bottom(0));
+            Button(GameButtonID.Store_Reset, store.transform, Bottom(4));
             GameObject anchor = Obj("PosLeftBottom", store.transform);
             return Add(store, typeof(MainStoreManager), F("m_PosLeftBottom", anchor));
         }

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine's Resources (engine stand-in: prefabs the host registered, blank placeholders for any other path).
+// Stand-in for UnityEngine's Resources (engine stand-in: prefabs the host registered, blank placeholders for any other path;
+// a path registered with a builder that gives null is an asset the game lacks, and loads as null).
 using System;
 using System.Collections.Generic;
 
@@ -14,7 +15,7 @@ namespace UnityEngine
         public static Object Load(string path)
         {
             GameObject prefab = LoadPrefab(path);
-            return (object)prefab != null ? prefab : Placeholder(path, typeof(Material));
+            return (object)prefab != null || s_Prefabs.ContainsKey(path) ? prefab : Placeholder(path, typeof(Material));
         }
 
         public static T Load<T>(string path) where T : Object
@@ -36,6 +37,10 @@ namespace UnityEngine
                 {
                     return c;
                 }
+            }
+            else if (s_Prefabs.ContainsKey(path))
+            {
+                return null;
             }
             return Placeholder(path, systemTypeInstance == typeof(Object) ? typeof(GameObject) : systemTypeInstance);
         }

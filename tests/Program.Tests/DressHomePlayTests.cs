@@ -93,7 +93,10 @@ namespace Program.Tests
         [Fact]
         public void AColourButtonReloadsTheWornItemInThatColourAndSavesIt()
         {
-            Enter("Dress").Do("click top_003", "wait 1", "click Color_3", "wait 1");
+            // A colour with nothing of the category worn has nothing to recolour.
+            Play play = Enter("Dress").Do("click Color_3", "wait 1");
+            Assert.False(play.Printed("NullReferenceException"));
+            play.Do("click top_003", "wait 1", "click Color_3", "wait 1");
 
             Assert.NotNull(Pet().transform.Find("top_003_color_003(Clone)"));
             Assert.Null(Pet().transform.Find("top_003_color_001(Clone)"));

@@ -122,9 +122,10 @@ namespace Program.Tests
         [Fact]
         public void APurchaseInTheStoreEndsUnpaidAndTheSceneStaysLocked()
         {
-            Play play = OpenMainStore().Do("click Product_Sing");
+            Play play = OpenMainStore().Do("click Product_Sing", "click Product_Party");
 
             Assert.True(play.Printed("[billing] purchase " + StoreData.Instance.GetProductKey(GameProductID.Sing) + ": cancelled (unpaid)"));
+            Assert.True(play.Printed("[billing] purchase " + StoreData.Instance.GetProductKey(GameProductID.Party) + ": cancelled (unpaid)"));
             Assert.True(play.Printed("[analytics] Store_Click {Store: MainStore, Item: Sing}"));
             Assert.False(Owned(GameProductID.Sing));
             Assert.NotEqual("Unlocked", Price(GameProductID.Sing));
