@@ -68,8 +68,11 @@ public class CCScrollControl : MonoBehaviour
 
     void Update()
     {
-        // No coasting in a frame the finger moved the list.
-        if (m_Velocity == 0f || m_ScrollTime == Time.time)
+        // A button taken out of the list leaves no gap: the others close up.
+        if (m_Placed.Exists(t => t == null))
+            UpdateGrid(true);
+        // No coasting while the finger moves the list (it moved it this frame or the last).
+        if (m_Velocity == 0f || Time.time - m_ScrollTime < 1.5f * Time.deltaTime)
             return;
         MoveBy(m_Velocity * Time.deltaTime);
         m_Velocity -= m_Velocity * Mathf.Clamp(Deceleration * Time.deltaTime, 0f, 1f);

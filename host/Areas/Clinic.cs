@@ -248,12 +248,15 @@ namespace Host
         public static GameObject CheckPopup(string name, GameItemID[] items)
         {
             GameObject popup = PopupsArea.Popup(name);
-            foreach (GameItemID item in items)
-                Obj(item.ToString(), popup.transform, typeof(Image), typeof(GameCheckListItem), F("ItemID", item));
-            Button(GameButtonID.Popup_Close, popup.transform);
-            return Add(popup, typeof(GameCheckPopupView),
+            // The entries in a row, the share under them, the close button at the top right.
+            for (int i = 0; i < items.Length; i++)
+                Obj(items[i].ToString(), popup.transform, typeof(Image), typeof(GameCheckListItem), F("ItemID", items[i]))
+                    .transform.localPosition = new Vector3(-350 + 100 * i, 100, 0);
+            Add(popup, typeof(GameCheckPopupView),
                 F("ProcressText", Obj("ProcressText", popup.transform, typeof(Text)).GetComponent<Text>()),
                 F("ProcressImage", Obj("ProcressImage", popup.transform, typeof(Image)).GetComponent<Image>()));
+            Button(GameButtonID.Popup_Close, popup.transform).transform.localPosition = new Vector3(450, 330, 0);
+            return popup;
         }
     }
 }

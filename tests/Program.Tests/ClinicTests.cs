@@ -120,6 +120,8 @@ namespace Program.Tests
             Assert.Equal("13%", popup.Find("ProcressText").GetComponent<Text>().text);
             play.Do("click Scene_Check");
             Assert.True(play.Printed("[host] Scene_Check is covered by clinic_check_popup(Clone)"));
+            play.Do("click Popup_Close", "wait 1");
+            Assert.Null(HostGame.Find("clinic_check_popup(Clone)"));
         }
 
         [Fact]

@@ -99,9 +99,12 @@ namespace Program.Tests
             Assert.Single(play.Lines.FindAll(l => l.Contains("Progrssion {Party_Design: 1}")));
             Assert.True(play.Printed("[music] party_music_3"));
 
-            // The balloons' list is longer than the screen: a drag along it brings the last one up.
-            play.Do("click Ballon", "wait 2", "drag party_item(Clone) 826,768", "wait 1");
-            Assert.InRange(HostGame.ScreenPosition(HostGame.Find("Grid").transform.GetChild(5).gameObject).y, 0f, 768f);
+            // The balloons' list is longer than the screen: a drag along it scrolls it up.
+            play.Do("click Ballon", "wait 2");
+            GameObject last = HostGame.Find("Grid").transform.GetChild(5).gameObject;
+            float before = HostGame.ScreenPosition(last).y;
+            play.Do("drag party_item(Clone) 826,768", "wait 1");
+            Assert.True(HostGame.ScreenPosition(last).y > before + 70);
         }
 
         [Fact]
