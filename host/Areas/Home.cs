@@ -38,7 +38,8 @@ namespace Host
         /// a little down, so the pet stands at screen y 418, its wish bubble 300 above, the floor's
         /// row of furniture is at y 440 or so and the wall is above y 453; the room's mesh (floor
         /// and wall) takes the item and camera rays, the plane at the pet's depth the pet's. The
-        /// bar runs along the bottom of the screen; a drop below BarEnablePosY is a drop on it.
+        /// bar runs along the bottom of the screen from its left edge (the code makes it as wide as
+        /// the screen and scrolls its list by that width); a drop below BarEnablePosY is a drop on it.
         /// </summary>
         static void Home()
         {
@@ -79,7 +80,7 @@ namespace Host
 
                 GameObject barBg = Obj("BarBg", canvas);
                 GameObject bar = Obj("HomeControlBar", canvas, typeof(RectTransform), typeof(CCScrollControl));
-                At(Obj("Grid", bar.transform, typeof(RectTransform), typeof(GridLayoutGroup), F("cellSize", new Vector2(120, 120))), 200, 120);
+                At(Obj("Grid", bar.transform, typeof(RectTransform), typeof(GridLayoutGroup), F("cellSize", new Vector2(120, 120))), 0, 120);
                 Add(bar, typeof(HomeControlBar), F("m_bg", barBg));
 
                 // The wish bubble's hand, left of the pet: the item to drag onto the pet, one

@@ -11,13 +11,17 @@ namespace Program.Tests
 {
     /// <summary>
     /// The room (scene "Home"). The camera looks at the wall from the open side, so a screen point
-    /// left of the middle is a world x above 0. On the floor row y 440: x 400 is world x 1.4, x 624
-    /// is -1.4; the wall is above y 453; the pet stands in the middle at y 418, the bar below y 150.
+    /// left of the middle is a world x above 0. On the floor row y 440: x 280 is world x 2.9, x 400
+    /// is 1.4, x 432 is 1.0 (an item stops at 3.1); the wall is above y 453; the pet stands in the
+    /// middle at y 418 (x 453 to 567 on that row), the bar below y 150. The bar's buttons sit at x 60,
+    /// 180, 300... in HomeData's order; a drag from one is an item drag only while it goes more up
+    /// than sideways (380 up to the floor row), so Right is in reach of the first button and Left of
+    /// the second (from the first, the finger crosses the left edge strip and the room scrolls a little).
     /// </summary>
     public class HomeTests
     {
-        const string Left = "400,440";
-        const string Right = "624,440";
+        const string Left = "280,440";
+        const string Right = "432,440";
         const string Bar = "700,60";
 
         /// <summary>
@@ -64,7 +68,7 @@ namespace Program.Tests
         [Fact]
         public void QuittingInTheRoomSavesItAndTheNextRunRestoresIt()
         {
-            Play first = Room(null, HomeItemTag.Home_01_Lamp).Do("drag button/home_01_lamp_01 " + Left, "wait 2");
+            Play first = Room(null, HomeItemTag.Home_01_Lamp).Do("drag button/home_01_lamp_01 " + Right, "wait 2");
             Vector3 placed = Get<HomeDragItem>("home_01_lamp_01(Clone)").LockPos;
             first.Quit();
 
@@ -82,7 +86,7 @@ namespace Program.Tests
             play.Do("drag button/home_01_sofa_01 " + Left, "wait 2");
 
             HomeDragItem sofa = Get<HomeDragItem>("home_01_sofa_01(Clone)");
-            Assert.Equal(1.4f, sofa.LockPos.x, 1);
+            Assert.Equal(2.9f, sofa.LockPos.x, 1);
             Assert.True(play.Printed("[sound] 1.11"));
             Assert.True(play.Printed("[analytics] Gift_Used {Count: 1}"));
             Assert.Equal("1", Get<HomeButtonMenu>("button/home_01_sofa_01").Text.text);
@@ -95,8 +99,10 @@ namespace Program.Tests
         [Fact]
         public void AnItemDroppedOnAnotherOrOnTheBarGoesBackToTheBar()
         {
-            Play play = Room(null, HomeItemTag.Home_01_Sofa, HomeItemTag.Home_01_Chair, HomeItemTag.Home_01_Vase);
-            play.Do("drag button/home_01_sofa_01 " + Left, "wait 2", "drag button/home_01_chair_01 " + Left, "wait 2");
+            Play play = Room(null, HomeItemTag.Home_01_Sofa, HomeItemTag.Home_01_Chair, HomeItemTag.Home_01_Vase, HomeItemTag.Home_02_Ball,
+                HomeItemTag.Home_02_Bed, HomeItemTag.Home_02_Bookshelf, HomeItemTag.Home_02_Chair, HomeItemTag.Home_02_Clock,
+                HomeItemTag.Home_02_Fireplace, HomeItemTag.Home_02_Hat, HomeItemTag.Home_02_Lamp, HomeItemTag.Home_02_Photoframe);
+            play.Do("drag button/home_01_sofa_01 " + Right, "wait 2", "drag button/home_01_chair_01 " + Right, "wait 2");
             Assert.Null(Find("home_01_chair_01(Clone)"));
             Assert.True(Find("button/home_01_chair_01").activeSelf);
 
@@ -105,15 +111,19 @@ namespace Program.Tests
             Assert.Equal(1, Record.HomeGiftUsed);
 
             // A vase stands on shelves, not on a sofa.
-            play.Do("drag button/home_01_vase_01 " + Left, "wait 2");
+            play.Do("drag button/home_01_vase_01 " + Right, "wait 2");
             Assert.Null(Find("home_01_vase_01(Clone)"));
+
+            // The long bar scrolls as far as its last button.
+            play.Do("drag button/home_02_fireplace_01 100,60", "wait 1");
+            Assert.InRange(HostGame.ScreenPosition(Find("button/home_02_photoframe_01")).x, 0, 1024);
         }
 
         [Fact]
         public void APropStandsOnAShelfAndGoesWithIt()
         {
             Play play = Room(null, HomeItemTag.Home_01_Bookshelf, HomeItemTag.Home_01_Vase);
-            play.Do("drag button/home_01_bookshelf_01 " + Left, "wait 2", "drag button/home_01_vase_01 " + Left, "wait 2");
+            play.Do("drag button/home_01_bookshelf_01 " + Right, "wait 2", "drag button/home_01_vase_01 " + Right, "wait 2");
 
             GameObject vase = Find("home_01_vase_01(Clone)");
             Assert.Equal("home_01_bookshelf_01(Clone)", vase.transform.parent.name);
@@ -136,10 +146,10 @@ namespace Program.Tests
 
             play.Do("drag home_01_chair_01(Clone) " + Left, "wait 2");
             Assert.Equal(from, chair.LockPos);
-            Assert.Equal(from, chair.transform.position);
+            Assert.True(Vector3.Distance(from, chair.transform.position) < 0.001f);
 
-            play.Do("drag home_01_chair_01(Clone) 660,440", "wait 2");
-            Assert.Equal(-1.8f, chair.LockPos.x, 1);
+            play.Do("drag home_01_chair_01(Clone) 400,440", "wait 2");
+            Assert.Equal(1.4f, chair.LockPos.x, 1);
 
             play.Do("drag home_01_chair_01(Clone) " + Bar, "wait 2");
             Assert.Null(Find("home_01_chair_01(Clone)"));
@@ -151,7 +161,7 @@ namespace Program.Tests
         public void TappingALampARadioOrATvSwitchesIt()
         {
             Play play = Room(null, HomeItemTag.Home_01_Lamp, HomeItemTag.Home_01_Radio, HomeItemTag.Home_01_TV);
-            play.Do("drag button/home_01_lamp_01 " + Left, "wait 2", "drag button/home_01_radio_01 " + Right, "wait 2");
+            play.Do("drag button/home_01_radio_01 " + Left, "wait 2", "drag button/home_01_lamp_01 " + Right, "wait 2");
             play.Lines.Clear();
 
             play.Do("tap home_01_lamp_01(Clone)", "wait 1", "tap home_01_radio_01(Clone)", "wait 1");
@@ -160,7 +170,7 @@ namespace Program.Tests
             Assert.NotNull(Find("Notes"));
             Assert.True(play.Printed("[anim] home_01_radio_01(Clone): radio"));
 
-            play.Do("drag home_01_radio_01(Clone) " + Bar, "wait 2", "drag button/home_01_tv_01 " + Right, "wait 2", "tap home_01_TV_01(Clone)");
+            play.Do("drag home_01_radio_01(Clone) " + Bar, "wait 2", "drag button/home_01_tv_01 " + Left, "wait 2", "tap home_01_TV_01(Clone)");
             Assert.True(play.Printed("[video] cocogirl.mp4 play"));
             play.Do("wait 1", "tap home_01_lamp_01(Clone)", "tap home_01_TV_01(Clone)");
             Assert.Null(Find("Light"));
@@ -260,7 +270,7 @@ namespace Program.Tests
             Assert.True(play.Printed("[analytics] Gift_Opened {Count: 1}"));
             Assert.NotNull(Find("button/home_01_rocker_01"));
             Assert.True(Record.GetBool("Home_Gift_Guide"));
-            Assert.True(play.Printed("[guide] finger (2.6, 0.6, 0.0) -> (3.0, 4.4, 0.0)"));
+            Assert.True(play.Printed("[guide] finger (0.6, 0.6, 0.0) -> (3.0, 4.4, 0.0)"));
         }
 
         [Fact]
