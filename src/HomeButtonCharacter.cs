@@ -74,6 +74,7 @@ public class HomeButtonCharacter : CCScrollDragButton
 		else
 		{
 			base.OnCCDragEnd(eventData);
+			GameMainController.SceneStaus = SceneStatus.Play;
 		}
 	}
 

@@ -70,9 +70,11 @@ namespace Host
                 // (MapGiftCarView.Awake: 150 inside each).
                 Transform car = Obj("GiftCar", canvas, typeof(RectTransform), F("sizeDelta", new Vector2(Screen.width + 500, 200))).transform;
                 car.localPosition = new Vector3(0, 316, 0);
-                GameObject gift = Obj("Gift", car, typeof(Image));
+                // The gift rides on the car until MoveGift arcs it to the pet's house.
+                Transform carBody = Obj("Car", car).transform;
+                GameObject gift = Obj("Gift", carBody, typeof(Image));
                 gift.SetActive(false);
-                Add(car.gameObject, typeof(MapGiftCarView), F("m_Car", Obj("Car", car).transform), F("m_Gift", gift.transform),
+                Add(car.gameObject, typeof(MapGiftCarView), F("m_Car", carBody), F("m_Gift", gift.transform),
                     F("m_MoveSpeed", 5f), F("homes", homes));
                 Scenes.MoreApps(canvas.parent);
                 Add(root.gameObject, typeof(GameMapSelectManager), F("SelectedSign", sign), F("MoveTrans", map));

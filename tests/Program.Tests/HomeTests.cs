@@ -25,6 +25,15 @@ namespace Program.Tests
         const string Bar = "700,60";
 
         /// <summary>
+        /// The point in the bar straight above a bar button (y 130): a drag there is an item drag
+        /// that ends on the bar.
+        /// </summary>
+        static string OnTheBar(string button)
+        {
+            return string.Format(CultureInfo.InvariantCulture, "{0:0},130", HostGame.ScreenPosition(Find(button)).x);
+        }
+
+        /// <summary>
         /// A game played from the cover page through the map into the room; the bar is given the
         /// items (HomeItemTag) and pets (GameCharacterID) first, as gift boxes give them.
         /// </summary>
@@ -106,7 +115,7 @@ namespace Program.Tests
             Assert.Null(Find("home_01_chair_01(Clone)"));
             Assert.True(Find("button/home_01_chair_01").activeSelf);
 
-            play.Do("drag button/home_01_chair_01 " + Bar, "wait 2");
+            play.Do("drag button/home_01_chair_01 " + OnTheBar("button/home_01_chair_01"), "wait 2");
             Assert.Null(Find("home_01_chair_01(Clone)"));
             Assert.Equal(1, Record.HomeGiftUsed);
 
@@ -312,7 +321,8 @@ namespace Program.Tests
         [Fact]
         public void APetButtonDraggedIntoTheRoomSwitchesPets()
         {
-            Play play = Room(null, GameCharacterID.Character_2).Do("drag Home_Button_Character(Clone) " + Bar, "wait 3");
+            Play play = Room(null, GameCharacterID.Character_2);
+            play.Do("drag Home_Button_Character(Clone) " + OnTheBar("Home_Button_Character(Clone)"), "wait 3");
             Assert.Equal(GameCharacterID.Character_1, GameData.CurCharaterID);
 
             play.Do("drag Home_Button_Character(Clone) " + Left, "wait 6");

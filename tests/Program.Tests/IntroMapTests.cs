@@ -238,10 +238,17 @@ namespace Program.Tests
             Assert.Equal("HomeSelect", Application.loadedLevelName);
             Assert.Equal("home_gift_food", HostGame.Find("GiftCar").GetComponentInChildren<Image>(true).sprite.name);
             Assert.False(GameMainController.Instance.GetTouchEnable());
-            play.Do("wait 5");
+            // The gift leaves from the car and goes into the first pet's house.
+            Transform car = HostGame.Find("GiftCar").transform.Find("Car");
+            GameObject gift = car.Find("Gift").gameObject;
+            for (int i = 0; i < 200 && !gift.activeSelf; i++)
+                play.Do("wait 0.034");
+            Assert.Equal(HostGame.ScreenPosition(car.gameObject), HostGame.ScreenPosition(gift));
+            for (int i = 0; i < 200 && gift.activeSelf; i++)
+                play.Do("wait 0.034");
+            Assert.Equal(HostGame.ScreenPosition(HostGame.Find("Tile_Home")).x, HostGame.ScreenPosition(gift).x, 0);
+            play.Do("wait 2");
             Assert.Equal(GameCharacterID.Character_1, arrived);
-            // The gift went into the first pet's house.
-            Assert.Equal(HostGame.ScreenPosition(HostGame.Find("Tile_Home")).x, HostGame.ScreenPosition(HostGame.Find("GiftCar").transform.Find("Gift").gameObject).x, 0);
             Assert.True(GameMainController.Instance.GetTouchEnable());
         }
     }
