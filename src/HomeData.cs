@@ -241,6 +241,7 @@ public class HomeData
 		var dict = mHomeData;
 		if (!dict.ContainsKey(tag)) {
 			Debug.LogError("222 "+tag);
+			return string.Empty;
 		}
 		var item = dict[tag];
 		return item.PrefabsName;

@@ -232,9 +232,9 @@ public class HomeDragBase : GameView
 		}
 		{
 			// Range example: with offset.x 0.2 and size.x 1.0, Pos_Max_X = 3.6 - (0.2 + 0.5) = 2.9
-			// and Pos_Min_X = -2.9.
+			// and Pos_Min_X = -3.6 - (0.2 - 0.5) = -3.3.
 			Pos_Max_X = MaxX - (offset.x + modelSize.x/2);
-			Pos_Min_X = -Pos_Max_X;
+			Pos_Min_X = -MaxX - (offset.x - modelSize.x/2);
 			Pos_Max_Z = MaxZ - (offset.z - modelSize.z / 2);
 			Pos_Min_Z = MinZ + (offset.z - modelSize.z / 2);
 			// Wall items are placed on the Pos_Max_Z plane at start.
@@ -464,7 +464,7 @@ public class HomeDragBase : GameView
             foreach (var obj in ChildList)
             {
                 obj.DragButton.ResetButton();
-                Destroy(obj.gameObject);
+                obj.DestorySelf();
             }
 
             if (m_Shadow != null)

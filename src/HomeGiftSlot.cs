@@ -56,17 +56,13 @@ public class HomeGiftSlot
         AddItemTag(GameSceneID.HomePlay, HomeItemTag.Home_01_Toy, HomeItemTag.Home_01_TV, HomeItemTag.Home_01_Stacker);
         AddItemTag(GameSceneID.Singroom, HomeItemTag.Home_01_Radio, HomeItemTag.Carpet_01, HomeItemTag.Home_01_Bookshelf);
         AddItemTag(GameSceneID.Clinic, HomeItemTag.Home_01_Clock, HomeItemTag.Home_01_Minitrain, HomeItemTag.Carpet_02);
-        // Home_01_Stacker is also listed under HomePlay, so for this character GetGiftSceneID and
-        // GetIndex report HomePlay for it.
-        AddItemTag(GameSceneID.Spa, HomeItemTag.Home_01_Stacker, HomeItemTag.Home_01_Rocker, HomeItemTag.Home_01_Fireplace);
+        AddItemTag(GameSceneID.Spa, HomeItemTag.Home_01_Dart, HomeItemTag.Home_01_Rocker, HomeItemTag.Home_01_Fireplace);
     }
 
     void InitSlot2()
     {
         mGiftDict = new Dictionary<GameSceneID, List<HomeItemTag>>();
-        // Home_02_Clock is also listed under Clinic; lookups resolve it to Dress, the first entry
-        // added.
-        AddItemTag(GameSceneID.Dress, HomeItemTag.Home_02_Clock, HomeItemTag.Home_02_Window, HomeItemTag.Home_02_Bed);
+        AddItemTag(GameSceneID.Dress, HomeItemTag.Home_02_Lamp, HomeItemTag.Home_02_Window, HomeItemTag.Home_02_Bed);
         AddItemTag(GameSceneID.Feed, HomeItemTag.Home_02_Chair, HomeItemTag.Home_02_Vase, HomeItemTag.Home_02_Sofa);
         AddItemTag(GameSceneID.HomePlay, HomeItemTag.Home_02_Toy, HomeItemTag.Home_02_Hat, HomeItemTag.Home_02_TV);
         AddItemTag(GameSceneID.Singroom, HomeItemTag.Carpet_01, HomeItemTag.Home_02_Radio, HomeItemTag.Home_02_Bookshelf);

@@ -590,7 +590,7 @@ public class HomeSceneManager : CCSceneBase {
 		Texture2D tTex2D = CCLoad.GetScreenShot(0.5f);
 		string tFileName = HomeData.GetHomeScreenShotFileName();
 		CCLoad.SaveTexture(tFileName, tTex2D);
-		m_CharacterManager.MainCharacter.gameObject.SetActive(true);
+		m_CharacterManager.MainCharacter.Shadow.gameObject.SetActive(true);
 		Camera.main.transform.position = tCurPos;
 	}
 	#endregion

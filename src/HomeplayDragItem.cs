@@ -367,7 +367,7 @@ public class HomeplayDragItem : CCScrollDragButton, IGameItem {
 		}
 		if(tShadow != null)
 		{
-			tShadow.gameObject.SetActive(false);
+			Destroy(tShadow.gameObject);
 		}
 		if(m_ItemObject != null)
 		{

@@ -143,6 +143,8 @@ namespace Program.Tests
             Assert.Null(Find("home_01_vase_01(Clone)"));
             Assert.NotNull(Find("button/home_01_vase_01"));
             Assert.NotNull(Find("button/home_01_bookshelf_01"));
+            // Their shadows (the vase's hidden on the shelf) go with them.
+            Assert.Equal(0, Find("GameObjectRoot").transform.childCount);
         }
 
         [Fact]
@@ -228,7 +230,10 @@ namespace Program.Tests
         [Fact]
         public void LeavingTheRoomWritesItsScreenshot()
         {
-            Room().Do("click Scene_Back", "wait 5");
+            Play play = Room().Do("click Scene_Back");
+            // The shadow hidden for the picture is shown again.
+            Assert.True(Pet.Shadow.gameObject.activeSelf);
+            play.Do("wait 5");
             Assert.True(File.Exists(Path.Combine(Application.temporaryCachePath, "HomeScreenShot_1.png")));
         }
 
@@ -371,6 +376,24 @@ namespace Program.Tests
             play.Do("drag " + Left + " " + Right, "wait 5");
             Assert.True(play.Printed("[anim] player(Clone): walk"));
             Assert.True(Pet.transform.position.x > -3f);
+        }
+
+        [Fact]
+        public void EachItemOfAPetIsTheGiftOfOneScene()
+        {
+            new Play();
+            foreach (GameCharacterID pet in new[] { GameCharacterID.Character_1, GameCharacterID.Character_2, GameCharacterID.Character_3, GameCharacterID.Character_4 })
+            {
+                GameData.CurCharaterID = pet;
+                foreach (HomeItemTag tag in Enum.GetValues(typeof(HomeItemTag)))
+                    if (tag.ToString().StartsWith("Home_0" + pet.ToString().Substring(10) + "_"))
+                        Assert.NotEqual(GameSceneID.None, HomeData.Instance.GetGiftSceneID(tag));
+            }
+            GameData.CurCharaterID = GameCharacterID.Character_2;
+            Assert.Equal(GameSceneID.Clinic, HomeData.Instance.GetGiftSceneID(HomeItemTag.Home_02_Clock));
+            GameData.CurCharaterID = GameCharacterID.Character_1;
+            Assert.Equal(GameSceneID.HomePlay, HomeData.Instance.GetGiftSceneID(HomeItemTag.Home_01_Stacker));
+            Assert.Equal(1, HomeData.Instance.GetIndex(HomeItemTag.Home_01_Dart));
         }
 
         [Fact]
