@@ -324,6 +324,7 @@ namespace Program.Tests
             Play play = Room(null, GameCharacterID.Character_2);
             play.Do("drag Home_Button_Character(Clone) " + OnTheBar("Home_Button_Character(Clone)"), "wait 3");
             Assert.Equal(GameCharacterID.Character_1, GameData.CurCharaterID);
+            Assert.Equal(SceneStatus.Play, GameMainController.SceneStaus);
 
             play.Do("drag Home_Button_Character(Clone) " + Left, "wait 6");
             Assert.Equal(GameCharacterID.Character_2, GameData.CurCharaterID);
