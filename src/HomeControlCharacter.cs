@@ -252,6 +252,8 @@ public class HomeControlCharacter : GameView
 
             //修改为拖动状态.
             StopMove();
+            // The stop's stand clip and idle timer are not for a pet held by the finger.
+            StopCoroutine("StartStopMove");
             mCharacterPlayer.PlayAnimation(m_AniDrag);
 
             CCSound.Play(this.gameObject, GameAudioType.Character_Home_StartDrag, false);

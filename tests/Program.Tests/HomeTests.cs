@@ -375,6 +375,20 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void APetGrabbedWhileItWalksKeepsItsDragClipAndStaysWhereItIsDropped()
+        {
+            Play play = Room();
+            Get<HomeControlCharacter>("HomeControlCharacter").MoveTo(-2);
+            play.Do("wait 0.5");
+            play.Lines.Clear();
+            play.Do("drag player(Clone) 1000,538");
+            Assert.Equal("[anim] player(Clone): home_move", play.Lines.FindLast(l => l.StartsWith("[anim] player(Clone)")));
+
+            play.Do("wait 4");
+            Assert.Equal(-3.41f, Pet.transform.position.x, 2);
+        }
+
+        [Fact]
         public void AFinishedActivityLeavesAGiftButtonThatEntersItsScene()
         {
             Play play = Room().Do("click Scene_Back", "wait 6", "back", "wait 1", "click HomePlay", "wait 5");
