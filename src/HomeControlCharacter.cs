@@ -316,6 +316,12 @@ public class HomeControlCharacter : GameView
     IEnumerator DelaySetCharacter(GameCharacterID ID) 
     {
         m_prompt = FindObjectOfType<HomePrompt>();
+        // A pending idle wait or walk would act on the new pet while it is parked off-screen;
+        // the wait starts again once the new pet is in.
+        StopCoroutine("StartWaitMove");
+        StopCoroutine("StartStopMove");
+        StopCoroutine("StartMoveTo");
+        InMove = false;
         // The prompt, touch input and automatic animation switching are turned off until the swap
         // is done so nothing interrupts the exit and entry.
         m_prompt.gameObject.SetActive(false);
@@ -368,6 +374,7 @@ public class HomeControlCharacter : GameView
         yield return StartCoroutine(m_Bar.Show());
 
         m_MainControl.SetTouchEnable(true);
+        WaitToMove();
 
         m_prompt.SetFollowTarget(character.transform);
         m_prompt.gameObject.SetActive(true);

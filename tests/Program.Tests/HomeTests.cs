@@ -335,6 +335,17 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void APetSwitchedWhileTheIdleWaitRunsEntersInView()
+        {
+            Play play = Room(null, GameCharacterID.Character_2);
+            Get<HomeControlCharacter>("HomeControlCharacter").WaitToMove();
+            // The wait ends (3 s) while the new pet is parked off-screen for its prepare clip.
+            play.Do("wait 1.25", "drag Home_Button_Character(Clone) " + Left, "wait 5");
+            Assert.Equal(GameCharacterID.Character_2, Pet.CharacterID);
+            Assert.Equal(Camera.main.transform.position.x, Pet.transform.position.x, 1);
+        }
+
+        [Fact]
         public void TappingTheGuidePetWhileItPeeksInSwitchesToIt()
         {
             Play play = Room();
