@@ -68,8 +68,9 @@ public class HomeControlGuide : GameView {
 
     public void StopGuide()
     {
-        // Expects StartGuide to have run already, since m_guide must not be null here.
+        // Expects StartGuide to have run since the last stop, since m_guide must not be null here.
         StopCoroutine(m_guide);
+        m_guide = null;
         foreach (var guide in m_CharacterDict)
         {
             guide.Value.gameObject.SetActive(false);

@@ -364,6 +364,18 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void GuidesStoppedAndStartedAgainPeekInAgain()
+        {
+            Play play = Room();
+            HomeControlGuide guides = Get<HomeControlGuide>("HomeControlGuide");
+            guides.StopGuide();
+            guides.StartGuide();
+            play.Lines.Clear();
+            play.Do("wait 31");
+            Assert.True(play.Printed(": home_tianboli"));
+        }
+
+        [Fact]
         public void TappingThePetReactsWithThePartTapped()
         {
             Play play = Room();
