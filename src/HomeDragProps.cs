@@ -231,8 +231,7 @@ public class HomeDragProps : HomeDragBase
 		HomeDragItem item = obj.GetComponent<HomeDragItem>();
 		if (item == null)
 			return false;
-		// This checks this prop's own tag, not the tag of obj.
-		if (m_info.tag != HomeItemTag.Home_01_Fireplace)
+		if (item.m_info.tag != HomeItemTag.Home_01_Fireplace)
 			return false;
 
 		return true;

@@ -146,6 +146,18 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void APropOnTheFireplaceStandsOnItsMantel()
+        {
+            Play play = Room(null, HomeItemTag.Home_01_Fireplace, HomeItemTag.Home_01_Vase);
+            play.Do("drag button/home_01_fireplace_01 " + Right, "wait 2", "drag button/home_01_vase_01 " + Right, "wait 2");
+
+            GameObject vase = Find("home_01_vase_01(Clone)");
+            Assert.Equal("home_01_fireplace_01(Clone)", vase.transform.parent.name);
+            // The mantel is 0.94 above the fireplace, and the vase's put bounce adds 0.01.
+            Assert.Equal(0.95f, vase.transform.position.y - vase.transform.parent.position.y, 2);
+        }
+
+        [Fact]
         public void APlacedItemMovesGlidesBackOffAnotherOrGoesBackToTheBar()
         {
             Play play = Room(null, HomeItemTag.Home_01_Sofa, HomeItemTag.Home_01_Chair);
