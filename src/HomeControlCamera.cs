@@ -84,13 +84,13 @@ public class HomeControlCamera : MonoBehaviour
         RaycastHit hitL;
         RaycastHit hitR;
 
-        // If a ray misses, its hit point stays at the default zero, which distorts MoveScale.
-        FloorCollider.Raycast(rayL, out hitL, 1000);
-        FloorCollider.Raycast(rayR, out hitR, 1000);
+        // If a ray misses, MoveScale keeps the last scale measured with both rays on the collider.
+        if (FloorCollider.Raycast(rayL, out hitL, 1000) && FloorCollider.Raycast(rayR, out hitR, 1000))
+        {
+            float posDeffer = Mathf.Abs((hitL.point - hitR.point).x);
 
-        float posDeffer = Mathf.Abs((hitL.point - hitR.point).x);
-
-        MoveScale = posDeffer / distance;
+            MoveScale = posDeffer / distance;
+        }
     }
     public void OnDragStart() 
     {
