@@ -148,6 +148,18 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void APropOnTheFireplaceStandsOnItsMantel()
+        {
+            Play play = Room(null, HomeItemTag.Home_01_Fireplace, HomeItemTag.Home_01_Vase);
+            play.Do("drag button/home_01_fireplace_01 " + Right, "wait 2", "drag button/home_01_vase_01 " + Right, "wait 2");
+
+            GameObject vase = Find("home_01_vase_01(Clone)");
+            Assert.Equal("home_01_fireplace_01(Clone)", vase.transform.parent.name);
+            // The mantel is 0.94 above the fireplace, and the vase's put bounce adds 0.01.
+            Assert.Equal(0.95f, vase.transform.position.y - vase.transform.parent.position.y, 2);
+        }
+
+        [Fact]
         public void APlacedItemMovesGlidesBackOffAnotherOrGoesBackToTheBar()
         {
             Play play = Room(null, HomeItemTag.Home_01_Sofa, HomeItemTag.Home_01_Chair);
@@ -329,6 +341,7 @@ namespace Program.Tests
             Play play = Room(null, GameCharacterID.Character_2);
             play.Do("drag Home_Button_Character(Clone) " + OnTheBar("Home_Button_Character(Clone)"), "wait 3");
             Assert.Equal(GameCharacterID.Character_1, GameData.CurCharaterID);
+            Assert.Equal(SceneStatus.Play, GameMainController.SceneStaus);
 
             play.Do("drag Home_Button_Character(Clone) " + Left, "wait 6");
             Assert.Equal(GameCharacterID.Character_2, GameData.CurCharaterID);
@@ -336,6 +349,17 @@ namespace Program.Tests
             int outAt = play.Lines.FindIndex(l => l.Contains(": home_out"));
             int prepareAt = play.Lines.FindIndex(l => l.Contains(": party_01_prepare"));
             Assert.True(0 <= outAt && outAt < prepareAt && prepareAt < play.Lines.FindIndex(l => l.Contains(": home_in")));
+        }
+
+        [Fact]
+        public void APetSwitchedWhileTheIdleWaitRunsEntersInView()
+        {
+            Play play = Room(null, GameCharacterID.Character_2);
+            Get<HomeControlCharacter>("HomeControlCharacter").WaitToMove();
+            // The wait ends (3 s) while the new pet is parked off-screen for its prepare clip.
+            play.Do("wait 1.25", "drag Home_Button_Character(Clone) " + Left, "wait 5");
+            Assert.Equal(GameCharacterID.Character_2, Pet.CharacterID);
+            Assert.Equal(Camera.main.transform.position.x, Pet.transform.position.x, 1);
         }
 
         [Fact]
@@ -354,6 +378,18 @@ namespace Program.Tests
             Assert.Equal(guide.name, GameData.CurCharaterID.ToString());
             Assert.Equal(2, play.Lines.FindAll(l => l == "[scene] Home").Count);
             Assert.Equal(GameData.CurCharaterID, Pet.CharacterID);
+        }
+
+        [Fact]
+        public void GuidesStoppedAndStartedAgainPeekInAgain()
+        {
+            Play play = Room();
+            HomeControlGuide guides = Get<HomeControlGuide>("HomeControlGuide");
+            guides.StopGuide();
+            guides.StartGuide();
+            play.Lines.Clear();
+            play.Do("wait 31");
+            Assert.True(play.Printed(": home_tianboli"));
         }
 
         [Fact]
@@ -394,6 +430,20 @@ namespace Program.Tests
             GameData.CurCharaterID = GameCharacterID.Character_1;
             Assert.Equal(GameSceneID.HomePlay, HomeData.Instance.GetGiftSceneID(HomeItemTag.Home_01_Stacker));
             Assert.Equal(1, HomeData.Instance.GetIndex(HomeItemTag.Home_01_Dart));
+        }
+
+        [Fact]
+        public void APetGrabbedWhileItWalksKeepsItsDragClipAndStaysWhereItIsDropped()
+        {
+            Play play = Room();
+            Get<HomeControlCharacter>("HomeControlCharacter").MoveTo(-2);
+            play.Do("wait 0.5");
+            play.Lines.Clear();
+            play.Do("drag player(Clone) 1000,538");
+            Assert.Equal("[anim] player(Clone): home_move", play.Lines.FindLast(l => l.StartsWith("[anim] player(Clone)")));
+
+            play.Do("wait 4");
+            Assert.Equal(-3.41f, Pet.transform.position.x, 2);
         }
 
         [Fact]
