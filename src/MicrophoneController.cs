@@ -274,6 +274,7 @@ public class MicrophoneController : MonoBehaviour
 						Destroy (myClip);
 						myClip = null;
 				}
+				Microphone.End (null);
 				if (microphoneClip != null) {
 						Destroy (microphoneClip);
 						microphoneClip = null;

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 
 /// <summary>
-/// Each renderer gets a two-entry material array: an overlay first, then the head's material.
+/// Each renderer gets a two-entry material array: an overlay first, then its own material.
 /// </summary>
 public class SpaWaterTracescontrol : TabTale.GameView
 {	
@@ -14,6 +14,8 @@ public class SpaWaterTracescontrol : TabTale.GameView
 	private Material mWaterTraces;
 	private Material[] mWaters;
 	private Material[] mStains;
+	private Material[] mBodyWaters;
+	private Material[] mBodyStains;
 	private SkinnedMeshRenderer mHeadRenderer;
 	private SkinnedMeshRenderer mBodyRenderer;
 	private Material mHeadMaterial;
@@ -40,6 +42,8 @@ public class SpaWaterTracescontrol : TabTale.GameView
 		mStain = Instantiate(Resources.Load("spa_stain")) as Material;
 		mWaters = new Material[]{mWaterTraces,mHeadMaterial};
 		mStains = new Material[]{mStain,mHeadMaterial};
+		mBodyWaters = new Material[]{mWaterTraces,mBodyMaterial};
+		mBodyStains = new Material[]{mStain,mBodyMaterial};
 		CCTool.SetMaterialAlpha(mStain,0f);
 		CCTool.SetMaterialAlpha(mWaterTraces,0f);
 		// Rebuilds the look from progress: soap pending gives a full stain, nozzle pending half
@@ -47,19 +51,19 @@ public class SpaWaterTracescontrol : TabTale.GameView
 		if(!m_MainCtrl.gameData.GetCurSceneItemFinish(GameItemID.spa_soap))
 		{
 			mHeadRenderer.materials = mStains;
-			mBodyRenderer.materials = mStains;
+			mBodyRenderer.materials = mBodyStains;
 			CCTool.SetMaterialAlpha(mStain, 1f);
 		}
 		else if(!m_MainCtrl.gameData.GetCurSceneItemFinish(GameItemID.spa_nozzle))
 		{
 			mHeadRenderer.materials = mStains;
-			mBodyRenderer.materials = mStains;
+			mBodyRenderer.materials = mBodyStains;
 			CCTool.SetMaterialAlpha(mStain, 0.5f);
 		}
 		else if(!m_MainCtrl.gameData.GetCurSceneItemFinish(GameItemID.spa_towel))
 		{
 			mHeadRenderer.materials = mWaters;
-			mBodyRenderer.materials = mWaters;
+			mBodyRenderer.materials = mBodyWaters;
 			CCTool.SetMaterialAlpha(mWaterTraces,1f);
 		}
 	}
@@ -71,7 +75,7 @@ public class SpaWaterTracescontrol : TabTale.GameView
 		// decides the visible overlay.
 		set { 
 			mHeadRenderer.materials = mWaters;
-			mBodyRenderer.materials = mWaters;
+			mBodyRenderer.materials = mBodyWaters;
 			CCTool.SetMaterialAlpha(mWaterTraces,value);
 		}
 		get{ 
@@ -85,7 +89,7 @@ public class SpaWaterTracescontrol : TabTale.GameView
 	{ 
 		set { 
 			mHeadRenderer.materials = mStains;
-			mBodyRenderer.materials = mStains;
+			mBodyRenderer.materials = mBodyStains;
 			CCTool.SetMaterialAlpha(mStain,value);
 		}
 		get{ 

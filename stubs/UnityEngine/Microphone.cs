@@ -43,6 +43,12 @@ namespace UnityEngine
             s_Clip = null;
         }
 
+        /// True from Start until End, whatever became of the clip Start returned.
+        public static bool IsRecording(string deviceName)
+        {
+            return (object)s_Clip != null;
+        }
+
         /// The sample the device will write next (wraps round a looping clip); 0 when not recording.
         public static int GetPosition(string deviceName)
         {

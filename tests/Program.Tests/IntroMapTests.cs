@@ -250,6 +250,13 @@ namespace Program.Tests
             play.Do("wait 2");
             Assert.Equal(GameCharacterID.Character_1, arrived);
             Assert.True(GameMainController.Instance.GetTouchEnable());
+
+            // A second gift leaves the car at its full size again.
+            ((strange.extensions.context.impl.CrossContext)strange.extensions.context.impl.Context.firstContext).injectionBinder
+                .GetInstance<GiftCarStartSignal>().Dispatch(GameSceneID.Feed);
+            for (int i = 0; i < 200 && !gift.activeSelf; i++)
+                play.Do("wait 0.034");
+            Assert.Equal(Vector3.one, gift.transform.localScale);
         }
     }
 }

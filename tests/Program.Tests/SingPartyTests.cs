@@ -69,6 +69,16 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void LeavingTheSingRoomEndsTheMicrophone()
+        {
+            Play play = Enter(GameSceneID.Singroom, GameProductID.Sing);
+            Assert.True(Microphone.IsRecording(null));
+            play.Do("back", "wait 3");
+            Assert.Equal("HomeSelect", Application.loadedLevelName);
+            Assert.False(Microphone.IsRecording(null));
+        }
+
+        [Fact]
         public void TheLockedSingRoomWaitsUnderTheLockPopup()
         {
             Play play = Enter(GameSceneID.Singroom);

@@ -103,6 +103,9 @@ namespace Program.Tests
             Assert.True(Finished(GameItemID.spa_soap));
             Assert.Equal(0f, Traces.waterMatAlpha);
             Assert.StartsWith("spa_water_traces", GameObject.FindWithTag("Head_Model").GetComponent<SkinnedMeshRenderer>().sharedMaterials[0].name);
+            // Under the overlay the body keeps its own material, not the head's.
+            Assert.NotSame(GameObject.FindWithTag("Head_Model").GetComponent<SkinnedMeshRenderer>().sharedMaterials[1],
+                GameObject.FindWithTag("Body_Model").GetComponent<SkinnedMeshRenderer>().sharedMaterials[1]);
         }
 
         [Fact]

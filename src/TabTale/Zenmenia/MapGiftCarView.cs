@@ -155,6 +155,7 @@ namespace TabTale.Zenmenia
         IEnumerator MoveGift()
         {
             m_Gift.localPosition = Vector3.zero;
+            m_Gift.localScale = Vector3.one;
 
             m_Gift.gameObject.SetActive(true);
 
@@ -167,8 +168,7 @@ namespace TabTale.Zenmenia
 
 			LeanTween.moveSpline(m_Gift.gameObject, tv3Arr, 2).setEase( LeanTweenType.easeInQuad );
 			// The gift shrinks to zero while it travels, so it looks like it enters the house. It
-			// is hidden afterwards, and the next run resets its scale only if code outside this
-			// class does so.
+			// is hidden afterwards, and the next run sets its scale back to one above.
 			LeanTween.scale (m_Gift.gameObject, Vector3.zero, 2).setEase (LeanTweenType.easeInQuad);
 
             yield return new WaitForSeconds(2);
