@@ -267,8 +267,8 @@ public class PartySceneManager : CCSceneBase {
 
 	void SceneTimeStart ()
 	{
-		// The lock state is read again before each start and end so that both calls build the same
-		// duration key.
+		// The lock state is read at each start and kept, so that the end builds the same duration
+		// key as its start.
 		m_bSceneLocked = m_MainController.getCurSceneLock;
 		if (string.IsNullOrEmpty (m_SceneFlurryKey)) {
 			return;
@@ -277,7 +277,6 @@ public class PartySceneManager : CCSceneBase {
 	}
 	void SceneTimeEnd ()
 	{
-		m_bSceneLocked = m_MainController.getCurSceneLock;
 		if (string.IsNullOrEmpty (m_SceneFlurryKey)) {
 			return;
 		}
@@ -302,10 +301,9 @@ public class PartySceneManager : CCSceneBase {
 		while (true) {
 			bool lastState = m_bSceneLocked;
 
-			m_bSceneLocked = m_MainController.getCurSceneLock;
-			// When the scene goes from locked to unlocked, the current timer is closed and a new
-			// one is started under the unlocked key.
-			if (lastState == true && m_bSceneLocked == false) {
+			// When the scene goes from locked to unlocked, the current timer is closed under the
+			// locked key and a new one is started under the unlocked key.
+			if (lastState == true && m_MainController.getCurSceneLock == false) {
 				SceneTimeEnd ();
 				SceneTimeStart ();
 			}

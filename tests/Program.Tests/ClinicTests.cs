@@ -174,6 +174,18 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ThePlateSlidesBackOutOfViewOnceAThornIsOnIt()
+        {
+            Play play = Clinic();
+            ClinicPlateManager plate = Get<ClinicPlateManager>("Plate");
+            plate.ShowPlate();
+            play.Do("wait 0.5");
+            plate.ShowThorn(GameItemChildID.thron_001);
+            play.Do("wait 1");
+            Assert.Equal(-180f, plate.transform.localPosition.x);
+        }
+
+        [Fact]
         public void TheSprayClearsThreeSpots()
         {
             Play play = Clinic().Do("drag Clinic_Spary Scary_001 1.5", "wait 4", "drag Clinic_Spary Scary_002 1.5", "wait 4");

@@ -150,6 +150,7 @@ namespace TabTale.Zenmenia
             this.transform.position = startPos;
             GetComponent<Image>().enabled = true;
             magnifier.gameObject.SetActive(false);
+            SetDouDouActive(false);
             IsPlaying = false;
             StopDrag();
 

@@ -43,9 +43,8 @@ namespace TabTale.Zenmenia
         thornThird.SetActive(true);
       }
 
-      // This only creates the coroutine object; because it is not passed to StartCoroutine, its
-      // body does not run here.
-      HiddlePlate();
+      // The plate slides back out of view once the thorn is on it.
+      StartCoroutine(HiddlePlate());
     }
 
 
@@ -53,9 +52,10 @@ namespace TabTale.Zenmenia
     public void ShowPlate()
     {
 
-      // Only the first two thorns are hidden again; the third stays as it was.
+      // The thorns dropped earlier are hidden again.
       thornFirst.SetActive(false);
       thornSecond.SetActive(false);
+      thornThird.SetActive(false);
 
       CCAction.MoveLocalX(gameObject, 180, 0.3f);
     }

@@ -78,9 +78,9 @@ namespace TabTale.Zenmenia {
 
     private IEnumerator PlaySprite() {
 
-      // Frame 0 is set in Awake, so cycling starts at frame 1 and wraps to 0 at the end; the
-      // default 8 gives 0.125 s per frame.
-      int tIndex = 1;
+      // Frame 0 is set in Awake, so cycling starts at frame 1 (0 for a single frame) and wraps to 0
+      // at the end; the default 8 gives 0.125 s per frame.
+      int tIndex = 1 < m_WromSpriteArr.Length ? 1 : 0;
       while (!mIsKilled) {
         yield return new WaitForSeconds(1 / m_SpritePlaySpeed);
         wromImage.sprite = m_WromSpriteArr[tIndex];

@@ -138,7 +138,9 @@ public class GameSpaSceneManager : CCSceneBase
 	{
 		if (m_Guides != null) {
 			foreach (CCGuideManager g in m_Guides) {
-				g.Hide ();
+				if (g != null) {
+					g.Hide ();
+				}
 			}
 		}
 	}
