@@ -182,8 +182,8 @@ public class CCCharacterManager : GameView
     }
 
     /// <summary>
-    /// A "data" value that is not an array, such as the empty string from Save, is skipped, so that
-    /// character keeps its current entry.
+    /// A "data" value that is not an array, such as the empty string from Save, loads as an empty
+    /// list, so that character wears nothing.
     /// </summary>
     private void Load()
     {
@@ -216,8 +216,8 @@ public class CCCharacterManager : GameView
                     CCDressItemData data=new CCDressItemData(key);
                     list.Add(data);
                 }
-                SetDressData(ID, list.ToArray());
             }
+            SetDressData(ID, list.ToArray());
         }
     }
 

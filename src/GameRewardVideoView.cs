@@ -54,6 +54,7 @@ public class ButtonStateControl:GameView {
 		base.RemoveListeners ();
 		refreshRvSignal.RemoveListener (UpdateState);
 		m_RequestUpdatePriceSignal.RemoveListener(UpdateState);
+		rewardAdResultSignal.RemoveListener(RewardResultEvent);
 	}
 
 	ItemType itemType;
@@ -116,6 +117,7 @@ public class ButtonStateControl:GameView {
 
 				m_bShowRVEnable = true;
 			}else{
+				m_bShowRVEnable = false;
 				SetLockState();
 			}
 		}else{
@@ -139,8 +141,8 @@ public class ButtonStateControl:GameView {
       
 	/// <summary>
 	/// Results for other keys are ignored, so several buttons can wait at once. A success releases
-	/// the key temporarily, then all buttons refresh. The listener is removed only on a matching
-	/// result.
+	/// the key temporarily, then all buttons refresh. The listener is removed on a matching result
+	/// or when the view is destroyed.
 	/// </summary>
 	void RewardResultEvent(bool pResult, GameElementData pData){
 		if(pData.key != m_RVKey)return;

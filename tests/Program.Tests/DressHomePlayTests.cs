@@ -89,6 +89,20 @@ namespace Program.Tests
             Assert.Equal(26, Stars());
         }
 
+        [Fact]
+        public void AHeaddressTakenOffThePetThatStartsWithOneStaysOffOnTheNextRun()
+        {
+            Play play = new Play().Do("wait 1");
+            Object.FindObjectOfType<CCCharacterManager>().SetCharacter(GameCharacterID.Character_3);
+            GameMainController.EnterScene(GameSceneID.Dress);
+            play.Do("wait 5", "click Category_Headdress", "wait 1", "click headdress_none", "wait 10");
+            Assert.Contains("{\"ID\":\"Character_3\",\"data\":\"\"}", Saved());
+            play.Quit();
+
+            new Play(play.Data).Do("wait 1");
+            Assert.Empty(Object.FindObjectOfType<CCCharacterManager>().GetDressData(GameCharacterID.Character_3));
+        }
+
         // J44
         [Fact]
         public void AColourButtonReloadsTheWornItemInThatColourAndSavesIt()

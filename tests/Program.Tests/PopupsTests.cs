@@ -256,5 +256,19 @@ namespace Program.Tests
             Assert.Equal(StoreType.ItemMini, MiniStoreManager.MiniStoreType);
             Assert.Equal(0, GameData.Instance.GetItemCount("Feed_001"));
         }
+
+        [Fact]
+        public void NoAdsBoughtAfterTheVideoWasOfferedTurnsTheLockToTheMiniStore()
+        {
+            Play play = Visit(NewGame(), GameSceneID.Feed);
+            Assert.True(Badge("Feed_001", "Free"));
+            GameMainController.Instance.m_Inventory.SetQuantity(StoreData.Instance.GetProductKey(GameProductID.NoAds), 1);
+            ((CrossContext)Context.firstContext).injectionBinder.GetInstance<StoreUpdatePriceSignal>().Dispatch();
+            Assert.True(Badge("Feed_001", "Lock"));
+
+            play.Do("click Feed_001");
+            Assert.False(play.Printed("[ad] rewarded video"));
+            Assert.NotNull(HostGame.Find("Panel_MiniStore(Clone)"));
+        }
     }
 }
