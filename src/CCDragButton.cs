@@ -103,7 +103,8 @@ public class CCDragButton : GameView, IPointerDownHandler, IPointerClickHandler,
 
     protected virtual void OnButtonPress(bool press)
     {
-        if (InDrag || InMoveBack)
+        // A drag lets go of the press as it starts, while InDrag is already set.
+        if ((press && InDrag) || InMoveBack)
             return;
 
         float scale = press ? 1.1f : 1.0f;

@@ -27,11 +27,11 @@ public class GameObjectState
             return;
 
         // World pose is set before reparenting; assigning Transform.parent keeps world pose, so it
-        // survives the parent change.
+        // survives the parent change. The local scale is set after, under the saved parent.
         m_target.position = position;
         m_target.rotation = rotation;
-        m_target.localScale = scale;
         m_target.parent = parent;
+        m_target.localScale = scale;
     }
 
 }

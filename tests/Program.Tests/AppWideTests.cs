@@ -97,6 +97,38 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ASavedStateComesBackUnderItsParentWithItsOwnScale()
+        {
+            new Play().Do("wait 1");
+            Transform home = new GameObject("Home").transform;
+            Transform big = new GameObject("Big").transform;
+            big.localScale = new Vector3(2, 2, 2);
+            Transform item = new GameObject("Item").transform;
+            item.parent = home;
+            GameObjectState state = new GameObjectState();
+            state.Save(item);
+
+            item.parent = big;
+            state.Load();
+            Assert.Same(home, item.parent);
+            Assert.Equal(Vector3.one, item.localScale);
+        }
+
+        [Fact]
+        public void ADragButtonLetsGoOfItsPressAsTheDragStarts()
+        {
+            Play play = new Play().Do("wait 1");
+            GameMainController.EnterScene(GameSceneID.Feed);
+            play.Do("wait 3");
+            CCDragButton food = HostGame.Find("Feed_005").GetComponent<CCDragButton>();
+            List<string> heard = new List<string>();
+            food.onPress += (button, press) => heard.Add(press + " " + button.transform.localScale.x);
+
+            play.Do("drag Feed_005 Feed_004", "wait 3");
+            Assert.Equal(new[] { "True 1.1", "False 1" }, heard);
+        }
+
+        [Fact]
         public void BillingEventsBecomeTheGameSignals()
         {
             new Play().Do("wait 1");
