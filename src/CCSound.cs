@@ -151,7 +151,7 @@ public class CCSound
             return;
         }
 
-        if (source.clip != null && source.clip.name == pAudioName)
+        if (source.clip != null && source.clip.name == _AudioClip.name)
         {
             if (source.loop == true)
             {

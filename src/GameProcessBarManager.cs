@@ -269,6 +269,7 @@ public class GameProcessBarManager : GameView
     NeedAddStatusValue += allStarProfit;
     if (NeedAddStatusValue <= 0)
     {
+      IsPlayStar = false;
       yield break;
     }
     IsPlayStar = true;

@@ -15,6 +15,7 @@ namespace UnityEngine
         public static int Max(int a, int b) { return a > b ? a : b; }
         public static int Min(int a, int b) { return a < b ? a : b; }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
+        public static float Round(float f) { return (float)Math.Round(f); }
 
         public static float Clamp(float value, float min, float max)
         {

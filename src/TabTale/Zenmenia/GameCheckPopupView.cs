@@ -23,7 +23,9 @@ namespace TabTale.Zenmenia{
 				SetItem(temp[i]);
 			}
 			this.ProcressImage.fillAmount = this.procress;
-			ProcressText.text = Mathf.CeilToInt(this.procress * 100).ToString() + "%";
+			// The summed shares drift (three of ten give 0.3000001), so they are rounded to a
+			// hundredth of a percent before rounding up.
+			ProcressText.text = Mathf.CeilToInt(Mathf.Round(this.procress * 10000) / 100).ToString() + "%";
 		}
 
 		private void SetItem(GameCheckListItem pItem){
