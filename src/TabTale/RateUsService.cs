@@ -61,14 +61,14 @@ namespace TabTale
         private void CheckLastAppVersionUpdatedByService()
         {
             string appVersion = this.appInfoService.BundleVersion;
-            // Versions compare part by part, so "1.10" is newer than "1.9.5". new Version throws if
-            // the bundle version is not two to four dot-separated numbers.
-            Version intAppVersion = new Version(appVersion);
+            // Dots are stripped before parsing, so "1.2.3" becomes 123. int.Parse throws if the
+            // bundle version has any other non-digit character.
+            int intAppVersion = int.Parse(appVersion.Replace(".", ""));
 
-            Version lastVersionUpdatedByService;
-            // On a failed parse the out value is null, which every app version is newer than, so
-            // the points reset and the stored version is overwritten.
-            bool parsed = Version.TryParse(rateUsStateModel.LastUpdateVersion, out lastVersionUpdatedByService);
+            int lastVersionUpdatedByService;
+            // On a failed parse the out value is 0, so any positive app version resets the points
+            // and overwrites the stored version.
+            bool parsed = int.TryParse(rateUsStateModel.LastUpdateVersion.Replace(".", ""), out lastVersionUpdatedByService);
             if (!parsed)
             {
                 Debug.LogWarning("[RateUsService] Warning - Could not parse last version updated by rate us service");
