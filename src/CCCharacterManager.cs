@@ -107,9 +107,7 @@ public class CCCharacterManager : GameView
             return m_SaveData[ID].ToArray();
         }
 
-        List<CCDressItemData> array = new List<CCDressItemData>();
-
-        return array.ToArray();
+        return new CCDressItemData[0];
     }
 
     public void SetDressData(GameCharacterID ID, CCDressItemData[] array)
@@ -132,9 +130,7 @@ public class CCCharacterManager : GameView
     /// </summary>
     public void SaveCharacterDress()
     {
-        CCDressItemData[] array = MainCharacter.Dress.GetDressData();
-
-        SetDressData(MainCharacterID, array);
+        SetDressData(MainCharacterID, MainCharacter.Dress.GetDressData());
 
         Save();
     }
@@ -145,7 +141,7 @@ public class CCCharacterManager : GameView
     /// </summary>
     public void Save()
     {
-        JsonData jd = new JsonData();
+        JsonData root = new JsonData();
 
         foreach (KeyValuePair<GameCharacterID, List<CCDressItemData>> item in m_SaveData)
         {
@@ -153,7 +149,7 @@ public class CCCharacterManager : GameView
 
             json["ID"] = item.Key.ToString();
 
-            JsonData ljd = new JsonData();
+            JsonData items = new JsonData();
 
             List<CCDressItemData> list = item.Value;
 
@@ -161,23 +157,23 @@ public class CCCharacterManager : GameView
             {
                 foreach (CCDressItemData data in list)
                 {
-                    ljd.Add(data.ToString());
+                    items.Add(data.ToString());
                 }
             }
             else
             {
-                ljd = string.Empty;
+                items = string.Empty;
             }
 
-            json["data"] = ljd;
+            json["data"] = items;
 
-            jd.Add(json);
+            root.Add(json);
         }
 
-        // jd becomes an array only after its first Add, so an empty table writes nothing.
-        if (jd.IsArray && m_record != null)
+        // root becomes an array only after its first Add, so an empty table writes nothing.
+        if (root.IsArray && m_record != null)
         {
-            m_record.SetData("dress_save", jd.ToJson());
+            m_record.SetData("dress_save", root.ToJson());
         }
     }
 
@@ -189,9 +185,7 @@ public class CCCharacterManager : GameView
     {
         if (m_record == null)
             return;
-        string str =m_record.GetString("dress_save");
-
-        JsonData root = LitJson.JsonMapper.ToObject(str);
+        JsonData root = LitJson.JsonMapper.ToObject(m_record.GetString("dress_save"));
 
         if (!root.IsArray)
             return;
@@ -201,20 +195,18 @@ public class CCCharacterManager : GameView
         for (int i = 0; i < len; i++)
         {
             string ID_str = root[i]["ID"].ToString();
-            JsonData array = root[i]["data"];
+            JsonData items = root[i]["data"];
 
             // ID is stored as the enum name and parsed back by name.
             GameCharacterID ID=CCTool.GetEnmu<GameCharacterID>(ID_str);
 
             List<CCDressItemData> list=new List<CCDressItemData>();
-            if (array.IsArray)
+            if (items.IsArray)
             {
-                int leng=array.Count;
+                int leng=items.Count;
                 for (int j = 0; j < leng; j++)
                 {
-                    string key=array[j].ToString();
-                    CCDressItemData data=new CCDressItemData(key);
-                    list.Add(data);
+                    list.Add(new CCDressItemData(items[j].ToString()));
                 }
             }
             SetDressData(ID, list.ToArray());
@@ -223,9 +215,7 @@ public class CCCharacterManager : GameView
 
     public void SetDress(CCCharacterControl control, GameCharacterID ID)
     {
-        CCDressItemData[] array =GetDressData(ID);
-
-        control.Dress.SetDress(array);
+        control.Dress.SetDress(GetDressData(ID));
     }
 
     /// <summary>
