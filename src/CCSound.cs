@@ -37,14 +37,12 @@ public class CCSound
     /// </summary>
     public static void PlayBgMusic(GameSceneID ID)
     {
-        string music_name =  GameAudioData.Instance.GetBgName(ID);
-        PlayBgMusic(music_name);
+        PlayBgMusic(GameAudioData.Instance.GetBgName(ID));
     }
 
     public static void PlayBgMusic(GameAudioType Type)
     {
-        string music_name = GameAudioData.Instance.GetAudioName(Type);
-        PlayBgMusic(music_name);
+        PlayBgMusic(GameAudioData.Instance.GetAudioName(Type));
     }
 
     public static void PlayBgMusic(string musicName)
@@ -66,16 +64,15 @@ public class CCSound
 
     public static void Play(GameAudioType Type)
     {
-        string music_name = GameAudioData.Instance.GetAudioName(Type);
-        Play(music_name);
+        Play(GameAudioData.Instance.GetAudioName(Type));
     }
 
     public static void PlayTimedSound( GameAudioType Type , float timeToPlay)
     {
-        string music_name = GameAudioData.Instance.GetAudioName(Type);
+        string audioName = GameAudioData.Instance.GetAudioName(Type);
 
         List<string> soundList = new List<string>();
-        soundList.Add(music_name);
+        soundList.Add(audioName);
 
         Instance.m_SoundManager.PlayTimedSound(soundList, SoundLayer.Main, timeToPlay);
     }
@@ -117,8 +114,7 @@ public class CCSound
     /// </summary>
     public static void Play(GameObject pGameObject, GameAudioType pTargetType, bool pIsLoop = false)
     {
-        string audioName = GameAudioData.Instance.GetAudioName(pTargetType);
-        Play(pGameObject, audioName, pIsLoop);
+        Play(pGameObject, GameAudioData.Instance.GetAudioName(pTargetType), pIsLoop);
     }
 
     public static void Play(GameObject pGameObject, string pAudioName, bool pIsLoop = false)
@@ -145,13 +141,13 @@ public class CCSound
         }
 
         // 加载声音文件
-        AudioClip _AudioClip = Resources.Load(pAudioName, typeof(AudioClip)) as AudioClip;
-        if (_AudioClip == null)
+        AudioClip clip = Resources.Load(pAudioName, typeof(AudioClip)) as AudioClip;
+        if (clip == null)
         {
             return;
         }
 
-        if (source.clip != null && source.clip.name == _AudioClip.name)
+        if (source.clip != null && source.clip.name == clip.name)
         {
             if (source.loop == true)
             {
@@ -183,7 +179,7 @@ public class CCSound
 
         // 播放声音
         source.loop = pIsLoop;
-        source.clip = _AudioClip;
+        source.clip = clip;
 
         source.Play();
     }

@@ -103,13 +103,9 @@ public class GameAudioData {
     /// </summary>
     public string GetAudioName(GameAudioType pType)
     {
-        string audioName = string.Empty;
-
         if (mGameAudioData.ContainsKey(pType))
         {
-            audioName = mGameAudioData[pType];
-
-            return audioName;
+            return mGameAudioData[pType];
         }
 
         return string.Empty;
@@ -120,13 +116,9 @@ public class GameAudioData {
     /// </summary>
     public string GetBgName(GameSceneID ID)
     {
-        string bgName = string.Empty;
-
         if (mBgAudioData.ContainsKey(ID))
         {
-            bgName = mBgAudioData[ID];
-
-            return bgName;
+            return mBgAudioData[ID];
         }
 
         return string.Empty;
