@@ -28,7 +28,7 @@ public class CCDragButton : GameView, IPointerDownHandler, IPointerClickHandler,
     public GameAudioType m_SoundType = GameAudioType.Button_Normal;
 
     public System.Action<CCDragButton> onClick = (t) => { };
-    public System.Action<CCDragButton, bool> onPress = (CCDragButton, press) => { };
+    public System.Action<CCDragButton, bool> onPress = (button, press) => { };
 
     protected Vector3 startPos;
     public Vector3 dragOffset = Vector3.zero;

@@ -86,9 +86,9 @@ public class GameItemBaseDragButton : CCDragButton, IGameItem {
 
 		// The item is reparented under the UI canvas at the same world position and moved late in
 		// the sibling order, so it draws over other UI while dragged.
-		Vector3 v = transform.position;
+		Vector3 worldPos = transform.position;
 		transform.SetParent(GameMainController.Canvas_UI.transform);
-		transform.position = v;
+		transform.position = worldPos;
 		transform.SetSiblingIndex(100);
 
 		GameMainController.SceneStaus = SceneStatus.Using;
@@ -141,13 +141,13 @@ public class GameItemBaseDragButton : CCDragButton, IGameItem {
 	/// </summary>
 	private void GetColliders(){
 		m_ItemChild = new List<GameItemIDColliderObject>();
-		GameItemIDColliderObject[] temp = GameMainController.SceneManagerRoot.GetComponentsInChildren<GameItemIDColliderObject>();
-		foreach(GameItemIDColliderObject temp_obj in temp){
-			if(temp_obj.m_GameItemID == m_ItemID){
+		GameItemIDColliderObject[] colliderObjects = GameMainController.SceneManagerRoot.GetComponentsInChildren<GameItemIDColliderObject>();
+		foreach(GameItemIDColliderObject colliderObject in colliderObjects){
+			if(colliderObject.m_GameItemID == m_ItemID){
 				if(hasFinished){
-					temp_obj.gameObject.SetActive(false);
+					colliderObject.gameObject.SetActive(false);
 				}else{
-					m_ItemChild.Add(temp_obj);
+					m_ItemChild.Add(colliderObject);
 				}
 			}
 		}
