@@ -38,8 +38,7 @@ public class DailySendCountDown : GameView
         while (remainingTime.TotalSeconds > 0)
         {
             // Only the Hours component is shown, so days drop out: 1 day 2:03:04 shows "02:03:04".
-            string timeText = string.Format("{0:D2}:{1:D2}:{2:D2}", remainingTime.Hours, remainingTime.Minutes, remainingTime.Seconds);
-            m_CountDownText.text = timeText;
+            m_CountDownText.text = string.Format("{0:D2}:{1:D2}:{2:D2}", remainingTime.Hours, remainingTime.Minutes, remainingTime.Seconds);
 
             yield return new WaitForSeconds(1f);
 
