@@ -10,27 +10,25 @@ public class SceneCountData  {
 	
 	public GameRecordStateModel m_Record { get;set;}
 	
-	static string meySuffix = "_Finish_Status";
+	static string keySuffix = "_Finish_Status";
 	
 	public SceneCountData(){
 		m_Record = CCTool.GetInstance<GameRecordStateModel>();
 	}
 
 	public int Get(GameSceneID pSceneID){
-		int temp_Count = m_Record.GetInt(GetKey(pSceneID));
-		return temp_Count;
+		return m_Record.GetInt(GetKey(pSceneID));
 	}
 
 	/// <summary>
 	/// Reads then writes, so each call adds exactly one.
 	/// </summary>
 	public void Add(GameSceneID pSceneID){
-		int temp_int = m_Record.GetInt(GetKey(pSceneID))+1;
-		m_Record.SetData(GetKey(pSceneID),temp_int);
+		m_Record.SetData(GetKey(pSceneID),m_Record.GetInt(GetKey(pSceneID))+1);
 	}
 
 	private string GetKey(GameSceneID pSceneID){
-		return pSceneID.ToString () +meySuffix;
+		return pSceneID.ToString () +keySuffix;
 	}
 	
 	/// <summary>
