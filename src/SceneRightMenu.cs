@@ -45,7 +45,6 @@ public class SceneRightMenu : GameView {
 		m_Spacing_Y = m_Grid.spacing.y;
 		CCDragButton[] buttons = m_Grid.GetComponentsInChildren<CCDragButton>();
 		int itemCount = buttons.Length;
-		float temp_spacing = m_Grid.spacing.y;
 		// The page count rounds up: 9 items give 3 pages, 8 give 2, and zero items give zero
 		// pages.
 		if(itemCount%4 == 0){
@@ -56,8 +55,7 @@ public class SceneRightMenu : GameView {
 
 		// The grid height is the content height times the page count, so each page fills the view.
 		m_PageHeight = m_Content.GetHeight ();
-		float temp_gridHeight = m_PageHeight * m_PageCount;
-		m_Grid.GetComponent<RectTransform>().SetHeight(temp_gridHeight);
+		m_Grid.GetComponent<RectTransform>().SetHeight(m_PageHeight * m_PageCount);
 
 		MovePage (m_CurPageIndex);
 	}
@@ -68,11 +66,11 @@ public class SceneRightMenu : GameView {
 	/// position.
 	/// </summary>
 	private float GetPagePosY(int index){
-		float temp_height = m_Spacing_Y*- 0.5f;
-		if(index < 1) return temp_height;
-		if(index > m_PageCount) return temp_height;
+		float firstPageY = m_Spacing_Y*- 0.5f;
+		if(index < 1) return firstPageY;
+		if(index > m_PageCount) return firstPageY;
 
-		return (index-1)*m_PageHeight+temp_height;
+		return (index-1)*m_PageHeight+firstPageY;
 	}
 
 	private void MovePage(int index){
@@ -84,15 +82,15 @@ public class SceneRightMenu : GameView {
 		int temp_lastpage = m_CurPageIndex;
 		m_CurPageIndex = index;
 		CheckButtonState ();
-		float temp = GetPagePosY (index);
+		float posY = GetPagePosY (index);
 		// A move to the current page snaps without a tween. The first layout takes this path.
 		if(index == temp_lastpage){
-			m_Grid.transform.SetLocal_Y(temp); 
+			m_Grid.transform.SetLocal_Y(posY); 
 			yield break;
 		}
 		// Touch is blocked for the 0.3 s tween, so taps cannot start another move mid-slide.
 		m_MainControl.SetTouchEnable (false);
-		CCAction.MoveLocalY (m_Grid.gameObject,temp,0.3f,LeanTweenType.linear);
+		CCAction.MoveLocalY (m_Grid.gameObject,posY,0.3f,LeanTweenType.linear);
 		yield return new WaitForSeconds (0.3f);
 		m_MainControl.SetTouchEnable (true);
 	}
@@ -110,13 +108,11 @@ public class SceneRightMenu : GameView {
 	}
 
 	private void DownPage(){
-		int temp_page = CheckPage (m_CurPageIndex + 1);
-		MovePage (temp_page);
+		MovePage (CheckPage (m_CurPageIndex + 1));
 	}
 
 	private void UpPage(){
-		int temp_page = CheckPage (m_CurPageIndex - 1);
-		MovePage (temp_page);
+		MovePage (CheckPage (m_CurPageIndex - 1));
 	}
 
 	/// <summary>
