@@ -292,12 +292,12 @@ public class GameProcessBarManager : GameView
     Vector3 Pos = mStatusValueObjsPos [index];
     Pos += new Vector3 (UnityEngine.Random.Range (-30f, 30f), 0, 0);
     Vector3 Tpos = Tittle_Star.transform.position;
-    GameObject Particle = Instantiate (MoveStarPrefabs);
-    Particle.transform.parent = StarTempRoot.transform;
-    Particle.SetActive (true);
-    Particle.transform.localScale = Vector3.one;
-    Particle.transform.localPosition = StarInitPos;
-    GameMoveStar mGameMoveStar = Particle.GetComponent<GameMoveStar> ();
+    GameObject starObject = Instantiate (MoveStarPrefabs);
+    starObject.transform.parent = StarTempRoot.transform;
+    starObject.SetActive (true);
+    starObject.transform.localScale = Vector3.one;
+    starObject.transform.localPosition = StarInitPos;
+    GameMoveStar mGameMoveStar = starObject.GetComponent<GameMoveStar> ();
     mGameMoveStar.init (Pos, Tpos, starValue, index);
     // A star leaves mListStars as soon as it starts moving, which frees its slot. Its points are
     // added only when it arrives.
@@ -370,8 +370,7 @@ public class GameProcessBarManager : GameView
       {
         item.MoveToEnd ();
       }
-      float waitTime = 1.5f;
-      yield return new WaitForSeconds (waitTime);
+      yield return new WaitForSeconds (1.5f);
     }
   }
 
@@ -422,7 +421,6 @@ public class GameProcessBarManager : GameView
 
   private void SendCompleteFlurry ()
   {
-    string completeName = string.Format ("{0}_completed", CCFlurry.SceneName (m_GameData.CurSceneID));
-    CCFlurry.CountWithLuanchInfo (completeName);
+    CCFlurry.CountWithLuanchInfo (string.Format ("{0}_completed", CCFlurry.SceneName (m_GameData.CurSceneID)));
   }
 }
