@@ -32,8 +32,7 @@ public class GameJumpScore : MonoBehaviour
     public void SetScore(int score)
     {
         // A score of 25 shows as "+25".
-        string str="+"+score.ToString();
-        m_Text.text=str;
+        m_Text.text="+"+score.ToString();
     }
 
     /// <summary>

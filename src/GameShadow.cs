@@ -65,8 +65,7 @@ public class GameShadow : MonoBehaviour
         if (m_Root == null)
             return;
 
-        Vector3 pos = m_Root.position - m_RootOffset;
-        transform.position = pos;
+        transform.position = m_Root.position - m_RootOffset;
         Vector3 local = transform.localPosition;
         local.y = m_FollowY ? local.y + m_OffsetY : m_OffsetY;
         transform.localPosition = local;

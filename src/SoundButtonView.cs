@@ -18,9 +18,9 @@ public class SoundButtonView : CCToggleButton
     CCSound.SetSoundEnable (isOn);
     
     // The label is inverted from isOn as it stands after the base click.
-    string _str = !isOn ? "On" : "Off";
-    _str = "Sound_" + _str;
+    string label = !isOn ? "On" : "Off";
+    label = "Sound_" + label;
     
-    CCFlurry.Count ("Cover_Page", "Clicks", _str);
+    CCFlurry.Count ("Cover_Page", "Clicks", label);
   }
 }
