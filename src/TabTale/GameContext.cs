@@ -58,10 +58,9 @@ namespace TabTale
         void BindCustomDatas()
         {
 
-            GameData gamedata = GameData.Instance;
             // Binds the existing GameData.Instance by value, so injected GameData and
             // GameData.Instance are the same object.
-            injectionBinder.Bind<GameData>().ToValue(gamedata);
+            injectionBinder.Bind<GameData>().ToValue(GameData.Instance);
 
             injectionBinder.Bind<GameLoadLevelSignal>().ToSingleton();
             // Signals are bound as singletons so views and commands share one instance. The

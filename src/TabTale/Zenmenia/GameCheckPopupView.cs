@@ -16,11 +16,11 @@ namespace TabTale.Zenmenia{
 		/// </summary>
 		protected override void Init (){
 			base.Init ();
-			GameCheckListItem[] temp = transform.GetComponentsInChildren<GameCheckListItem>();
-			if(temp.Length == 0)return;
-			procressNum = 1f/temp.Length;
-			for(int i = 0;i<temp.Length;i++){
-				SetItem(temp[i]);
+			GameCheckListItem[] items = transform.GetComponentsInChildren<GameCheckListItem>();
+			if(items.Length == 0)return;
+			procressNum = 1f/items.Length;
+			for(int i = 0;i<items.Length;i++){
+				SetItem(items[i]);
 			}
 			this.ProcressImage.fillAmount = this.procress;
 			// The summed shares drift (three of ten give 0.3000001), so they are rounded to a
