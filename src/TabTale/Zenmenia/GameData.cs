@@ -678,8 +678,7 @@ namespace TabTale.Zenmenia {
                 // for the requested state, the method returns 0.
                 ID = GameSceneID.None;
             }
-            var list = m_SceneStarValue[ID];
-            foreach (var p in list)
+            foreach (var p in m_SceneStarValue[ID])
             {
                 if (p.state == _state)
                 {
@@ -942,8 +941,7 @@ namespace TabTale.Zenmenia {
             {
                 pTargetSceneId = GameSceneID.CoverPage;
             }
-            string name = targetSceneName[pTargetSceneId];
-            return name;
+            return targetSceneName[pTargetSceneId];
         }
 
         /// <summary>
@@ -990,8 +988,7 @@ namespace TabTale.Zenmenia {
 
         public void SetStatusCount(GameSceneID ID, int Count)
         {
-            var sceneData = GetSceneProcessData(ID);
-            sceneData.SceneValue = Count;
+            GetSceneProcessData(ID).SceneValue = Count;
         }
 #endregion
 
@@ -1220,16 +1217,16 @@ namespace TabTale.Zenmenia {
             }
             else
             {
-                GameCharacterTypes temp = GameCharacterTypes.Ada;
+                GameCharacterTypes otherRole = GameCharacterTypes.Ada;
                 // Picks a random role other than Ada and other than the current role. Random.Range
                 // with ints excludes 5, so only values 1..4 are drawn. If no value in 1..4 is
                 // different from Ada and mCurRole, this loop never ends.
-                while (temp == GameCharacterTypes.Ada || temp == mCurRole)
+                while (otherRole == GameCharacterTypes.Ada || otherRole == mCurRole)
                 {
-                    temp = (GameCharacterTypes)UnityEngine.Random.Range(1, 5);
+                    otherRole = (GameCharacterTypes)UnityEngine.Random.Range(1, 5);
                 }
 
-                return temp.ToString();
+                return otherRole.ToString();
             }
         }
 
