@@ -22,10 +22,10 @@ public class HomeButtonBackground : CCScrollDragButton
 
 	public static HomeButtonBackground Create(HomeItemTag tag , Transform parent)
 	{
-		GameObject gameObject = (GameObject)CCLoad.LoadGameObject("Home_Button_Bg" , parent , true);
-		HomeButtonBackground component = gameObject.GetComponent<HomeButtonBackground>();
-		component.SetItemTag(tag);
-		return component;
+		GameObject buttonObj = CCLoad.LoadGameObject("Home_Button_Bg" , parent , true);
+		HomeButtonBackground button = buttonObj.GetComponent<HomeButtonBackground>();
+		button.SetItemTag(tag);
+		return button;
 	}
 
 	protected override void Start()
@@ -49,9 +49,9 @@ public class HomeButtonBackground : CCScrollDragButton
 		if(CurMoveType == m_DefaultDragType && !HomeDragBase.EnableToBar())
 		{
 			// Read the current tag before SetBg, because SetBg overwrites it.
-			HomeItemTag tag = mBgControl.getCurTypeTag(ItemTag);
+			HomeItemTag replacedTag = mBgControl.getCurTypeTag(ItemTag);
 			mBgControl.SetBg(ItemTag);
-			SetItemTag(tag);
+			SetItemTag(replacedTag);
 			
 			m_record.HomeGiftUsed += 1;
 			CCFlurry.Count("Gift_Used", "Count", m_record.HomeGiftUsed);

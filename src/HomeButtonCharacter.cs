@@ -33,10 +33,10 @@ public class HomeButtonCharacter : CCScrollDragButton
 
 	public static HomeButtonCharacter Create(GameCharacterID _ID , Transform parent)
 	{
-		GameObject gameObject = (GameObject)CCLoad.LoadGameObject("Home_Button_Character" , parent , true);
-		HomeButtonCharacter component = gameObject.GetComponent<HomeButtonCharacter>();
-		component.SetItemTag(_ID);
-		return component;
+		GameObject buttonObj = CCLoad.LoadGameObject("Home_Button_Character" , parent , true);
+		HomeButtonCharacter button = buttonObj.GetComponent<HomeButtonCharacter>();
+		button.SetItemTag(_ID);
+		return button;
 	}
 
 	protected override void Start()
@@ -60,9 +60,9 @@ public class HomeButtonCharacter : CCScrollDragButton
 		if(CurMoveType == m_DefaultDragType && !HomeDragBase.EnableToBar())
 		{
 			// Copy the ID before SetItemTag overwrites m_CharacterID with the current character.
-			GameCharacterID _tag = m_CharacterID;
+			GameCharacterID droppedID = m_CharacterID;
 			SetItemTag(GameData.CurCharaterID);
-			m_CharacterControl.SetCharacter(_tag);
+			m_CharacterControl.SetCharacter(droppedID);
 			
 			base.OnCCDragEnd(eventData);
 			m_MainCtrl.SetTouchEnable(false);
@@ -116,7 +116,6 @@ public class HomeButtonCharacter : CCScrollDragButton
 	public void ResetButton()
 	{
 		// Insert to bar
-		HomeControlBar bar = HomeControlBar.Instance;
 		ScrollView.Insert(gameObject);
 		ScrollView.UpdateGrid(true);
 	}

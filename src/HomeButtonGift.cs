@@ -16,10 +16,10 @@ public class HomeButtonGift : CCScrollDragButton
 
 	public static HomeButtonGift Create(GameSceneID ID , Transform parent)
 	{
-		GameObject gameObject = (GameObject)CCLoad.LoadGameObject("Home_Button_Gift" , parent , true);
-		HomeButtonGift component = gameObject.GetComponent<HomeButtonGift>();
-		component.SetInfo(ID);
-		return component;
+		GameObject buttonObj = CCLoad.LoadGameObject("Home_Button_Gift" , parent , true);
+		HomeButtonGift button = buttonObj.GetComponent<HomeButtonGift>();
+		button.SetInfo(ID);
+		return button;
 	}
 
 	protected override void Start()

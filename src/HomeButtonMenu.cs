@@ -61,11 +61,10 @@ public class HomeButtonMenu : CCScrollDragButton
 
 	public static HomeButtonMenu Create(HomeItemInfo info , Transform parent)
 	{
-		GameObject gameObject;
-		gameObject = (GameObject)CCLoad.LoadGameObject("Home_Button_Item" , parent , true);
-		HomeButtonMenu component = gameObject.GetComponent<HomeButtonMenu>();
-		component.InitItemData(info);
-		return component;
+		GameObject buttonObj = CCLoad.LoadGameObject("Home_Button_Item" , parent , true);
+		HomeButtonMenu button = buttonObj.GetComponent<HomeButtonMenu>();
+		button.InitItemData(info);
+		return button;
 	}
 
 	public void SetEnableMove(bool enable)
@@ -178,16 +177,16 @@ public class HomeButtonMenu : CCScrollDragButton
 	private HomeDragBase CreateDragItem()
 	{
 		mGameObjectRootTrans = GameObject.Find("GameObjectRoot").transform;
-		HomeDragBase component = HomeDragBase.Create(m_info , mGameObjectRootTrans , Vector3.zero);
+		HomeDragBase dragItem = HomeDragBase.Create(m_info , mGameObjectRootTrans , Vector3.zero);
 		
 		// for mouse drag
 		m_MoveButton = HomeButtonMenu.Create(m_info , m_ScrollView.DragRoot.transform);
 		m_MoveButton.SetCountEnable(false);
-		component.DragButton = m_MoveButton;
+		dragItem.DragButton = m_MoveButton;
 
 		CCPosition.SetLocal_Z(m_MoveButton.Sprite.transform , -1.0f);
 		
-		return component;
+		return dragItem;
 	}
 
 	public void InitItemData(HomeItemInfo info)
