@@ -48,10 +48,8 @@ public class HomeData
 	
 	public List<HomeItemTag> GetSortList()
 	{
-		var dict=mHomeData;
-		var keys = dict.Keys;
 		List<HomeItemTag> list = new List<HomeItemTag>();
-		foreach(HomeItemTag tag in keys){
+		foreach(HomeItemTag tag in mHomeData.Keys){
 			list.Add(tag);
 		}
 		return list;
@@ -224,27 +222,23 @@ public class HomeData
 	
 	public string GetButtonName(HomeItemTag tag)
 	{	
-		var dict = mHomeData;
 		// A tag missing from the catalogue is logged and gives an empty string instead of a path.
-		if (!dict.ContainsKey(tag)) {
+		if (!mHomeData.ContainsKey(tag)) {
 			Debug.LogError(tag);
 			return string.Empty;
 		}
-		var item = dict[tag];		
+		var item = mHomeData[tag];		
 		// Example: Home_01_Bed gives "button/home_01_bed_01".
-		string name = string.Format("button/{0}", item.IconName);
-		return name;
+		return string.Format("button/{0}", item.IconName);
 	}
 	
 	public string GetPrefabsName(HomeItemTag tag)
 	{	
-		var dict = mHomeData;
-		if (!dict.ContainsKey(tag)) {
+		if (!mHomeData.ContainsKey(tag)) {
 			Debug.LogError("222 "+tag);
 			return string.Empty;
 		}
-		var item = dict[tag];
-		return item.PrefabsName;
+		return mHomeData[tag].PrefabsName;
 	}
 	
 	public string GetPrefabsName(HomeItemInfo info)
@@ -429,7 +423,7 @@ public class HomeData
 		}
 		for(int i=0;i<jsdata.Count;i++){			
 			JsonData jsData = jsdata[i];
-			GameCharacterID id = (GameCharacterID)CCTool.GetEnmu<GameCharacterID>(jsData.ToString());
+			GameCharacterID id = CCTool.GetEnmu<GameCharacterID>(jsData.ToString());
 			// AddCharacter saves on each new ID, so loading rewrites the save whenever the stored
 			// list lacked Character_1 or held other IDs.
 			AddCharacter(id);
@@ -552,21 +546,17 @@ public class HomeData
 	public string GetGiftName(HomeItemTag Tag)
 	{
 		HomeGiftSlot slot = Instance.mGiftDict[GameData.CurCharaterID];
-		GameSceneID id=slot.GetGiftSceneID(Tag);
 		int index = slot.GetIndex(Tag);
 		string ch =CCEnum.Get(GameData.CurCharaterID);
 		
 		// Example: character text "A", index 2 and Home_01_TV give "A_2_Home_01_TV".
-		string str = string.Format("{0}_{1}_{2}",ch,index,Tag.ToString());
-		return str;
+		return string.Format("{0}_{1}_{2}",ch,index,Tag.ToString());
 	}
 	
 	public GameSceneID GetGiftSceneID(HomeItemTag Tag)
 	{
 		HomeGiftSlot slot = Instance.mGiftDict[GameData.CurCharaterID];
-		GameSceneID id=slot.GetGiftSceneID(Tag);
-		
-		return id;
+		return slot.GetGiftSceneID(Tag);
 	}
 	
 	public GameCharacterID GetEnableCharacter()
@@ -652,28 +642,28 @@ public class HomeData
 	public static void FlurryGiftOpen(HomeItemTag tag)
 	{
 		GameSceneID id = Instance.GetGiftSceneID(tag);
-		string str2=GameData.Instance.GetSceneName(id);
+		string sceneName=GameData.Instance.GetSceneName(id);
 		
 		// The angle brackets are literal, so scene name S gives the event "Gift_<S>_Unlocked".
-		string str = string.Format("Gift_<{0}>_Unlocked",str2);
+		string eventName = string.Format("Gift_<{0}>_Unlocked",sceneName);
 		string giftName = Instance.GetGiftName(tag);
-		CCFlurry.Count(str,"Gift_Number",giftName);
+		CCFlurry.Count(eventName,"Gift_Number",giftName);
 	}
 	
 	public static void FlurryGiftUse(HomeItemTag tag)
 	{
 		GameSceneID id = Instance.GetGiftSceneID(tag);
-		string str=GameData.Instance.GetSceneName(id);
+		string sceneName=GameData.Instance.GetSceneName(id);
 		string giftName = Instance.GetGiftName(tag);
-		CCFlurry.Count("Gifts_Used",str,giftName);
+		CCFlurry.Count("Gifts_Used",sceneName,giftName);
 	}
 	
 	public static void FlurryGiftRemove(HomeItemTag tag)
 	{
 		GameSceneID id = Instance.GetGiftSceneID(tag);
-		string str=GameData.Instance.GetSceneName(id);
+		string sceneName=GameData.Instance.GetSceneName(id);
 		string giftName = Instance.GetGiftName(tag);
-		CCFlurry.Count("Gifts_Removed",str,giftName);
+		CCFlurry.Count("Gifts_Removed",sceneName,giftName);
 	}
 	
 	public static Color GetColor(AssetColorType pTargetColorType)
@@ -710,12 +700,11 @@ public class HomeData
 	
 	public int GetGiftCount()
 	{
-		int count1 = m_BarData[GameCharacterID.Character_1].GetCount();		
+		int itemCount = m_BarData[GameCharacterID.Character_1].GetCount();		
 		// Minus one because Character_1 is unlocked from the start. Example: 10 bar items and 3
 		// unlocked characters give 10 + 2 = 12.
-		int count2 = m_SaveCharater.Count - 1;
-		int count = count1 + count2;
-		return count;
+		int characterCount = m_SaveCharater.Count - 1;
+		return itemCount + characterCount;
 	}
 	
 }
