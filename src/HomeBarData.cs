@@ -42,38 +42,38 @@ public class HomeBarData {
 	}
 	public int GetItemCount(HomeItemTag tag, HomeColor color = HomeColor.Color_1)
 	{
-		var tmp = GetItemData(tag);
-		if(tmp != null)
+		var itemCount = GetItemData(tag);
+		if(itemCount != null)
 		{
-			return tmp.Get(color);
+			return itemCount.Get(color);
 		}
 		return 0;
 	}
 	public int GetItemCount(HomeItemInfo info) 
 	{
-		var tmp = GetItemData(info.tag);
-		if(tmp != null)
+		var itemCount = GetItemData(info.tag);
+		if(itemCount != null)
 		{
-			return tmp.Get(info.color);
+			return itemCount.Get(info.color);
 		}
 		return 0;
 	}
 	public JsonData ToJSData() //道具数据转成json
 	{
-		JsonData tmp = new JsonData();
+		JsonData list = new JsonData();
 		foreach (var item in m_data)
 		{
-			JsonData tmpitem = new JsonData();
-			tmpitem["tag"] = item.Key.ToString();
-			tmpitem["data"] = item.Value.ToString();
-			tmp.Add(tmpitem);
+			JsonData itemJson = new JsonData();
+			itemJson["tag"] = item.Key.ToString();
+			itemJson["data"] = item.Value.ToString();
+			list.Add(itemJson);
 		}
 		// An empty dictionary never turns the JsonData into an array, so the result is an empty
 		// string instead of an array.
-		if(!tmp.IsArray){
-			tmp = string.Empty;
+		if(!list.IsArray){
+			list = string.Empty;
 		}
-		return tmp;
+		return list;
 	}
 	public void Init(JsonData jsData) //从json获取道具数据
 	{
@@ -86,21 +86,20 @@ public class HomeBarData {
 		for (int i = 0,len = jsData.Count; i < len; i++) {
 			JsonData data = jsData[i];
 			HomeItemTag tag = CCTool.GetEnmu<HomeItemTag>(data["tag"].ToString());
-			string tmp = data["data"].ToString();
-			HomeItemCount count = new HomeItemCount(tmp);
+			HomeItemCount count = new HomeItemCount(data["data"].ToString());
 			// A repeated tag in the JSON makes Add throw.
 			m_data.Add(tag,count);
 		}
 	}
 	public int GetCount()
 	{
-		int tmp = 0;
+		int total = 0;
 		foreach (var item in m_data)
 		{
 			// Only Color_1 counts are summed; other colours are left out of this total.
-			tmp += item.Value.Get(HomeColor.Color_1);
+			total += item.Value.Get(HomeColor.Color_1);
 		}
-		return tmp;
+		return total;
 	}
 
 	/// <summary>

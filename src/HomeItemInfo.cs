@@ -29,8 +29,7 @@ public struct HomeItemInfo
 
 	public override string ToString ()
 	{
-		string tmp = tag.ToString()+","+color.ToString();
-		return tmp;
+		return tag.ToString()+","+color.ToString();
 	}
 
 	/// <summary>
