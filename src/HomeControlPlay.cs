@@ -80,11 +80,10 @@ public class HomeControlPlay : GameView
 		// Parks the progress bar at y 100; ShowHand slides it to -70 and HideHand returns it to
 		// 100.
 		this.m_ProcessBar.transform.localPosition = new Vector3(0f, 100f, 0f);
-		CCButton[] componentsInChildren = base.GetComponentsInChildren<CCButton>();
-		CCButton[] array = componentsInChildren;
-		for (int i = 0; i < array.Length; i++)
+		CCButton[] buttons = base.GetComponentsInChildren<CCButton>();
+		for (int i = 0; i < buttons.Length; i++)
 		{
-			CCButton button = array[i];
+			CCButton button = buttons[i];
 			button.onClick = new Action<CCButton>(this.OnButtonClick);
 		}
 		this.m_DragButton = base.GetComponentInChildren<HomePromptDragButton>();
@@ -222,15 +221,15 @@ public class HomeControlPlay : GameView
 	/// </summary>
 	private void SortItemArray()
 	{
-		List<GameItemID> list = new List<GameItemID>(this.m_SortItemArray.ToArray());
-		List<GameItemID> list2 = new List<GameItemID>();
-		while (list.Count != 0)
+		List<GameItemID> remaining = new List<GameItemID>(this.m_SortItemArray.ToArray());
+		List<GameItemID> shuffled = new List<GameItemID>();
+		while (remaining.Count != 0)
 		{
-			int index = UnityEngine.Random.Range(0, list.Count);
-			list2.Add(list[index]);
-			list.RemoveAt(index);
+			int index = UnityEngine.Random.Range(0, remaining.Count);
+			shuffled.Add(remaining[index]);
+			remaining.RemoveAt(index);
 		}
-		this.m_SortItemArray = new List<GameItemID>(list2.ToArray());
+		this.m_SortItemArray = new List<GameItemID>(shuffled.ToArray());
 	}
 
 	public GameSceneID GetSceneID(GameItemID item)

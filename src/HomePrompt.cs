@@ -84,13 +84,12 @@ public class HomePrompt : GameView
 
 	public static HomePrompt Create(Transform parent)
 	{
-		GameObject gameObject = CCLoad.LoadGameObject("Home_prompt", parent, true);
-		if (gameObject == null)
+		GameObject promptObj = CCLoad.LoadGameObject("Home_prompt", parent, true);
+		if (promptObj == null)
 		{
 			return null;
 		}
-		HomePrompt component = gameObject.GetComponent<HomePrompt>();
-		return component;
+		return promptObj.GetComponent<HomePrompt>();
 	}
 
 	protected override void Awake()
@@ -160,15 +159,15 @@ public class HomePrompt : GameView
 
 	private GameSceneID GetRandomScene()
 	{
-		int num = UnityEngine.Random.Range(0, this.m_DictScene.Count);
-		int num2 = 0;
+		int randomIndex = UnityEngine.Random.Range(0, this.m_DictScene.Count);
+		int index = 0;
 		foreach (KeyValuePair<GameSceneID, GameObject> current in this.m_DictScene)
 		{
-			if (num2 == num)
+			if (index == randomIndex)
 			{
 				return current.Key;
 			}
-			num2++;
+			index++;
 		}
 		return GameSceneID.Party;
 	}
@@ -235,8 +234,7 @@ public class HomePrompt : GameView
 		{
 			return;
 		}
-		Vector3 position = CCTool.GetSceneToUIWorldPos(this.m_FollowTarget.position);
-		this.m_PromptBubble.transform.position = position;
+		this.m_PromptBubble.transform.position = CCTool.GetSceneToUIWorldPos(this.m_FollowTarget.position);
 		// The bubble sits at the target's UI position plus a local offset of (200, 300).
 		CCPosition.AddLocal(this.m_PromptBubble.transform, this.m_PromptOffset);
 	}

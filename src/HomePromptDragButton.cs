@@ -157,8 +157,8 @@ public class HomePromptDragButton : CCDragButton, IGameItem
 			// Kept so the drag can be ended with this event after the animation.
 			this.endPointerData = eventData;
 			GameMainController.Guide.Hide();
-			HomeControlPlay componentInParent = base.GetComponentInParent<HomeControlPlay>();
-			base.StartCoroutine(componentInParent.MoveBackHand());
+			HomeControlPlay controlPlay = base.GetComponentInParent<HomeControlPlay>();
+			base.StartCoroutine(controlPlay.MoveBackHand());
 		}
 	}
 
@@ -184,9 +184,9 @@ public class HomePromptDragButton : CCDragButton, IGameItem
 		else
 		{
 			CCButtonAniData aniData = this.GetAnimData();
-			GameObject m_ItemObject = CCLoad.LoadGameObject(aniData.itemName, Vector3.zero);
-			m_ItemObject.transform.position = this.m_CharacterManager.MainCharacter.transform.position;
-			this.AddShadow(m_ItemObject);
+			GameObject itemObj = CCLoad.LoadGameObject(aniData.itemName, Vector3.zero);
+			itemObj.transform.position = this.m_CharacterManager.MainCharacter.transform.position;
+			this.AddShadow(itemObj);
 			this.m_CharacterManager.MainCharacter.Animation.PlayAnimation(aniData.charactor_data);
 			if (this.m_ItemID == GameItemID.Feed_006)
 			{
@@ -194,23 +194,23 @@ public class HomePromptDragButton : CCDragButton, IGameItem
 				// then slides away for 0.4333 s, about 5.63 s in total.
 				base.StartCoroutine(this.PlayProcessBar(5.43333f));
 				yield return new WaitForSeconds(5.2f);
-				m_ItemObject.GetComponent<Animation>().Stop();
-				CCAction.MoveX(m_ItemObject, -1.5f, 0.4333f, LeanTweenType.linear);
+				itemObj.GetComponent<Animation>().Stop();
+				CCAction.MoveX(itemObj, -1.5f, 0.4333f, LeanTweenType.linear);
 				yield return new WaitForSeconds(0.4333f);
-				if (m_ItemObject != null)
+				if (itemObj != null)
 				{
-					UnityEngine.Object.Destroy(m_ItemObject);
+					UnityEngine.Object.Destroy(itemObj);
 				}
 			}
 			else
 			{
-				Animation ani = m_ItemObject.GetComponent<Animation>();
+				Animation ani = itemObj.GetComponent<Animation>();
 				float itemTime = ani.clip.length;
 				float time = CCTool.GetAnimLength(this.m_CharacterManager.MainCharacter.gameObject, aniData.charactor_data.AnimName);
 				// The bar follows the character's clip length, while the item is destroyed after
 				// its own clip length.
 				base.StartCoroutine(this.PlayProcessBar(time));
-				base.StartCoroutine(this.DelayDestory(m_ItemObject, itemTime));
+				base.StartCoroutine(this.DelayDestory(itemObj, itemTime));
 				yield return new WaitForSeconds(time);
 			}
 		}
@@ -218,8 +218,8 @@ public class HomePromptDragButton : CCDragButton, IGameItem
 		this.IsPlaying = false;
 		// Ends the drag with the saved event, then leaves play mode.
 		this.OnCCDragEnd(this.endPointerData);
-		HomeControlPlay _play = (HomeControlPlay)UnityEngine.Object.FindObjectOfType(typeof(HomeControlPlay));
-		_play.HideHand();
+		HomeControlPlay controlPlay = (HomeControlPlay)UnityEngine.Object.FindObjectOfType(typeof(HomeControlPlay));
+		controlPlay.HideHand();
 		yield break;
 	}
 
@@ -233,22 +233,22 @@ public class HomePromptDragButton : CCDragButton, IGameItem
 		yield break;
 	}
 
-	private void AddShadow(GameObject m_ItemObject)
+	private void AddShadow(GameObject itemObj)
 	{
-		HomeShadowTag component = m_ItemObject.GetComponent<HomeShadowTag>();
-		if (component != null)
+		HomeShadowTag shadowTag = itemObj.GetComponent<HomeShadowTag>();
+		if (shadowTag != null)
 		{
-			GameShadow gameShadow = GameShadow.Create(m_ItemObject.transform, m_ItemObject.transform.parent);
+			GameShadow gameShadow = GameShadow.Create(itemObj.transform, itemObj.transform.parent);
 			gameShadow.OffsetY = 0.002f;
 			gameShadow.followY = false;
-			gameShadow.SetFollowRootTrans(component.ShadowBone.transform);
-			if (component.m_SkinnedMeshRender != null)
+			gameShadow.SetFollowRootTrans(shadowTag.ShadowBone.transform);
+			if (shadowTag.m_SkinnedMeshRender != null)
 			{
-				gameShadow.InitSize(component.m_SkinnedMeshRender.bounds);
+				gameShadow.InitSize(shadowTag.m_SkinnedMeshRender.bounds);
 			}
 			else
 			{
-				gameShadow.InitSize(component.MeshRender.bounds);
+				gameShadow.InitSize(shadowTag.MeshRender.bounds);
 			}
 			// Extra shadow tweaks for the shoes and Feed_006.
 			if (this.ItemID == GameItemID.Homeplay_Xiezi)
@@ -287,23 +287,23 @@ public class HomePromptDragButton : CCDragButton, IGameItem
 
 	private IEnumerator PlayRadioItem(float time)
 	{
-		GameObject m_ItemObject = CCLoad.LoadGameObject("homeplay@shouyinji", Vector3.zero);
-		m_ItemObject.transform.position = this.m_CharacterManager.MainCharacter.transform.position;
-		this.AddShadow(m_ItemObject);
-		Animation animation = m_ItemObject.GetComponent<Animation>();
+		GameObject itemObj = CCLoad.LoadGameObject("homeplay@shouyinji", Vector3.zero);
+		itemObj.transform.position = this.m_CharacterManager.MainCharacter.transform.position;
+		this.AddShadow(itemObj);
+		Animation animation = itemObj.GetComponent<Animation>();
 		animation.Play("in");
-		float intime = CCTool.GetAnimLength(m_ItemObject, "in");
+		float intime = CCTool.GetAnimLength(itemObj, "in");
 		yield return new WaitForSeconds(intime);
 		animation.wrapMode = WrapMode.Loop;
 		animation.Play("play");
-		float endtime = CCTool.GetAnimLength(m_ItemObject, "out");
+		float endtime = CCTool.GetAnimLength(itemObj, "out");
 		// The loop runs for what is left after the in and out clips, e.g. 6 s total with 1 s in
 		// and 1 s out loops for 4 s.
 		yield return new WaitForSeconds(time - intime - endtime);
 		animation.wrapMode = WrapMode.Once;
 		animation.Play("out");
 		yield return new WaitForSeconds(endtime);
-		UnityEngine.Object.Destroy(m_ItemObject);
+		UnityEngine.Object.Destroy(itemObj);
 		yield break;
 	}
 

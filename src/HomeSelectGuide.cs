@@ -44,10 +44,10 @@ public class HomeSelectGuide : GameView
 		// offset_X.
 		float x = Camera.main.transform.position.x - CCTool.GetSceneSize(CharacterPos_Z).x / 2f + offset_X;
 		base.gameObject.transform.position = new Vector3(x, 0f, CharacterPos_Z);
-		CCCharacterControl cCCharacterControl = CCCharacterControl.CreateCharacter(ID, base.transform);
-		this.m_AnimPlayer = cCCharacterControl.Animation;
-		cCCharacterControl.Shadow.SetFollowRootTrans(cCCharacterControl.Bone.MainBone.transform);
-		cCCharacterControl.Shadow.followY = false;
+		CCCharacterControl character = CCCharacterControl.CreateCharacter(ID, base.transform);
+		this.m_AnimPlayer = character.Animation;
+		character.Shadow.SetFollowRootTrans(character.Bone.MainBone.transform);
+		character.Shadow.followY = false;
 		// Stays hidden until Show is called.
 		base.gameObject.SetActive(false);
 	}
