@@ -221,14 +221,12 @@ public class HomeDragBase : GameView
 
         //2模型碰撞范围
         //**********************************************
-		MeshRenderer mRenderer = gameObject.GetComponentInChildren<MeshRenderer>();
+		MeshRenderer meshRenderer = gameObject.GetComponentInChildren<MeshRenderer>();
 		Vector3 offset;
 		Vector3 modelSize;
 		{
-			Vector3 min;
-			min = mRenderer.bounds.center - transform.position;
-			modelSize = mRenderer.bounds.size; 
-			offset = min;
+			offset = meshRenderer.bounds.center - transform.position;
+			modelSize = meshRenderer.bounds.size; 
 		}
 		{
 			// Range example: with offset.x 0.2 and size.x 1.0, Pos_Max_X = 3.6 - (0.2 + 0.5) = 2.9
@@ -266,7 +264,7 @@ public class HomeDragBase : GameView
 			Material mat = materials[i];
 			// Each material is copied so that tinting changes only this item and not every
 			// renderer that shares the original material.
-			mats.Add(GameObject.Instantiate(mat) as Material);
+			mats.Add(GameObject.Instantiate(mat));
 		}
 		m_MeshRenderer.sharedMaterials = mats.ToArray();
 	}
@@ -360,12 +358,10 @@ public class HomeDragBase : GameView
 		}
 		if(IsInCollision())
 		{
-			MeshRenderer mMeshRenderer = gameObject.GetComponentInChildren<MeshRenderer>();
 			SetCollisionColor();
 		}
 		else
 		{
-			MeshRenderer mMeshRenderer = gameObject.GetComponentInChildren<MeshRenderer>();
 			SetMoveColor();
 		} 
 	}
@@ -416,8 +412,7 @@ public class HomeDragBase : GameView
 		for (int i = 0; i < materials.Length; i++)
 		{
 			var mt = materials[i];
-            Color c = DefaultColor[i];
-			mt.SetColor("_Color", c);
+			mt.SetColor("_Color", DefaultColor[i]);
 		}
 	}
 
@@ -508,8 +503,7 @@ public class HomeDragBase : GameView
     {
         if (m_info.tag == HomeItemTag.Home_01_Lamp || m_info.tag == HomeItemTag.Home_02_Lamp || m_info.tag == HomeItemTag.Home_03_Lamp || m_info.tag == HomeItemTag.Home_04_Lamp)
         {
-            HomeLight homelight = GetComponent<HomeLight>();
-            homelight.SwitchLight();
+            GetComponent<HomeLight>().SwitchLight();
         }
     }
 

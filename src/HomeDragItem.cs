@@ -94,8 +94,6 @@ public class HomeDragItem : HomeDragBase
 			return;
 		if(other.transform.parent != transform.parent)
 			return;
-		// Exit events fire while another collider still overlaps this one, so the entry is kept
-		// until the other collider is fully outside.
 		if (IsColliderInside(other.MeshCollider))
 			return;
 		if (IgnoreCollishType(other))
@@ -108,23 +106,23 @@ public class HomeDragItem : HomeDragBase
 	{
 		// Tints every HomeDragBase underneath as well, so props resting on this item change colour
 		// with it.
-		HomeDragBase[] sps = GetComponentsInChildren<HomeDragBase>();
+		HomeDragBase[] dragItems = GetComponentsInChildren<HomeDragBase>();
 		if (moveState == MoveState.Lock)
 		{
-			foreach (var sp in sps)
-				sp.SetNormalColor();
+			foreach (var dragItem in dragItems)
+				dragItem.SetNormalColor();
 		}
 		else
 		{
 			if (IsInCollision())
 			{
-				foreach (var sp in sps)
-					sp.SetCollisionColor();
+				foreach (var dragItem in dragItems)
+					dragItem.SetCollisionColor();
 			}
 			else
 			{
-				foreach (var sp in sps)
-					sp.SetMoveColor();
+				foreach (var dragItem in dragItems)
+					dragItem.SetMoveColor();
 			}
 		}
 	}

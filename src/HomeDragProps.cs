@@ -53,9 +53,9 @@ public class HomeDragProps : HomeDragBase
 
 		// GetNearPos may have set a furniture collider to non-convex for the raycast, so every
 		// item under DefaultParent is set back to convex here.
-		HomeDragBase[] hds = DefaultParent.GetComponentsInChildren<HomeDragBase>();
-		foreach(var hd in hds)
-			hd.MeshCollider.convex = true;
+		HomeDragBase[] dragItems = DefaultParent.GetComponentsInChildren<HomeDragBase>();
+		foreach(var dragItem in dragItems)
+			dragItem.MeshCollider.convex = true;
 
 		//hide shadow when placed on other
 		if (mParent.GetComponent<HomeDragBase>() != null) {
@@ -167,7 +167,7 @@ public class HomeDragProps : HomeDragBase
 			}
 		}
 		//ignore fire place
-		List<GameObject> list = new List<GameObject>(ColliderItemList.ToArray());
+		List<GameObject> touchedItems = new List<GameObject>(ColliderItemList.ToArray());
 		if (mTempParent != null)
 		{
 			if (IsFirePlace(mTempParent.gameObject))
@@ -177,16 +177,16 @@ public class HomeDragProps : HomeDragBase
 				float XOff = Mathf.Abs(mTempParent.transform.position.x - transform.position.x);
 				if ((GameData.CurCharaterID == GameCharacterID.Character_1 && XOff < 0.55f)
 				    || (GameData.CurCharaterID == GameCharacterID.Character_4 && XOff < 0.5f))
-					list.Remove(mTempParent.gameObject);
+					touchedItems.Remove(mTempParent.gameObject);
 				if (GameData.CurCharaterID == GameCharacterID.Character_2 || GameData.CurCharaterID == GameCharacterID.Character_3)
 				{
-					list.Remove(mTempParent.gameObject);
+					touchedItems.Remove(mTempParent.gameObject);
 				}
 			}
 			else
-				list.Remove(mTempParent.gameObject);
+				touchedItems.Remove(mTempParent.gameObject);
 		}
-		if (list.Count != 0)
+		if (touchedItems.Count != 0)
 			return true;
 
 		if (mCollisionList.Count != 0)
