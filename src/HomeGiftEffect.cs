@@ -46,7 +46,6 @@ public class HomeGiftEffect : GameView {
             // early does not lose it.
             HomeData.Instance.AddCharacter(CID);
             HomeGiftEffect cEffect = Create(CID);
-            GameObject cCanvasObj = GameObject.FindWithTag("Canvas_Gift");
             GameObject cGift = GameObject.Find("Panel_Top");
             cEffect.ShowGift(cGift.transform.position);
         }
@@ -55,7 +54,6 @@ public class HomeGiftEffect : GameView {
             HomeItemInfo info = new HomeItemInfo(HomeData.Instance.GetEnableGift(), HomeColor.Color_1);
             HomeData.Instance.AddButtonItem(info.tag, info.color);
             HomeGiftEffect effect = Create(info);
-            GameObject canvasObj = GameObject.FindWithTag("Canvas_Gift");
             GameObject gift = GameObject.Find("Panel_Top");
             effect.ShowGift(gift.transform.position);
         }
@@ -219,8 +217,8 @@ public class HomeGiftEffect : GameView {
         }
         else
         {
-            var name = GetGiftIcon(m_Info);
-            GiftIcon.sprite = CCLoad.LoadSprite(name);
+            var iconName = GetGiftIcon(m_Info);
+            GiftIcon.sprite = CCLoad.LoadSprite(iconName);
             GiftIcon.SetNativeSize();
         }
     }
@@ -259,8 +257,8 @@ public class HomeGiftEffect : GameView {
 		yield return new WaitForSeconds (0.4f);
         
         AddBarButton(startbutton, InScreen);
-        HomePrompt m_prompt = FindObjectOfType<HomePrompt>();
-        m_prompt.Show();
+        HomePrompt prompt = FindObjectOfType<HomePrompt>();
+        prompt.Show();
 		
 		GameMainController.SceneStaus = SceneStatus.Play;
         m_CloseButton.transform.SetParent(m_CloseButtonParent);

@@ -41,9 +41,8 @@ public class HomeGiftSlot
 
     void AddItemTag(GameSceneID ID, params HomeItemTag[] tags)
     {
-        List<HomeItemTag> lists = new List<HomeItemTag>(tags);
         // Dictionary.Add throws on a repeated scene, so each scene may appear once per character.
-        mGiftDict.Add(ID, lists);
+        mGiftDict.Add(ID, new List<HomeItemTag>(tags));
     }
 
     #region 初始化插槽
@@ -127,9 +126,8 @@ public class HomeGiftSlot
     {
         GameSceneID sceneID = GetGiftSceneID(tag);
         // An unknown tag yields GameSceneID.None, which has no entry, so this lookup throws.
-        var lists = mGiftDict[sceneID];
-        int index = lists.IndexOf(tag) + 1;
-        return index;
+        var tags = mGiftDict[sceneID];
+        return tags.IndexOf(tag) + 1;
     }
 
     /// <summary>

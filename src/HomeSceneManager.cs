@@ -11,12 +11,11 @@ using LitJson;
 using strange.extensions.signal.impl;
 
 
-//home scene logic 
+/// <summary>
+/// Scene controller for the room: routes taps and drags to the character, items or camera, and
+/// saves and restores the layout per character.
+/// </summary>
 public class HomeSceneManager : CCSceneBase {
-	/// <summary>
-	/// Scene controller for the room: routes taps and drags to the character, items or camera, and
-	/// saves and restores the layout per character.
-	/// </summary>
 	HomeDragBase 				m_DragItem;
 	HomeControlCamera 			m_CameraControl;
 	HomeControlBg 				m_BgControl;
@@ -300,8 +299,7 @@ public class HomeSceneManager : CCSceneBase {
 	//----------------------------------  Save  -------------------------------//
 
 	public string GetFilenName() {
-		string tFileName = "homescenedata.json";
-		return tFileName;
+		return "homescenedata.json";
 	}
 
 	/// <summary>
@@ -419,7 +417,6 @@ public class HomeSceneManager : CCSceneBase {
 		if(Camera.main == null)
 			return;
 		string tCharacterKey = ((int)m_CharacterID).ToString();
-		string tFileName = GetFilenName();
 
 		string tDataText = record.GetString("HomeData_Scene");
 		tDataText = tDataText.Replace("NaN", "0");
@@ -451,8 +448,6 @@ public class HomeSceneManager : CCSceneBase {
 	/// Unknown wall or floor names make Enum.Parse throw.
 	/// </summary>
 	void LoadHomeData() {
-		string tFileName = GetFilenName();
-
 		string tDataText = record.GetString("HomeData_Scene");
 		tDataText = tDataText.Replace("NaN", "0");
 		if(tDataText.Contains("NaN"))
@@ -540,8 +535,7 @@ public class HomeSceneManager : CCSceneBase {
 		return tItem;
 	}
 	HomeDragBase[] GetHomeBaseList() {
-		HomeDragBase[] tHomeBaseArr = m_GragItemRoot.GetComponentsInChildren<HomeDragBase>();
-		return tHomeBaseArr;
+		return m_GragItemRoot.GetComponentsInChildren<HomeDragBase>();
 	}
 
 	protected override void OnButtonClick (CCButton button)
