@@ -101,11 +101,11 @@ public class HomeControlBar : GameView
     void InitBarButton()
     {
         var bardata = GetBarData();
-        List<HomeItemTag> sorlist = HomeData.Instance.GetSortList();
+        List<HomeItemTag> sortList = HomeData.Instance.GetSortList();
         // Background items are gathered here and get their buttons only after every furniture
         // button, so they always sit at the end of the bar.
         List<HomeItemTag> bgList = new List<HomeItemTag>();
-        foreach (var tag in sorlist)
+        foreach (var tag in sortList)
         {
             var item = bardata.GetItemData(tag);
             if (item == null) continue;
@@ -305,8 +305,8 @@ public class HomeControlBar : GameView
         // Returning here leaves the hint enabled, so a later gift end tries again. Once the finger
         // has been shown it is not shown again in this view's life.
         if (item == null) return;
-        GameObject tem = GameObject.Find("BarDragPos");
-        GameMainController.Guide.ShowFinger(item.transform.position, tem.transform.position);
+        GameObject dragPos = GameObject.Find("BarDragPos");
+        GameMainController.Guide.ShowFinger(item.transform.position, dragPos.transform.position);
         m_DragGuideEnable = false;
     }
 

@@ -31,9 +31,9 @@ public class HomeControlCamera : MonoBehaviour
             {
                 // The limit is computed once from the aspect ratio and cached. At 16:9 (1.7777778)
                 // it is exactly 2.2; narrower screens such as 4:3 (1.3333) widen it to about 2.4.
-                float width = (float)Screen.width / (float)Screen.height;
+                float aspect = (float)Screen.width / (float)Screen.height;
                 float rate = 0.45000005f;
-                mMax_X = (1.7777778f - width) * rate + MaxOffset_X;
+                mMax_X = (1.7777778f - aspect) * rate + MaxOffset_X;
             }
             return mMax_X;
         }
@@ -119,14 +119,14 @@ public class HomeControlCamera : MonoBehaviour
         float offset = mCameraTrans.position.x - StartX;
         // Drag speed is in pixels per second from the last frame's delta; above 200 the camera
         // coasts.
-        float result = Mathf.Abs(pDragGesture.DeltaMove.x)/Time.deltaTime;
+        float speed = Mathf.Abs(pDragGesture.DeltaMove.x)/Time.deltaTime;
 
         //大于速度有惯性运动.
-        if (result > 200 && offset != 0) 
+        if (speed > 200 && offset != 0) 
         {            
             // The coast takes the sign of the whole drag and its size from speed: 1000 px/s gives
             // 2 units, lasting 0.7 s, with a 0.2 s minimum.
-            float moveOffset = offset / Mathf.Abs(offset) * result / 500;
+            float moveOffset = offset / Mathf.Abs(offset) * speed / 500;
 
             float endPos = SetEndPos(moveOffset + mCameraTrans.position.x);
             float time = Mathf.Abs(moveOffset * 0.35f);
@@ -135,7 +135,7 @@ public class HomeControlCamera : MonoBehaviour
             CCAction.Stop(mCameraTrans.gameObject);
             CCAction.MoveX(mCameraTrans.gameObject, endPos, time, LeanTweenType.easeOutSine);
 
-            Debug.Log("speed=" + result + " time=" + time + "offset=" + moveOffset);
+            Debug.Log("speed=" + speed + " time=" + time + "offset=" + moveOffset);
         }
         //没有则归位.
         else 
