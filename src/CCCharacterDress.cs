@@ -186,8 +186,7 @@ public class CCCharacterDress : MonoBehaviour
 
 			// Tattoos have no GameObject; other types destroy theirs here.
 			if (m_DressObject.ContainsKey (type)) {
-				GameObject obj=m_DressObject[type];
-				Destroy(obj);
+				Destroy(m_DressObject[type]);
 				m_DressObject.Remove(type);
 			}
         }
@@ -220,8 +219,7 @@ public class CCCharacterDress : MonoBehaviour
         if (m_DressData.ContainsKey(type))
             return m_DressData[type];
 
-        CCDressItemData data = new CCDressItemData();
-        return data;
+        return new CCDressItemData();
     }
 
 }

@@ -18,16 +18,14 @@ public struct CCDressItemData
     /// </summary>
     public CCDressItemData(string str) : this()
     {
-        string[] array = str.Split(new char[] { ',' });
+        string[] fields = str.Split(new char[] { ',' });
 
-        if (array.Length != 3)
+        if (fields.Length != 3)
             return;
 
-        string texture = array[0].ToString();
-
-        this.m_DressType = CCTool.GetEnmu<DressType>(texture);
-        this.m_ColorIndex = int.Parse(array[1]);
-        this.m_index = int.Parse(array[2]);
+        this.m_DressType = CCTool.GetEnmu<DressType>(fields[0]);
+        this.m_ColorIndex = int.Parse(fields[1]);
+        this.m_index = int.Parse(fields[2]);
 
     }
 
