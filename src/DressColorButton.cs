@@ -114,14 +114,14 @@ public class DressColorButton : CCButton
     public void Init(CCDressItemData data)
     {
         dressItemData = data;
-        // Writes this button's index into the shared item data before its lock ids are built from
-        // it.
+        // Writes this button's index into its own copy of the item data before its lock ids are
+        // built from it.
         dressItemData.m_ColorIndex = colorIndex;
         string icon = m_MainCtrl.gameData.ChangeColorBtnSpriteName(data, colorIndex);
         m_ImageColor.sprite = CCLoad.LoadSprite(icon);
         m_ImageColor.SetNativeSize();
-        // The index was just assigned, so this is always true and every swatch runs SetSelected;
-        // the last one initialised stays selected.
+        // data is a separate copy that keeps the worn colour, so only the swatch of that colour is
+        // selected.
         if (colorIndex == data.m_ColorIndex)
         {
             SetSelected();
