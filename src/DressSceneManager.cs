@@ -144,7 +144,7 @@ public class DressSceneManager : CCSceneBase
                     // it.
                     if (!isUGUITouched)
                     if (m_IsDragRotating)
-                        ((m_CharacterManager.MainCharacter).transform).Rotate(0, -pDragGesture.DeltaMove.x * 0.5f, 0);
+                        m_CharacterManager.MainCharacter.transform.Rotate(0, -pDragGesture.DeltaMove.x * 0.5f, 0);
                 }
                 break;
             case ContinuousGesturePhase.Finished:
@@ -201,8 +201,7 @@ public class DressSceneManager : CCSceneBase
             min = x;
             max = y;
         }
-        value = Mathf.Clamp(value, min, max);
-        return value;
+        return Mathf.Clamp(value, min, max);
     }
 
     #region Scene Button

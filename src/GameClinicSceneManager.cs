@@ -124,7 +124,7 @@ public class GameClinicSceneManager : CCSceneBase
 			CCAction.MoveLocalY(UIGrid, 1058f, 0.3f, LeanTweenType.linear);
 			// Touch stays off 0.05 s longer than the 0.3 s tween (0.35 s in all), so taps cannot
 			// land mid-move.
-			StartCoroutine(TouchEnable(0.3f));;
+			StartCoroutine(TouchEnable(0.3f));
 		}
 	}
 
@@ -133,7 +133,7 @@ public class GameClinicSceneManager : CCSceneBase
 		if (UIGrid != null) 
 		{
 			CCAction.MoveLocalY(UIGrid, 280f, 0.3f, LeanTweenType.linear);
-			StartCoroutine(TouchEnable(0.3f));;
+			StartCoroutine(TouchEnable(0.3f));
 		}
 	}
 
