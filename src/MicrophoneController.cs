@@ -127,8 +127,7 @@ public class MicrophoneController : MonoBehaviour
 						float[] d = new float[sz - 1];
 						microphoneClip.GetData (d, lastReadPositio);
 						float maxValue = 0;
-						foreach (var k in d) {
-								float s = (float)k;
+						foreach (var s in d) {
 								maxValue = maxValue > Mathf.Abs (s) ? maxValue : Mathf.Abs (s);
 						}
 
@@ -173,8 +172,7 @@ public class MicrophoneController : MonoBehaviour
 								}
 
 								foreach (var item in d) {
-										float value = (float)item;
-										recordData.AddLast (value);
+										recordData.AddLast (item);
 								}
 						} else {
 								if (myMax > voiceDetectLevel) {
@@ -185,8 +183,7 @@ public class MicrophoneController : MonoBehaviour
 										if (relexed == true)
 												MicrophoneStartRecord ();
 										foreach (var item in d) {
-												float value = (float)item;
-												recordData.AddLast (value);
+												recordData.AddLast (item);
 										}
 								
 								}
@@ -217,8 +214,7 @@ public class MicrophoneController : MonoBehaviour
 
 				int i = 0;
 				foreach (float item in recordData) {
-						float value = (float)item;
-						samples [i] = value;
+						samples [i] = item;
 						// Samples are boosted tenfold; values above 1 are not clamped here.
 						samples [i] *= SoundZoom;
 						i++;
