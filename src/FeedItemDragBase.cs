@@ -224,7 +224,7 @@ public class FeedItemDragBase :CCDragButton,IGameItem
         // Squared distance is compared with the squared radius, so no square root is needed.
         float a = Mathf.Pow((pV2.x - tv2.x), 2) + Mathf.Pow((pV2.y - tv2.y), 2);
         float b = Mathf.Pow(pRadius, 2);
-        return a < b ? true : false;
+        return a < b;
     }
 
     CCAnimationData GetAnimData()
@@ -348,7 +348,6 @@ public class FeedItemDragBase :CCDragButton,IGameItem
         {
             return Vector2.one * 0.5f;
         }
-        Vector3 pos = mTipTarget.transform.position;
-        return Camera.main.WorldToViewportPoint(pos);
+        return Camera.main.WorldToViewportPoint(mTipTarget.transform.position);
     }
 }

@@ -149,8 +149,7 @@ public class HomeplayDragItem : CCScrollDragButton, IGameItem {
 			// Saved on press so that MoveBackFinish can put the toy back in its exact slot after a
 			// drag.
 			OriginLocalPos = transform.localPosition;
-			Vector3 OriginPos = m_CharacterManager.MainCharacter.Bone.BodyMiddlePos;
-			GameMainController.Guide.ShowFinger(transform.position,OriginPos);
+			GameMainController.Guide.ShowFinger(transform.position,m_CharacterManager.MainCharacter.Bone.BodyMiddlePos);
 		} else {
 			// Hides the guide only on a plain tap. During a drag, the guide is hidden by the touch
 			// or by drag end.
@@ -320,7 +319,7 @@ public class HomeplayDragItem : CCScrollDragButton, IGameItem {
 				mAnimCtrl.SetAutoSwithEnable(false);
 				CCSound.Play("2.21");
 				yield return StartCoroutine(mAnimCtrl.StartPlay(m_MainCtrl.gameData.CA_Homeplay_Juanzhi_Start));
-				GameObject tGo = CCLoad.LoadGameObject("particle_frog_01",new Vector3(0,0.3f,0.81f));
+				CCLoad.LoadGameObject("particle_frog_01",new Vector3(0,0.3f,0.81f));
 
 				// Both shadows are hidden during the loop. The character shadow comes back 0.2 s
 				// into the end clip through ShowCharacterShadow.

@@ -85,8 +85,8 @@ public class PartyItemButton : CCScrollDragButton
     {
         // The file name uses the category's numeric enum value, not its name, padded to two
         // digits. For example, "party_home_2_05".
-        string id = string.Format("party_home_{0}_{1:D2}", CCEnum.Get(_category, 0), _index);
-        CCLoad.SetSprite(m_image, id);
+        string spriteName = string.Format("party_home_{0}_{1:D2}", CCEnum.Get(_category, 0), _index);
+        CCLoad.SetSprite(m_image, spriteName);
         m_image.SetNativeSize();
         m_category = _category;
         m_Index = _index;
