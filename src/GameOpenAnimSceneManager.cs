@@ -140,8 +140,7 @@ public class GameOpenAnimSceneManager : GameView, IBackButtonListener {
 	
 	protected void OnButtonClick( CCButton button )
 	{
-		GameButtonID bID = button.ButtonID;
-		switch(bID)
+		switch(button.ButtonID)
 		{
 		case GameButtonID.Go_Next:
 			GameMainController.EnterScene(GameSceneID.Map);
