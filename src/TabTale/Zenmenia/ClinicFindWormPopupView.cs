@@ -35,8 +35,7 @@ namespace TabTale.Zenmenia
 
 		protected override void OnButtonClick(CCButton button)
 		{
-		    GameButtonID tButtonID = button.ButtonID;
-			switch (tButtonID)
+			switch (button.ButtonID)
 			{
 				case GameButtonID.Popup_Close:
 					// Closing with all 5 worms found still counts as success.

@@ -42,8 +42,7 @@ namespace TabTale.Zenmenia
 
 		protected override void OnButtonClick(CCButton button)
 		{
-		    GameButtonID tButtonID = button.ButtonID;
-			switch (tButtonID)
+			switch (button.ButtonID)
 			{
 				case GameButtonID.Popup_Close:
 					// Closing by hand always reports failure, even when some bones are repaired.

@@ -55,8 +55,7 @@ namespace TabTale.Zenmenia
 
     protected override void OnButtonClick(CCButton button)
     {
-      GameButtonID id = button.ButtonID;
-      switch (id)
+      switch (button.ButtonID)
       {
         case GameButtonID.Scene_Back:
           // Only counts the click for analytics; navigation happens in the base handler.

@@ -101,8 +101,7 @@ namespace TabTale.Zenmenia
 
 		void OnButtonClick(CCButton button)
 		{
-			GameButtonID btnID = button.ButtonID;
-			switch(btnID)
+			switch(button.ButtonID)
 			{
 			case GameButtonID.Map_EnterHome:
 				m_SelectHomeSignal.Dispatch(m_SceneID);
