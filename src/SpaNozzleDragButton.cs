@@ -176,8 +176,7 @@ public class SpaNozzleDragButton : GameItemBaseDragButton
             // For ScreenToWorldPoint, z is the distance in front of the main camera, so the spray
             // sits mParticleOriginZPos units deep.
             screenPos = new Vector3(screenPos.x, screenPos.y, mParticleOriginZPos);
-            var worldPos = Camera.main.ScreenToWorldPoint(screenPos);
-            return worldPos;
+            return Camera.main.ScreenToWorldPoint(screenPos);
         }
     }
 

@@ -32,8 +32,7 @@ namespace TabTale.Zenmenia
       m_CharacterManager.MainCharacter.Shadow.OffsetY = -2.3f;
       m_CharacterManager.MainCharacter.transform.localPosition = new Vector3(1.01f, -2.30f, -0.03f);
       
-      CCCharacterAnimation m_CA_Main = m_CharacterManager.MainCharacter.Animation;
-      m_CA_Main.PlayAnimation(m_MainController.gameData.CA_CoverPage);
+      m_CharacterManager.MainCharacter.Animation.PlayAnimation(m_MainController.gameData.CA_CoverPage);
       CCBehavior.SetSceneState("From_Other", "cover_page");
     }
 

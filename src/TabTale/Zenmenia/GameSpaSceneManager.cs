@@ -54,8 +54,7 @@ public class GameSpaSceneManager : CCSceneBase
 		// The shared main character is hidden because the spa pet created here stands in for it.
 		m_CharacterManager.MainCharacter.gameObject.SetActive (false);
 
-		GameProcessBarManager m_ProcessBarClass = GameMainController.UICamera.GetComponentInChildren<GameProcessBarManager>();
-		m_ProcessBarClass.onFinish = OnProcessFinish;
+		GameMainController.UICamera.GetComponentInChildren<GameProcessBarManager>().onFinish = OnProcessFinish;
 	}
 
 	private void OnProcessFinish()

@@ -78,8 +78,7 @@ namespace TabTale.Zenmenia
 			
 			mAnimCtrl = tCharacter.Animation;
 			
-			HomeplayAnimationData tAnimData = new HomeplayAnimationData();
-			mAnimCtrl.SetAnimationData(tAnimData);
+			mAnimCtrl.SetAnimationData(new HomeplayAnimationData());
 
 			mAnimCtrl.SwitchAnimation();
 			
@@ -87,9 +86,8 @@ namespace TabTale.Zenmenia
 			tCharacter.Shadow.ResetRootOffset();
 			tCharacter.Shadow.SetFollowRootTrans(tCharacter.Bone.MainBone.transform);
 			
-			GameProcessBarManager tProcessMgr = GameMainController.UICamera.GetComponentInChildren<GameProcessBarManager>();
 			// Finishing the process bar plays the win animation.
-			tProcessMgr.onFinish = OnProcessFinish;
+			GameMainController.UICamera.GetComponentInChildren<GameProcessBarManager>().onFinish = OnProcessFinish;
 
 			mTV = transform.GetComponentInChildren<MediaPlayerCtrl>().gameObject;
 			mTVOriginPos = mTV.transform.localPosition;

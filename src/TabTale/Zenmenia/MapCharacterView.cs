@@ -157,9 +157,7 @@ namespace TabTale.Zenmenia
 			}
 			character.Animation.SwitchAnimation();
 
-			int layer = m_CharacterParent.gameObject.layer;
-					
-			character.SetLayer(layer);
+			character.SetLayer(m_CharacterParent.gameObject.layer);
 
 			yield return new WaitForEndOfFrame();
 		}
