@@ -123,10 +123,10 @@ namespace TabTale.Zenmenia
 					m_Backgroud.transform.localPosition = new Vector3(0.6f,0.5f,0);
 					// Scales the sprite to 250 by 168 local units whatever the screenshot size:
 					// for example, a 1000-pixel-wide image gets an x scale of 0.25.
-					float imageWidth = 250f/ptexture.width;
-					float imageHeight = 168f/ptexture.height;
+					float scaleX = 250f/ptexture.width;
+					float scaleY = 168f/ptexture.height;
 					
-					m_Backgroud.transform.localScale = new Vector3(imageWidth,imageHeight,0.1f);
+					m_Backgroud.transform.localScale = new Vector3(scaleX,scaleY,0.1f);
 				}));
 			}
 		}

@@ -115,9 +115,9 @@ namespace TabTale.Zenmenia
 
         void MoveCarSignal(GameSceneID pID)
         {      
-            Image m_Image = m_Gift.GetComponent<Image>();
-            m_Image.sprite = HomeData.CreateGiftSprite(pID);
-            m_Image.SetNativeSize();
+            Image giftImage = m_Gift.GetComponent<Image>();
+            giftImage.sprite = HomeData.CreateGiftSprite(pID);
+            giftImage.SetNativeSize();
 
             StartCoroutine(MoveCar());
         }

@@ -12,7 +12,7 @@ namespace TabTale.Zenmenia
 /// </summary>
 public class SpaBrushDragButton : GameItemBaseDragButton {
 
-	private int mItemCollider;
+	private int mLeafLeftCount;
 
 	private bool mCanClean = true;
 
@@ -29,7 +29,7 @@ public class SpaBrushDragButton : GameItemBaseDragButton {
 
 			// Number of leaves still left to clean; it has to match the number of leaves added
 			// above.
-			mItemCollider = 3;
+			mLeafLeftCount = 3;
 		}
 	}
 
@@ -38,7 +38,7 @@ public class SpaBrushDragButton : GameItemBaseDragButton {
 		base.OnPressDown ();
 
 		if (!hasFinished) {
-			bool flag = false;
+			bool showedFinger = false;
 			for (int i = 0; i < m_ItemChild.Count; i++) {
 				if (m_ItemChild [i] != null && m_ItemChild [i].gameObject.activeSelf) {
 					// The arrow direction is fixed by the leaf index, so the leaf order above also
@@ -51,8 +51,8 @@ public class SpaBrushDragButton : GameItemBaseDragButton {
 						GameSpaSceneManager.guides [i].ShowTip (CCTool.GetSceneToUIWorldPos (m_ItemChild [i].transform.position), GuideArrowType.Up);
 					}
 					// The finger hint only points to the first leaf that is still active.
-					if (!flag) {
-						flag = true;
+					if (!showedFinger) {
+						showedFinger = true;
 						GameSpaSceneManager.guides [i].ShowFinger (startPos, CCTool.GetSceneToUIWorldPos (m_ItemChild [i].transform.position));
 					}
 				}
@@ -98,9 +98,9 @@ public class SpaBrushDragButton : GameItemBaseDragButton {
 				// leaf.
 				Destroy (obj.transform.parent.gameObject);
 				
-				mItemCollider--;
+				mLeafLeftCount--;
 				
-				if(mItemCollider == 0){
+				if(mLeafLeftCount == 0){
 					SetFinishStatus();
 					StopDrag();
 				}
