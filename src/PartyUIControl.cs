@@ -78,7 +78,7 @@ public class PartyUIControl : GameView
         m_ScrollControl.ScrollRect.enabled = false;
 
         RectTransform rectTrans = m_ScrollControl.GridGroup.GetComponent<RectTransform>();
-        // Slides the grid down by 768 (1024 × 0.75) over 0.3 s before clearing it.
+        // Slides the grid to local y -768 (1024 × 0.75) over 0.3 s before clearing it.
         CCAction.MoveLocalY(m_ScrollControl.GridGroup.gameObject, -1024 * 0.75f, 0.3f);
         yield return new WaitForSeconds(0.3f);
         m_ScrollControl.Clear();

@@ -4,8 +4,8 @@ public class VolumeEffectController : MonoBehaviour
 {
 		public VolumeEffect[] mEffects;
 		/// <summary>
-		/// This many lights always stay lit at silence; the rest scale with
-		/// MicrophoneController.MyMax.
+		/// The bar's count at silence, before UpdateMusicBar's jitter; the rest of the lights scale
+		/// with MicrophoneController.MyMax.
 		/// </summary>
 		int mBaseCount = 4;
 		int mCurCount;
