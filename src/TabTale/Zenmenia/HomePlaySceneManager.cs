@@ -48,8 +48,6 @@ namespace TabTale.Zenmenia
 		void OnSceneTap(TapGesture pTapGesture){
 			if (GameMainController.SceneStaus != SceneStatus.Play)
 				return;
-			if (GameMainController.SceneStaus != SceneStatus.Play)
-				return;
 			if(m_MainController.IsUGUITouched) {
 				return;
 			}

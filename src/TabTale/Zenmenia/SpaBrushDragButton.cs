@@ -20,7 +20,7 @@ public class SpaBrushDragButton : GameItemBaseDragButton {
 	{
 		base.Start ();
 		
-		if (!hasFinished && !hasFinished) {
+		if (!hasFinished) {
 			Transform parent = GameObject.FindWithTag ("Head_Bone").transform;
 			m_ItemChild = new List<GameItemIDColliderObject> ();
 			m_ItemChild.Add (CCLoad.LoadResource<GameItemIDColliderObject> ("SPA_Leaf_02", parent, true));
