@@ -48,8 +48,6 @@ namespace TabTale.Zenmenia
 		void OnSceneTap(TapGesture pTapGesture){
 			if (GameMainController.SceneStaus != SceneStatus.Play)
 				return;
-			if (GameMainController.SceneStaus != SceneStatus.Play)
-				return;
 			if(m_MainController.IsUGUITouched) {
 				return;
 			}
@@ -78,8 +76,7 @@ namespace TabTale.Zenmenia
 			
 			mAnimCtrl = tCharacter.Animation;
 			
-			HomeplayAnimationData tAnimData = new HomeplayAnimationData();
-			mAnimCtrl.SetAnimationData(tAnimData);
+			mAnimCtrl.SetAnimationData(new HomeplayAnimationData());
 
 			mAnimCtrl.SwitchAnimation();
 			
@@ -87,9 +84,8 @@ namespace TabTale.Zenmenia
 			tCharacter.Shadow.ResetRootOffset();
 			tCharacter.Shadow.SetFollowRootTrans(tCharacter.Bone.MainBone.transform);
 			
-			GameProcessBarManager tProcessMgr = GameMainController.UICamera.GetComponentInChildren<GameProcessBarManager>();
 			// Finishing the process bar plays the win animation.
-			tProcessMgr.onFinish = OnProcessFinish;
+			GameMainController.UICamera.GetComponentInChildren<GameProcessBarManager>().onFinish = OnProcessFinish;
 
 			mTV = transform.GetComponentInChildren<MediaPlayerCtrl>().gameObject;
 			mTVOriginPos = mTV.transform.localPosition;

@@ -101,8 +101,7 @@ namespace TabTale.Zenmenia
 
 		void OnButtonClick(CCButton button)
 		{
-			GameButtonID btnID = button.ButtonID;
-			switch(btnID)
+			switch(button.ButtonID)
 			{
 			case GameButtonID.Map_EnterHome:
 				m_SelectHomeSignal.Dispatch(m_SceneID);
@@ -124,10 +123,10 @@ namespace TabTale.Zenmenia
 					m_Backgroud.transform.localPosition = new Vector3(0.6f,0.5f,0);
 					// Scales the sprite to 250 by 168 local units whatever the screenshot size:
 					// for example, a 1000-pixel-wide image gets an x scale of 0.25.
-					float imageWidth = 250f/ptexture.width;
-					float imageHeight = 168f/ptexture.height;
+					float scaleX = 250f/ptexture.width;
+					float scaleY = 168f/ptexture.height;
 					
-					m_Backgroud.transform.localScale = new Vector3(imageWidth,imageHeight,0.1f);
+					m_Backgroud.transform.localScale = new Vector3(scaleX,scaleY,0.1f);
 				}));
 			}
 		}
@@ -158,9 +157,7 @@ namespace TabTale.Zenmenia
 			}
 			character.Animation.SwitchAnimation();
 
-			int layer = m_CharacterParent.gameObject.layer;
-					
-			character.SetLayer(layer);
+			character.SetLayer(m_CharacterParent.gameObject.layer);
 
 			yield return new WaitForEndOfFrame();
 		}
