@@ -111,7 +111,6 @@ public class GameItemBaseDragButton : CCDragButton, IGameItem {
 	}
 
 	protected void GetFinishStatus(){
-		m_MainCtrl.gameData.GetCurSceneItemFinish(m_ItemID);
 		hasFinished = m_MainCtrl.gameData.GetCurSceneItemFinish(m_ItemID);
 		if(m_FinishStatus != null){
 				m_FinishStatus.SetActive (hasFinished);

@@ -123,7 +123,7 @@ public class GameProcessBarManager : GameView
     if (StatusValue >= 100)
       StatusValue = 100;
     label_Value.text = string.Format ("{0}/100", StatusValue);
-    slider.fillAmount = StatusValue / (float)100;
+    slider.fillAmount = StatusValue / 100f;
     if (StatusValue == 100)
     {
       Effect_Complete.SetActive (true);
